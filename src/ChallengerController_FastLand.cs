@@ -1,0 +1,51 @@
+using UnityEngine;
+
+public class ChallengerController_FastLand : ChallengerController {
+
+    private bool landed = false;
+    public override void Init(ChallengerBase _challenger)
+    {
+        greatesIsBetter = false;
+        base.Init(_challenger);
+    }
+
+    public override void Update()
+    {
+
+        if (!landed)
+        {
+            float value = Time.time - startTime + 2;            
+            formatValue(value, guiChallenger.currentValue);
+
+            if (aircraft.Stato == eAereoState.ATTERRATOBASE || aircraft.Stato == eAereoState.ATTERRATOHANGAR)
+            {
+                if (aircraft.AtterratoIn.Equals(challenger.scenario.airportIdent))
+                {
+                    finalValue = value;
+                    if (finalValue <= currentTargetValue)
+                    {
+                        guiChallenger.currentValue.color = Color.green;
+                    }
+                    else
+                    {
+                        guiChallenger.currentValue.color = Color.red;
+                    }
+
+                    landed = true;
+                }
+                else {
+                    base.Update();
+                }
+            }
+            else
+            {
+                base.Update();
+            }
+        }
+        else if (Time.time > finalValue + startTime + 2)
+        {
+            isCompleted = true;
+        }
+        
+    }
+}

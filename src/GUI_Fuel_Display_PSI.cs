@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class GUI_Fuel_Display_PSI : GUI_Fuel_Display {
+
+	public override float getTargetValue() {
+		
+		Aircraft aircraft = Level.ActiveLevel.ActiveAircraft;
+		
+		if(tankTarget==FuelManager.TankPosition.LEFT) return aircraft.fuelManager.leftPSI;
+		return aircraft.fuelManager.rightPSI;
+	}
+}

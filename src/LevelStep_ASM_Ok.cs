@@ -1,0 +1,16 @@
+public class LevelStep_ASM_Ok : LevelStep 
+{
+	public LevelStep_ASM_Ok(TextMessageEntity _message, string _tutorialControlName = null, 
+		string _tutorialVerb = null, TextMessagePool _solicitMessagesPool = null):
+		base(_message, _tutorialControlName, _tutorialVerb, _solicitMessagesPool)
+	{
+		
+	}
+	
+	
+	public override bool isAccomplished ()
+	{
+		return Level.ActiveLevel.ActiveAircraft.AsmOn && !Level.ActiveLevel.ActiveAircraft.damageManager.asm.isCurrentyDamaged;
+	}
+	
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using KGFUtils.Settings;
+
+public class LevelStep_ELAlignForLanding : LevelStep
+{
+    public LevelStep_ELAlignForLanding(TextMessageEntity _message, string _tutorialControlName = null, string _tutorialVerb = null, TextMessagePool _solicitMessagesPool = null) :
+        base(_message, _tutorialControlName, _tutorialVerb, _solicitMessagesPool)
+    {
+    }
+
+    public override bool isAccomplished()
+    {
+        return StateManager.ActiveStateManager.MissionNavigationState.isAlignedForLanding;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LogDisable : MonoBehaviour {
+
+	void OnDisable () {
+        Debug.Log("Disable this",gameObject);
+	}
+	
+}

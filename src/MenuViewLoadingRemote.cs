@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MenuViewLoadingRemote : MenuView {
+
+	public UITexture Background;
+	
+	public override void InitView() {
+		base.InitView();
+		Background.mainTexture = Master.LoadingTexture;  
+	} 
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class Missile : MonoBehaviour 
+{
+
+    public enum Mode
+    {
+        Follow,
+        Attack
+    }
+
+    private void Start()
+    {
+    }
+
+    private void Update()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class OnlyStandAlone : MonoBehaviour
+{
+	void Awake()
+	{
+		Destroy(gameObject);
+	}
+}

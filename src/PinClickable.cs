@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PinClickable : PinBase {
+
+	public virtual void Click()
+	{
+	}
+	
+}

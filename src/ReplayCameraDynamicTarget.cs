@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ReplayCameraDynamicTarget
+{
+    public Transform target;
+    public Vector3 velocity;
+}

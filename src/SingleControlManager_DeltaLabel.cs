@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class SingleControlManager_DeltaLabel : SingleControlManager {
+	private UIWidget valueLabel;
+	private Color valueLabelOriginalColor;
+	
+	override protected void Awake() {
+		valueLabel = transform.FindChild("Value").GetComponent<UIWidget>();
+		valueLabelOriginalColor = valueLabel.color;
+		base.Awake();
+	}
+	
+	override protected void showEvidenceVerb(string verb) {
+	}
+	
+	override public void setEvidence(float evidence, string verb) {
+		Color color = new Color(1f, evidence, evidence, 1f);
+		valueLabel.color = color;
+	}
+	
+	override protected void hideEvidenceVerb(string verb) {
+		valueLabel.color = valueLabelOriginalColor;
+	}
+}
