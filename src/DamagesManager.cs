@@ -66,7 +66,7 @@ public class DamagesManager
 
     public void DamagePool()
     {
-        if (Level.ActiveLevel.ActiveAircraft.Stato!=Stati.Pronto)
+        if (Level.ActiveLevel.ActiveAircraft.Stato!=eAereoState.INVOLO)
             return;
 
         float rate = Master.FlightSimulatorFailureProbability * 0.01f;

@@ -119,7 +119,7 @@ public class EL_Mission0001 : Level_BaseMission
 
         if (CurrentStepIndex > 0 && CurrentStepIndex < (stepAfterTakeOffIndex-1)
             &&
-            ActiveAircraft.Stato == Aircraft.AircraftState.On
+            ActiveAircraft.Stato == eAereoState.ATERRA
             )
         {
             Debug.Log(CurrentStepIndex + " " + stepAfterTakeOffIndex + " " + ActiveAircraft.Stato);

@@ -44,7 +44,7 @@ public class EL_Mission0002 : Level_BaseMission {
 	protected override void InstantiateControls() {
 		if (!Master.RemoteControlled) {
 			base.InstantiateControls();
-			Manager.instance.showPanelSelector(visible: false, force: true);
+			Manager.instance.showPanelSelector(false, false);
 		}
 	}
 	

@@ -74,7 +74,7 @@ public class EL_Mission0003 : Level_BaseMission {
 		gear.Add(new LevelStep_GearDown(TextMessageEntity.CreateLocalized("msg_mss_03_gear"), "2_GearSwitch", "click0"));
 
 		gear.Add(new LevelStep_GearRepair(TextMessageEntity.CreateLocalized("msg_mss_03_gearfail"), true, "2_GearSwitch", "clickr"));
-		LevelStep stillBad = gear.Add(new LevelStep_GearRepair(TextMessageEntity.CreateLocalized("msg_mss_03_gearfail2")));
+		LevelStep stillBad = gear.Add(new LevelStep_GearRepair(TextMessageEntity.CreateLocalized("msg_mss_03_gearfail2"), false));
 		stillBad.delayFromStart = 5.0f;
 		
 		stepAtterraggio = atterragio.Add(new LevelStep_ELLandingAirbaseTutorial(TextMessageEntity.CreateLocalized("msg_mss_03_ok"), "TNCM"));

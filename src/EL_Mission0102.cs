@@ -73,7 +73,7 @@ public class EL_Mission0102 : Level_BaseMission {
 
 		finish.Add(new LevelStep_Success(TextMessageEntity.CreateLocalized("msg_mss_12_finish_norepair")));
 		
-		stepASM=asm.Add(new LevelStep_ASM_Ok());
+		stepASM=asm.Add(new LevelStep_ASM_Ok(null));
 		
 		Steps.AddRange(starting);
 		Steps.AddRange(stopping);

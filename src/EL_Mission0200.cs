@@ -55,7 +55,7 @@ public class EL_Mission0200 : Level_BaseSummaryMission
         gear.Add(new LevelStep_GearRepair(
             TextMessageEntity.CreateLocalized("msg_mss_20_gear"),
             true,
-            mPool: new TextMessagePool(10f, new TextMessageEntity[]
+            _solicitMessagesPool: new TextMessagePool(10f, new TextMessageEntity[]
             {
             TextMessageEntity.CreateLocalized("msg_mss_20_gear_sola"),
             TextMessageEntity.CreateLocalized("msg_mss_20_gear_solb"),

@@ -57,7 +57,7 @@ public class EL_Mission0205 : Level_BaseSummaryMission
             }
         }));
  
-        mainevent.Add(new LevelStep_EngineFire(TextMessageEntity.CreateLocalized("msg_mss_25_enginefire")));    //m8
+        mainevent.Add(new LevelStep_EngineFire(TextMessageEntity.CreateLocalized("msg_mss_25_enginefire"), -1));    //m8
 
 
         stopStep = stopping.Add(new LevelStep_ELLandingStopTutorial(TextMessageEntity.CreateLocalized("msg_mss_25_stop"), mission.airport.Ident));

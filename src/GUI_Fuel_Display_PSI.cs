@@ -6,7 +6,7 @@ public class GUI_Fuel_Display_PSI : GUI_Fuel_Display {
 		
 		Aircraft aircraft = Level.ActiveLevel.ActiveAircraft;
 		
-		if(tankTarget==FuelManager.TankPosition.LEFT) return aircraft.fuelManager.leftPSI;
+		if(tankTarget==FuelManager.TankPosition.Left) return aircraft.fuelManager.leftPSI;
 		return aircraft.fuelManager.rightPSI;
 	}
 }

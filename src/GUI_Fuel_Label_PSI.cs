@@ -6,7 +6,7 @@ public class GUI_Fuel_Label_PSI : GUI_Fuel_Label {
 
 		Aircraft aircraft = Level.ActiveLevel.ActiveAircraft;
 		
-		if(targetTank==FuelManager.TankPosition.LEFT) return aircraft.fuelManager.leftPSI;
+		if(targetTank==FuelManager.TankPosition.Left) return aircraft.fuelManager.leftPSI;
 		return aircraft.fuelManager.rightPSI;
 	}
 }

@@ -10,7 +10,7 @@ public class GUI_Refuel_Label : GUI_UpdateEvery_Label {
         string value = "";
         FuelManager.RefuelStateEnum state = Level.ActiveLevel.ActiveAircraft.fuelManager.RefuelState;
         if (!Master.Paused && !Master.Replay) {
-            if (state != FuelManager.RefuelStateEnum.Out) {
+            if (state != FuelManager.RefuelStateEnum.NonInZone) {
                 if (state == FuelManager.RefuelStateEnum.InZoneStarting) {
                     value = string.Format(Localization.Get("REFUEL_START"), Level.ActiveLevel.ActiveAircraft.fuelManager.RefuelTimeLeftToStart);
                 }
@@ -31,7 +31,7 @@ public class GUI_Refuel_Label : GUI_UpdateEvery_Label {
                 }
             }
         }
-        if (state == FuelManager.RefuelStateEnum.InZoneRefuelComplete && timeRefuelCompleted < Time.time || state == FuelManager.RefuelStateEnum.Out) {
+        if (state == FuelManager.RefuelStateEnum.InZoneRefuelComplete && timeRefuelCompleted < Time.time || state == FuelManager.RefuelStateEnum.NonInZone) {
             if (!hider.isHide) {
                 hider.isHide = true;
             }

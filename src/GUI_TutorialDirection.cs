@@ -15,7 +15,7 @@ public class GUI_TutorialDirection : UpdateEveryBase {
 	
 	override protected void UpdateEvery () {
 	
-		if(Level.ActiveLevel.ActiveAircraft.Stato!=Aircraft.AircraftState.LANDED) {
+		if(Level.ActiveLevel.ActiveAircraft.Stato!=eAereoState.ATERRA) {
 			targetColor = offColor;
 			
 		} else if(isRight) {

@@ -6,6 +6,7 @@ public class InputKeyText : MonoBehaviour
     public UILabel LblKey;
 
     private bool changing;
+    private int changeFrame;
 
     public void OnEnable()
     {
@@ -22,5 +23,23 @@ public class InputKeyText : MonoBehaviour
     {
         LblKey.text = "PRESS...";
         changing = true;
+        changeFrame = Time.frameCount;
+    }
+
+    // The first key pressed after the click (mouse buttons aside) becomes this action's key.
+    void Update()
+    {
+        if (!changing || Time.frameCount == changeFrame || !Input.anyKeyDown)
+            return;
+        foreach (KeyCode key in System.Enum.GetValues(typeof(KeyCode)))
+        {
+            if (key < KeyCode.Mouse0 && Input.GetKeyDown(key))
+            {
+                PlayerPrefs.SetInt(KeyPrefCode, (int)key);
+                changing = false;
+                Reload();
+                return;
+            }
+        }
     }
 }

@@ -126,12 +126,12 @@ public class KeyBinder:MonoBehaviour
                     break;
                 case KeyMapping.KeyMappingType.Gear:
                     if (Input.GetKeyDown (k.keyCode)) {
-                        if (InputManager.ActiveInputManager.StatoAereo == eAereoState.VOLO && ((InputManager.ActiveInputManager.StatoLandingGear == eGearState.UP && StateManager.ActiveStateManager.Speed < 150) || (InputManager.ActiveInputManager.StatoLandingGear == eGearState.DOWN))) {
+                        if (InputManager.ActiveInputManager.StatoAereo == eAereoState.INVOLO && ((InputManager.ActiveInputManager.StatoLandingGear == eGearState.UP && StateManager.ActiveStateManager.Speed < 150) || (InputManager.ActiveInputManager.StatoLandingGear == eGearState.DOWN))) {
                             if (InputManager.ActiveInputManager.StatoLandingGear == eGearState.UP)
                                 InputManager.ActiveInputManager.AnimLandingGearDown ();
                             else
                                 InputManager.ActiveInputManager.AnimLandingGearUp ();
-                        }else if (InputManager.ActiveInputManager.StatoAereo == eAereoState.VOLO && InputManager.ActiveInputManager.StatoLandingGear == eGearState.UP && StateManager.ActiveStateManager.Speed >= 150) {
+                        }else if (InputManager.ActiveInputManager.StatoAereo == eAereoState.INVOLO && InputManager.ActiveInputManager.StatoLandingGear == eGearState.UP && StateManager.ActiveStateManager.Speed >= 150) {
                             Level.ActiveLevel.showGenericInfoEvidence("GearLimit");
                         }
                     }

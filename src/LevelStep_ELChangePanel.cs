@@ -9,7 +9,7 @@ public class LevelStep_ELChangePanel : LevelStep
     bool lockPanelAfterChange;
     int panelIndexTarget;
 
-    public LevelStep_ELChangePanel(TextMessageEntity me, int _PanelIndexTarget, bool _lockPanelAfterChange) :
+    public LevelStep_ELChangePanel(TextMessageEntity me, int _PanelIndexTarget, bool _lockPanelAfterChange = false) :
         base(me)
     {
 
@@ -37,7 +37,7 @@ public class LevelStep_ELChangePanel : LevelStep
         bool targetReached = Level.ActiveLevel.CurrentPanelIndex == panelIndexTarget;
         if (targetReached && lockPanelAfterChange)
         {
-            Manager.instance.showPanelSelector(false);
+            Manager.instance.showPanelSelector(false, false);
         }
         return targetReached;
     }

@@ -16,7 +16,7 @@ public class LevelStep_ELLandingStopTutorial : LevelStep
         target = _target;
     }
 
-    public LevelStep_ELLandingStopTutorial(TextMessageEntity me, string _target, string tutorialTarget = null, string tutorialVerb = null, TextMessagePool solicit = null) :
+    public LevelStep_ELLandingStopTutorial(TextMessageEntity me, string _target, string tutorialTarget, string tutorialVerb = null, TextMessagePool solicit = null) :
         base(me, tutorialTarget, tutorialVerb, solicit)
     {
         target = _target;

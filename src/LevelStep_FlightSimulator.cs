@@ -16,7 +16,7 @@ public class LevelStep_FlightSimulator : LevelStep
         base(me, tutorialTarget, tutorialVerb, solicit)
     {
         FlightSimulatorType = _FlightSimulatorType;
-        if (FlightSimulatorType == FlightSimulator.FlightSimulatorType.TAKEOFF)
+        if (FlightSimulatorType == FlightSimulator.FlightSimulatorType.TakeOff)
         {
             if (Master.FlyPlan.Points.Count == 1)
             {

@@ -19,7 +19,7 @@ public class LevelStep_TakeOff : LevelStep
 
     public override bool isAccomplished()
     {
-        return (Level.ActiveLevel.ActiveAircraft.Stato == eAereoState.VOLO)
+        return (Level.ActiveLevel.ActiveAircraft.Stato == eAereoState.INVOLO)
             && Level.ActiveLevel.ActiveAircraft.Velocita > 10f
             && StateManager.ActiveStateManager.Altitude > minAltitude
             && StateManager.ActiveStateManager.distanceFlied > Distance;

@@ -109,7 +109,7 @@ public class Level_FastLand : Level_Replay
 
         Steps.Add(new LevelStep_ELLandingStopTutorial(null, fastLand.airport.Ident));
 
-        Steps.Add(new LevelStep_Success());
+        Steps.Add(new LevelStep_Success(null));
     }
 
     public override void InitMission()

@@ -190,7 +190,7 @@ public class Level_StandardChallenger : Level_Replay{
 			string b="";
 			List <MngAirport> prossimiA = new List<MngAirport>();
 
-			MngAirport [] file_lista_aereop=(MngMain.LoadAirports());
+			MngAirport [] file_lista_aereop=(MngMain.LoadAirports().ToArray());
 			foreach(MngAirport mA in file_lista_aereop) {
 				if(prossimiA.Contains(mA))
 					continue;

@@ -27,7 +27,7 @@ public class MapMoveWorld : MapMove
 	{
 		if (offset != Vector2.zero)
 		{
-			mapDetail.isMapMoving(mov: true);
+			mapDetail.isMapMoving(isMoving: true);
 			PlayerPrefs.SetFloat("MapMoveWorld_x", offset.x);
 			PlayerPrefs.SetFloat("MapMoveWorld_y", offset.y);
 			offset = new Vector2(offset.x, Mathf.Clamp(offset.y, (0f - (2f - base.camera.orthographicSize)) / 2f, (2f - base.camera.orthographicSize) / 2f));
@@ -62,7 +62,7 @@ public class MapMoveWorld : MapMove
 		}
 		else
 		{
-			mapDetail.isMapMoving(mov: false);
+			mapDetail.isMapMoving(isMoving: false);
 		}
 		UpdateBounds();
 	}

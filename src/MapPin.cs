@@ -40,7 +40,7 @@ public class MapPin : World_Coordinate
 
 	public static string CITY_ID_PREFIX = "CITY__";
 
-	public MapPin(string Id, float Latitude, float Longitude, float Angle, float ZoomFrom, float ZoomTo, string Title, string Description, string ResourceName, int Level, ForceType Force, int Count, RoutePoint _routePoint)
+	public MapPin(string Id, float Latitude, float Longitude, float Angle, float ZoomFrom, float ZoomTo, string Title, string Description, string ResourceName, int Level = 0, ForceType Force = ForceType.None, int Count = 0, RoutePoint _routePoint = null)
 	{
 		this.Id = Id;
 		this.Latitude = Latitude;

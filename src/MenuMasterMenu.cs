@@ -51,6 +51,7 @@ public class MenuMasterMenu : MenuMaster
         if (PlayerPrefs.GetInt("LastDownloadedData", 0) != System.DateTime.Now.DayOfYear)
         {
             StartCoroutine(downloadmeteo());
+            StartCoroutine(checkCyvavanAds());
             PlayerPrefs.SetInt("LastDownloadedData", System.DateTime.Now.DayOfYear);
         }
     }

@@ -251,6 +251,7 @@ public class MenuViewSettings : MenuView {
         BackgroundMusicManager.MusicEnabled = SldMusic.value == 1;
         BackgroundMusicManager.MusicVolume = SldMusicVolume.value;
         BackgroundMusicManager.AudioRadioEnabled = SldRadio.value == 1;
+        PlayerPrefs.SetString("AudioRadioEnabled", BackgroundMusicManager.AudioRadioEnabled ? "1" : string.Empty);
     }
 
     public void Reset() {

@@ -31,6 +31,21 @@ public class MngWaypoint
         return aw;
     }
 
+    /// <summary>
+    /// A row of the waypoint table (data/waypoints): UID;IconID;Latitude;Longitude;IconTypeID;Ident.
+    /// UID names the group the waypoint is drawn with; the columns after IconID are a Parse line.
+    /// </summary>
+    public static MngWaypoint getWaypointFromCSVRow(string row) {
+        string[] avalues = row.Trim().Split(new char[] { ';' }, 3);
+        MngWaypoint aw = Parse(avalues[avalues.Length - 1]);
+        aw.uid = avalues[0];
+        return aw;
+    }
+
+    public MngWaypoint Clone() {
+        return (MngWaypoint)MemberwiseClone();
+    }
+
     public int IconId {
         get {
             switch (this.Type) {

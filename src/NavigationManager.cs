@@ -54,6 +54,9 @@ public class NavigationManager : UpdateEveryBase
 
     private static NavigationManager instance = null;
 
+    // miglio nautico in metri (le distanze sono in metri)
+    public const float NM = 1852f;
+
 
 
     public static void RemoveAirport(string airport)

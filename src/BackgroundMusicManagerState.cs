@@ -1,0 +1,10 @@
+public enum BackgroundMusicManagerState
+{
+	Stopped,
+	FadeIn,
+	Playing,
+	FadeToMute,
+	Muted,
+	FadeToStop,
+	FadeToOtherClip
+}

@@ -1,0 +1,7 @@
+public struct ProductInformation
+{
+	public int ProductID;
+	public int scenarioIndex;
+	public string title;
+	public bool purchased;
+}

@@ -1,0 +1,5 @@
+public enum RoutePointType
+{
+	Airport,
+	Waypoint
+}

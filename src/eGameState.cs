@@ -1,0 +1,7 @@
+public enum eGameState
+{
+	INTRO,
+	PLAYING,
+	WIN,
+	GAMEOVER
+}

@@ -1,0 +1,7 @@
+public enum eMarket
+{
+	APPLE,
+	MAC,
+	GOOGLE,
+	AMAZON
+}

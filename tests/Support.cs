@@ -1,0 +1,28 @@
+// Test support: the engine and the game keep static state, so tests run one at a time, each on a fresh engine
+// and a PlayerPrefs folder of this run.
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Support
+{
+	[ModuleInitializer]
+	internal static void Init()
+	{
+		string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+		Directory.CreateDirectory(data);
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", data);
+	}
+
+	// a fresh engine and empty PlayerPrefs
+	public static void Fresh()
+	{
+		EngineLoop.Reset();
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.Save();
+		Master.Load();
+	}
+}
