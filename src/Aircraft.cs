@@ -219,6 +219,15 @@ public class Aircraft : ReplayObject
 			wheelBackPosition = wheelBack.transform.localPosition;
 	}
 
+	/// <summary>
+	/// Il livello può girare l'aereo dopo avergli dato la velocità: parte dove punta il muso.
+	/// </summary>
+	protected override void Start()
+	{
+		base.Start();
+		rigidbody.velocity = transform.forward * Velocita;
+	}
+
 	protected virtual void FixedUpdate()
 	{
 		float dt = Time.deltaTime;
@@ -305,7 +314,7 @@ public class Aircraft : ReplayObject
 			// le ruote: niente scivolata né discesa, rotolamento, freni e terreno
 			float uTerra = Vector3.Dot(rigidbody.velocity, avanti);
 			float frenata = ATTRITO + GearBrake * FRENATA * (AsmOn && !damageManager.asm.isCurrentyDamaged ? 1f : 0.6f) + TerrenoFreno() * 3f;
-			cambio -= destra * Vector3.Dot(rigidbody.velocity, destra) * Mathf.Clamp01(5f * dt);
+			cambio = -destra * Vector3.Dot(rigidbody.velocity, destra) * Mathf.Clamp01(5f * dt);
 			cambio -= avanti * Mathf.Sign(uTerra) * Mathf.Min(Mathf.Abs(uTerra), frenata * dt);
 			if (rigidbody.velocity.y < 0f)
 				cambio.y -= rigidbody.velocity.y;
@@ -666,6 +675,8 @@ public class Aircraft : ReplayObject
 	{
 		base.SetReplayFrame(Frame);
 		ApplicaFrame((ObjectFrameAircraft)Frame);
+		// le onde del mare scorrono anche nel replay, un fotogramma ogni 1/30 s
+		RNavigator.ActiveNavigator.Ocean.GetComponent<CyvavanWaterMove>().ReplayUpdate(((ObjectFrameAircraft)Frame).Velocity, 1f / 30f);
 	}
 
 	public override void InitReplay(ObjectFrame Frame)

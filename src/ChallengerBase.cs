@@ -174,7 +174,7 @@ public class ChallengerBase
 		case ChallengerBase.ChallengerType.TakeOffAndLanding:
 		case ChallengerBase.ChallengerType.Airport2Airport:
 		case ChallengerBase.ChallengerType.StopHere:
-			return (long)value * 100;
+			return (long)(value * 100);
 		case ChallengerBase.ChallengerType.FastSpeed:
 			if (value == -1)
 				return 0;

@@ -77,7 +77,7 @@ public class ChallengerController_LandingCompetition : ChallengerController_FlyP
                         + "\n(" + ChallengerBase.formatValue(pointForShorterLand, ChallengerBase.ChallengerType.FlyPath) + ") ";
 
                     landTime = Time.time;
-                    finalValue = point;
+                    finalValue = point += pointForShorterLand + pointForFastLand;
                     if (finalValue >= currentTargetValue)
                         guiChallenger.currentValue.color = Color.green;
                     else

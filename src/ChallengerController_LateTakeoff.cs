@@ -33,7 +33,7 @@ public class ChallengerController_LateTakeoff : ChallengerController {
                     guiChallenger.currentValue.color = Color.green;
                     setNextTarget(finalValue);
                 }
-                if (Mathf.Abs((aircraft.transform.localEulerAngles.y + 360) - startHeading) > 90) {
+                if (Mathf.Abs(Mathf.DeltaAngle(aircraft.transform.localEulerAngles.y, startHeading)) > 90) {
                     Level.ActiveLevel.GameOver(Localization.Get("challenge_failfor_heading"));
                 }
 

@@ -19,7 +19,7 @@ public class ChallengerController_TakeOffAndLanding : ChallengerController {
 
     public override void Update() {
         if (!takeoff && Time.time > startTime + 2) {
-            float value = Time.time - startTime - 2;
+            float value = Time.time - startTime + 2;
             formatValue(value, guiChallenger.currentValue);
 
             if ((aircraft.Stato == eAereoState.INVOLO)) {

@@ -57,7 +57,7 @@ public class EL_Mission0001 : Level_BaseMission
 
         Steps.Add(new LevelStep_ELChangePanel(TextMessageEntity.CreateLocalized("msg_mss_01_panel1"), 1, false));
         Steps.Add(new LevelStep(TextMessageEntity.CreateLocalized("msg_mss_01_engineon_into")));
-        Steps.Add(new LevelStep_EngineOneOn(TextMessageEntity.CreateLocalized("msg_mss_01_engineon"), "1_EngineSwitch", "click0"));
+        Steps.Add(new LevelStep_EngineOneOn(TextMessageEntity.CreateLocalized("msg_mss_01_engineon"), "1_EngineSwitch1", "click0"));
         Steps.Add(new LevelStep(TextMessageEntity.CreateLocalized("msg_mss_01_engineon_ok")));
 
         Steps.Add(new LevelStep(TextMessageEntity.CreateLocalized("msg_mss_01_enginestart_intro")));
@@ -119,7 +119,7 @@ public class EL_Mission0001 : Level_BaseMission
 
         if (CurrentStepIndex > 0 && CurrentStepIndex < (stepAfterTakeOffIndex-1)
             &&
-            ActiveAircraft.Stato == eAereoState.ATERRA
+            ActiveAircraft.Stato == eAereoState.INVOLO
             )
         {
             Debug.Log(CurrentStepIndex + " " + stepAfterTakeOffIndex + " " + ActiveAircraft.Stato);

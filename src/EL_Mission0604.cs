@@ -58,7 +58,6 @@ public class EL_Mission0604 : Level_BaseSummaryMission {
 	
 	private void LateUpdate() { 
 		if (CurrentStep != null && CurrentStep.levelPhaseID == (int)Phases.INTRO && landStep.isAccomplished()) {
-			StopZoneDetector.zoneDetector.Show();
 			CurrentStep.Stop();
 			Steps = new List<LevelStep>();
 			Steps.AddRange(finish);

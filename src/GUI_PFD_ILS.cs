@@ -48,7 +48,7 @@ public class GUI_PFD_ILS : MonoBehaviour {
 			
 			
 			if(!this.audio.isPlaying) {
-				this.audio.clip = currentIsInRange ? IlsOnClip : IlsOffClip;
+				this.audio.clip = navState.isInRange ? IlsOnClip : IlsOffClip;
 		
 				this.audio.Play();
 			}

@@ -403,7 +403,8 @@ public class InputManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Cloche: frecce della tastiera, oppure inclinazione del dispositivo rispetto alla neutra, con la sensibilità scelta.
+	/// Cloche: frecce della tastiera, oppure inclinazione del dispositivo rispetto alla neutra, con la sensibilità scelta:
+	/// il lato alto verso il pilota cabra, il lato destro in basso vira a destra.
 	/// </summary>
 	private void Cloche(Aircraft a)
 	{
@@ -418,7 +419,7 @@ public class InputManager : MonoBehaviour
 		{
 			Vector3 g = Input.acceleration;
 			float escursione = Mathf.Lerp(40f, 15f, Master.Sensitivity);
-			a.inputVertical = Mathf.Clamp((OffsetPitch - Beccheggio(g)) / escursione, -1f, 1f);
+			a.inputVertical = Mathf.Clamp((Beccheggio(g) - OffsetPitch) / escursione, -1f, 1f);
 			a.inputHorizontal = Mathf.Clamp(Mathf.Atan2(g.y, -g.x) * Mathf.Rad2Deg / escursione, -1f, 1f);
 		}
 	}
@@ -555,7 +556,8 @@ public class InputManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Cursore che torna a riposo: quando si muove, vale lo scostamento dal riposo (-1..1); altrimenti resta il valore.
+	/// Cursore che torna a riposo: quando si muove o è tenuto fuori dal riposo vale lo scostamento dal riposo (-1..1);
+	/// altrimenti resta il valore (tasti, passi).
 	/// </summary>
 	private float Cursore(Dictionary<string, SingleControlManager> registro, string nome, float valore)
 	{
@@ -578,7 +580,7 @@ public class InputManager : MonoBehaviour
 		else
 			return valore;
 		float visto;
-		if (controlli.TryGetValue(c, out visto) && visto != posizione)
+		if (controlli.TryGetValue(c, out visto) && (visto != posizione || c.gameObject.activeInHierarchy && Mathf.Abs(posizione - riposo) >= 0.01f))
 			valore = Mathf.Abs(posizione - riposo) < 0.01f ? 0f : (posizione - riposo) / Mathf.Max(riposo, 1f - riposo);
 		controlli[c] = posizione;
 		return valore;

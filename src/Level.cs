@@ -1683,6 +1683,7 @@ public class Level : MonoBehaviour
 			InputManager.ActiveInputManager.ResetView(true);
 			Manager.instance.GUIMessage.Stop();
 			Master.GameState = eGameState.GAMEOVER;
+			timerEnabled = false;
 			CameraGroup.GetComponent<RotateAR2>().target = ActiveAircraft.crashLookTarget.transform;
 			CameraGroup.GetComponent<CameraSmooth>().enabled = false;
 			CameraGroup.GetComponent<RotateAR2>().enabled = true;

@@ -20,7 +20,7 @@ public class MenuMasterMenu : MenuMaster
         Resources.UnloadUnusedAssets();
 
         if (GameObject.Find("Manager") == null)
-            Instantiate(Resources.Load("Menu/Manager"));
+            Instantiate(Resources.Load("Menu/Manager")).name = "Manager";
 
         if (string.IsNullOrEmpty(Master.ActiveMenu))
         {

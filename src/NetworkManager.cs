@@ -135,7 +135,9 @@ public class NetworkManager : MonoBehaviour
 	void LoadViewRemote(string viewName, bool immediate)
 	{
 		MenuMaster menu = MenuMaster.instance;
-		if (menu == null || (menu.ActiveMenuView != null && menu.ActiveMenuView.name == viewName))
+		// the view already shown, or the one the menu is fading to
+		MenuView shown = menu != null ? menu.MenuViewToLoad ?? menu.ActiveMenuView : null;
+		if (menu == null || (shown != null && shown.name == viewName))
 			return;
 		if (immediate)
 			menu.LoadViewImmediate(viewName);

@@ -455,7 +455,7 @@ public class TerrainPart : MonoBehaviour
 		{
 			// For HD tiles the layer offsets are not wrapped, unlike the standard-detail branch
 			// below.
-			currentTerrainTexture = navigator.GetTerrainTextureOver(offsetx, offsety);
+			currentTerrainTexture = navigator.GetTerrainTextureOver(navigator.pxstartx + offsetx * 16, navigator.pxstarty + offsety * 16);
 			splats = result.splatPrototypes;
 			InitTexturesHD(currentTerrainTexture, offsetx, offsety);
 			splats[0].tileOffset = new Vector2(navigator.longitudeWidth * (float)(offsetx + navigator.pxoffsetx), navigator.latitudeHeight * (float)(offsety + navigator.pxoffsety));
@@ -464,7 +464,7 @@ public class TerrainPart : MonoBehaviour
 		}
 		else
 		{
-			var terrainTextureOver = navigator.GetTerrainTextureOver(offsetx, offsety);
+			var terrainTextureOver = navigator.GetTerrainTextureOver(navigator.pxstartx + offsetx * 16, navigator.pxstarty + offsety * 16);
 			// Layers are rebuilt only when the region name changes. tileOffset values are still
 			// recomputed every load.
 			if (currentTerrainTexture != terrainTextureOver)

@@ -116,7 +116,8 @@ namespace UnityEngine
 			return new Ray(near, dir);
 		}
 
-		public void Render() { }
+		// nothing is drawn: a camera rendering into a texture clears its viewport to its background colour
+		public void Render() { if (targetTexture != null && (clearFlags == CameraClearFlags.SolidColor || clearFlags == CameraClearFlags.Skybox)) targetTexture.Fill(pixelRect, backgroundColor); }
 		public void RenderWithShader(Shader shader, string replacementTag) { }
 		public void CopyFrom(Camera other) { if (other != null) foreach (var f in typeof(Camera).GetFields()) f.SetValue(this, f.GetValue(other)); }
 	}

@@ -16,7 +16,14 @@ namespace UnityEngine
 		float[,] heights = new float[33, 33];
 		float[,,] alphamaps = new float[512, 512, 1];
 		Vector3 m_Size = new Vector3(2000f, 600f, 2000f);
-		public SplatPrototype[] splatPrototypes = new SplatPrototype[0];
+		SplatPrototype[] m_Splats = new SplatPrototype[0];
+		// copied in and out, as Unity keeps its own prototypes
+		public SplatPrototype[] splatPrototypes { get { return Copy(m_Splats); } set { m_Splats = Copy(value ?? new SplatPrototype[0]); } }
+
+		static SplatPrototype[] Copy(SplatPrototype[] splats)
+		{
+			return Array.ConvertAll(splats, s => s == null ? null : new SplatPrototype { texture = s.texture, normalMap = s.normalMap, tileSize = s.tileSize, tileOffset = s.tileOffset });
+		}
 		public int baseMapResolution = 1024;
 
 		public int heightmapResolution { get { return heights.GetLength(0); } set { heights = new float[value, value]; } }

@@ -126,8 +126,16 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void ReadPixels(Rect source, int destX, int destY) { }
-		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
+		// copies from the active render texture; the screen itself holds nothing
+		public void ReadPixels(Rect source, int destX, int destY)
+		{
+			RenderTexture rt = RenderTexture.active;
+			if (rt == null) return;
+			for (int y = 0; y < (int)source.height; y++)
+				for (int x = 0; x < (int)source.width; x++)
+					SetPixel(destX + x, destY + y, rt.GetPixel((int)source.x + x, (int)source.y + y));
+		}
+		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { ReadPixels(source, destX, destY); }
 
 		public bool LoadImage(byte[] data)
 		{
@@ -181,6 +189,7 @@ namespace UnityEngine
 		public bool isPowerOfTwo, useMipMap, isCubemap;
 		public int antiAliasing = 1;
 		bool created;
+		Color[] pixels;
 
 		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
 
@@ -198,5 +207,14 @@ namespace UnityEngine
 		public void Release() { created = false; }
 		public bool IsCreated() { return created; }
 		public void DiscardContents() { }
+
+		internal Color GetPixel(int x, int y) { return pixels != null && x >= 0 && y >= 0 && x < m_Width && y < m_Height ? pixels[y * m_Width + x] : Color.clear; }
+
+		internal void Fill(Rect area, Color color)
+		{
+			pixels ??= new Color[m_Width * m_Height];
+			for (int y = Mathf.Max(0, (int)area.y); y < Mathf.Min(m_Height, (int)area.yMax); y++)
+				for (int x = Mathf.Max(0, (int)area.x); x < Mathf.Min(m_Width, (int)area.xMax); x++) pixels[y * m_Width + x] = color;
+		}
 	}
 }

@@ -10,12 +10,14 @@ public class UIWidgetContainer : MonoBehaviour
 
 /// <summary>
 /// A call kept for an event: a method of a MonoBehaviour by name (no parameters) or a plain callback.
+/// Target and name are serialized, so a copy of a prefab calls its own copy of the target.
 /// </summary>
+[Serializable]
 public class EventDelegate
 {
 	MonoBehaviour mTarget;
 	string mMethodName;
-	Action mCall;
+	[NonSerialized] Action mCall;
 
 	public EventDelegate(Action call) { mCall = call; }
 
