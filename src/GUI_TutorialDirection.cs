@@ -15,7 +15,7 @@ public class GUI_TutorialDirection : UpdateEveryBase {
 	
 	override protected void UpdateEvery () {
 	
-		if(Level.ActiveLevel.ActiveAircraft.Stato!=eAereoState.ATERRA) {
+		if(Level.ActiveLevel.ActiveAircraft.Stato!=eAereoState.INVOLO) {
 			targetColor = offColor;
 			
 		} else if(isRight) {

@@ -1,6 +1,6 @@
 /*
  * The in-app store over the billing service: the items of the shop (store id
- * it.cyvavan.extremelandings.<item>, with the price the store gives), their purchase and the
+ * StoreIdPrefix + item, with the price the store gives), their purchase and the
  * restore of what was bought before. Master.PurchasedItems follows what the billing service says.
  */
 using System.Collections.Generic;

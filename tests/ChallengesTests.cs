@@ -18,6 +18,12 @@ public class ChallengesTests
 		ChallengerController_FlyPath.instance = null;
 	}
 
+	// the PlayerPrefs key of a challenge's record
+	static string Sign(ChallengerBase ch)
+	{
+		return (string)typeof(ChallengerBase).GetField("challengerSign", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ch);
+	}
+
 	static void Own(params string[] products)
 	{
 		List<string> owned = (List<string>)typeof(Billing).GetField("owned", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
@@ -49,7 +55,10 @@ public class ChallengesTests
 		lock (GameServers.ReceivedForms)
 			GameServers.ReceivedForms.Clear();
 		if (record != -1f)
-			PlayerPrefs.SetFloat(string.Format("grp.extremelandings.challenge_{0:00}{1:00}", scenario, index), record);
+		{
+			PlayerPrefs.SetFloat(Sign(ChallengerBase.getChallenger(scenario, index)), record);
+			ChallengerBase.ResetAll();
+		}
 		foreach (string target in new[] { "Scene/TargetCylinder", "HedgeHopping/HedgeHopping0" })
 		{
 			GameObject cylinder = LevelScene.Prefab(target, typeof(ChallengerObjectTarget), typeof(TargetAnimation));
@@ -210,7 +219,7 @@ public class ChallengesTests
 		if (ch.challengerType != ChallengerBase.ChallengerType.LandingCompetition)	// whose count still runs when the level ends
 			Assert.Equal(ch.formatValue(ch.targets.lastPlay), Hud.currentValue.text);
 		Assert.Equal(saved, ch.targets.userRecord == ch.targets.lastPlay);
-		Assert.Equal(ch.targets.userRecord, PlayerPrefs.GetFloat("grp.extremelandings.challenge_" + ch.challengerID));
+		Assert.Equal(ch.targets.userRecord, PlayerPrefs.GetFloat(Sign(ch)));
 		Assert.Equal(("1", ch.challengerID), Stat(f => (f["success"], f["challengerId"])));
 		MenuViewWin win = (MenuViewWin)MenuMaster.instance.ActiveMenuView;
 		Assert.EndsWith(saved ? "_first" : "_norecord", win.challengerResultDesc.GetComponent<UILabel>().text);
@@ -220,7 +229,8 @@ public class ChallengesTests
 	public void CatalogueHolds168ChallengesOf17TypesInSevenScenariosWithTheirRecords()
 	{
 		Fresh();
-		PlayerPrefs.SetFloat("grp.extremelandings.challenge_0402", 10000f);
+		PlayerPrefs.SetFloat(Sign(ChallengerBase.getChallenger(4, 2)), 10000f);
+		ChallengerBase.ResetAll();
 		List<ChallengerBase> all = ChallengerBase.getAllChallengers();
 		Assert.Equal(168, all.Count);
 		Assert.Equal(17, all.Select(c => c.challengerType).Distinct().Count());
@@ -317,15 +327,15 @@ public class ChallengesTests
 	// the draw of a FastLand takes only the airports and aircraft of what is owned; unpaid: the four free airports and the R340
 	[Theory]
 	[InlineData("", 4, "R340")]
-	[InlineData("it.cyvavan.extremelandings.scenario3_4", 14, "R340")]
-	[InlineData("it.cyvavan.extremelandings.scenario6_7", 13, "R340 RU145 RN123")]
-	[InlineData("it.cyvavan.extremelandings.scenario5", -1, "R340 RU145 RN123")]
+	[InlineData("scenario3_4", 14, "R340")]
+	[InlineData("scenario6_7", 13, "R340 RU145 RN123")]
+	[InlineData("scenario5", -1, "R340 RU145 RN123")]
 	public void FastLandDrawsAirportsAndAircraftFromWhatIsOwned(string product, int airports, string aircraft)
 	{
 		Fresh();
 		try
 		{
-			Own(product == "" ? new string[0] : new[] { product });
+			Own(product == "" ? new string[0] : new[] { StoreManager.StoreIdPrefix + product });
 			string[] list = FastLand.getAirportsList();
 			Assert.Equal(airports == -1 ? MngMain.LoadAirports().Count : airports, list.Distinct().Count());
 			Assert.Equal(new[] { "LICJ", "TNCM", "LXGB", "EGBB" }, list.Take(4));
@@ -522,7 +532,7 @@ public class ChallengesTests
 		Assert.Equal((eGameState.GAMEOVER, "End", reason), (Master.GameState, MenuMaster.instance.ActiveMenuView.name, Level.ActiveLevel.EndMessage));
 		Assert.Equal(reason, ((MenuViewEnd)MenuMaster.instance.ActiveMenuView).debrifing.GetComponent<UILabel>().text);
 		Assert.Equal(1f, ch.targets.userRecord);
-		Assert.Equal(1f, PlayerPrefs.GetFloat("grp.extremelandings.challenge_" + ch.challengerID));
+		Assert.Equal(1f, PlayerPrefs.GetFloat(Sign(ch)));
 		Assert.Equal(("0", "-1.00000"), Stat(f => (f["success"], f["value"])));
 		if (reason == "challenge_failfor_time")
 			Assert.Equal(("00:00", Color.red), (Hud.timeLabel.text, Hud.timeLabel.color));

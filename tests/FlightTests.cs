@@ -349,7 +349,7 @@ public class FlightTests
 	{
 		Aircraft a = Flying(1500f, 120f, 0.6f, 10f);
 		Assert.Equal(10f, a.wind.magnitude, 1);
-		a.transform.Rotate(0f, 90f, 0f);	// across the runway's wind
+		a.transform.rotation = Quaternion.LookRotation(Vector3.Cross(a.wind, Vector3.up));	// across the wind, whatever its direction
 		a.Velocita = 120f;
 		LevelScene.Run(20f);
 		Vector3 nose = a.transform.forward;

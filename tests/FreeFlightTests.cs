@@ -274,6 +274,27 @@ public class FreeFlightTests
 	static Transform Ils { get { return UnityEngine.Object.FindObjectOfType<NavigationManager>().transform; } }
 	static NavigationManager.NavigationState Mission { get { return StateManager.ActiveStateManager.MissionNavigationState; } }
 
+	// failures come at random in flight at the chosen probability (0.01% a step per level), none at 0 or on the ground
+	[Fact]
+	public void RandomFailuresComeByTheChosenProbability()
+	{
+		Level l = StartFlight(FlightSimulator.FlightSimulatorType.Land);
+		int failures = 0;
+		Application.logMessageReceived += (text, stack, type) => { if (text.StartsWith("Damage:")) failures++; };
+		foreach (int probability in new[] { 0, 3 })
+		{
+			Master.FlightSimulatorFailureProbability = probability;
+			for (int i = 0; i < 50000; i++)
+				l.ActiveAircraft.damageManager.DamagePool();
+			Assert.True(probability == 0 ? failures == 0 : failures > 0);
+		}
+		l.ActiveAircraft.Stato = eAereoState.ATERRA;
+		failures = 0;
+		for (int i = 0; i < 50000; i++)
+			l.ActiveAircraft.damageManager.DamagePool();
+		Assert.Equal(0, failures);
+	}
+
 	[Theory]
 	[InlineData(FlightSimulator.FlightSimulatorType.TakeOff, "LICJ", 0f, 15f)]
 	[InlineData(FlightSimulator.FlightSimulatorType.Land, "LFMN", 9000f, 13200f)]
@@ -534,7 +555,7 @@ public class FreeFlightTests
 
 		try
 		{
-			owned.SetValue(null, new List<string> { "it.cyvavan.extremelandings.scenario5" });
+			owned.SetValue(null, new List<string> { StoreManager.StoreIdPrefix + "scenario5" });
 			Master.Load();
 			sm.gameObject.SetActive(false);
 			sm.gameObject.SetActive(true);

@@ -401,7 +401,12 @@ public class MissionsTests
 		Assert.False(l.ControlPanels[0].transform.GetChild(0).gameObject.activeSelf);
 		To("msg_mss_00_pitch");
 		Assert.False(a.ControlsDisabled);
-		Assert.True(Manager.instance.AirplaneControls.transform.Find("Tutorial_Direction").gameObject.activeSelf);
+		Transform arrows = Manager.instance.AirplaneControls.transform.Find("Tutorial_Direction");
+		Assert.True(arrows.gameObject.activeSelf);
+		// in flight the arrow of the side to turn to lights up
+		a.transform.Rotate(0f, 90f, 0f);
+		LevelScene.Run(1f);
+		Assert.Contains(arrows.GetComponentsInChildren<GUI_TutorialDirection>(), d => d.GetComponent<UISprite>().color.a > 0.5f);
 		// already near the airport the approach step passes at once; flown away again, the approach starts over
 		To(typeof(LevelStep_ELAlignForLanding));
 		MngAirport licj = MngMain.getAirport("LICJ");
