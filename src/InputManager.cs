@@ -353,8 +353,9 @@ public class InputManager : MonoBehaviour
 			if (smooth != null)
 				smooth.Reset();
 		}
-		if (l.InnerCockpitCamera != null && l.InnerCockpitCamera.GetComponent<CameraCockpitTouch>() != null)
-			l.InnerCockpitCamera.GetComponent<CameraCockpitTouch>().Reset();
+		CameraCockpitTouch abitacolo = l.InnerCockpitCamera != null ? l.InnerCockpitCamera.GetComponent<CameraCockpitTouch>() : null;
+		if (abitacolo != null)
+			abitacolo.Reset();
 	}
 
 	public void ScreenSleepNever()
@@ -443,11 +444,16 @@ public class InputManager : MonoBehaviour
 		}
 		else if (l.CameraView == 1)
 		{
-			if (l.InnerCockpitCamera != null && l.InnerCockpitCamera.GetComponent<CameraCockpitTouch>() != null)
-				l.InnerCockpitCamera.GetComponent<CameraCockpitTouch>().SetPanAngle(PanAngle);
+			CameraCockpitTouch abitacolo = l.InnerCockpitCamera != null ? l.InnerCockpitCamera.GetComponent<CameraCockpitTouch>() : null;
+			if (abitacolo != null)
+				abitacolo.SetPanAngle(PanAngle);
 		}
-		else if (l.CameraGroup.GetComponent<CameraSmooth>() != null)
-			l.CameraGroup.GetComponent<CameraSmooth>().SetPanAngle(PanAngle);
+		else
+		{
+			CameraSmooth esterna = l.CameraGroup.GetComponent<CameraSmooth>();
+			if (esterna != null)
+				esterna.SetPanAngle(PanAngle);
+		}
 	}
 
 	#region Controlli dei pannelli

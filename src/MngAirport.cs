@@ -15,10 +15,6 @@ public class MngAirport
     public string Continent;
     public float Orientation;
 
-    public override string ToString() {
-        return string.Format(Master.SysCulture, "{0};{1};{2};{3};{4};{5};{6};{7}", Ident, Name, City, Country, Continent, Latitude, Longitude, Orientation);
-    }
-
     public static MngAirport Parse(string Value) {
         MngAirport ap = new MngAirport();
         string[] avalues = Value.TrimEnd('\r').Split(';');

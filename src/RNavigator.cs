@@ -940,7 +940,7 @@ public class RNavigator : ReplayObject
 			
 			// The Offset string "x;z" becomes (x, 0, z). Runways use -4.8 as the height instead,
 			// and buildings use 0.1.
-			ap.Offset = new Vector3(float.Parse(offset.Split(';')[0], System.Globalization.CultureInfo.InvariantCulture), 0, float.Parse(offset.Split(';')[1], System.Globalization.CultureInfo.InvariantCulture));
+			ap.Offset = new Vector3(float.Parse(offset.Split(';')[0], Master.SysCulture), 0, float.Parse(offset.Split(';')[1], Master.SysCulture));
 			
 			airports.Add(ap);		
 			
@@ -983,7 +983,7 @@ public class RNavigator : ReplayObject
 				
 				float height = -4.8f;
 				
-				rw.Offset = new Vector3(float.Parse(offset.Split(';')[0], System.Globalization.CultureInfo.InvariantCulture), height, float.Parse(offset.Split(';')[1], System.Globalization.CultureInfo.InvariantCulture));
+				rw.Offset = new Vector3(float.Parse(offset.Split(';')[0], Master.SysCulture), height, float.Parse(offset.Split(';')[1], Master.SysCulture));
 				
 				// Lenght times 0.305 selects the model in bands 500 wide around each multiple of
 				// 1000: Lenght 3000 gives 915 and "runway1", 10000 gives 3050 and "runway5", and
@@ -1058,7 +1058,7 @@ public class RNavigator : ReplayObject
 				offset  = (string)building["Offset"];
 				
 				
-				bu.Offset = new Vector3(float.Parse(offset.Split(';')[0], System.Globalization.CultureInfo.InvariantCulture), 0.1f, float.Parse(offset.Split(';')[1], System.Globalization.CultureInfo.InvariantCulture));
+				bu.Offset = new Vector3(float.Parse(offset.Split(';')[0], Master.SysCulture), 0.1f, float.Parse(offset.Split(';')[1], Master.SysCulture));
 				
 				bu.Heading = (float)building["Heading"];
 				
@@ -1173,7 +1173,7 @@ public class RNavigator : ReplayObject
 			ap.BaseType = (string)airport["BaseType"];
 			offset  = (string)airport["Offset"];
 			
-			ap.Offset = new Vector3(float.Parse(offset.Split(';')[0], System.Globalization.CultureInfo.InvariantCulture), 0, float.Parse(offset.Split(';')[1], System.Globalization.CultureInfo.InvariantCulture));
+			ap.Offset = new Vector3(float.Parse(offset.Split(';')[0], Master.SysCulture), 0, float.Parse(offset.Split(';')[1], Master.SysCulture));
 			
 			Airports.Add(ap);		
 			
@@ -1211,7 +1211,7 @@ public class RNavigator : ReplayObject
 				
 				float height = -4.8f;
 				
-				rw.Offset = new Vector3(float.Parse(offset.Split(';')[0], System.Globalization.CultureInfo.InvariantCulture), height, float.Parse(offset.Split(';')[1], System.Globalization.CultureInfo.InvariantCulture));
+				rw.Offset = new Vector3(float.Parse(offset.Split(';')[0], Master.SysCulture), height, float.Parse(offset.Split(';')[1], Master.SysCulture));
 				
 				width = rw.Lenght * 0.305f;
 				
@@ -1280,7 +1280,7 @@ public class RNavigator : ReplayObject
 				offset  = (string)building["Offset"];
 				
 				
-				bu.Offset = new Vector3(float.Parse(offset.Split(';')[0], System.Globalization.CultureInfo.InvariantCulture), 0.1f, float.Parse(offset.Split(';')[1], System.Globalization.CultureInfo.InvariantCulture));
+				bu.Offset = new Vector3(float.Parse(offset.Split(';')[0], Master.SysCulture), 0.1f, float.Parse(offset.Split(';')[1], Master.SysCulture));
 				
 				bu.Heading = (float)building["Heading"];
 				
