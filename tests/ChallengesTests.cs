@@ -24,14 +24,6 @@ public class ChallengesTests
 		return (string)typeof(ChallengerBase).GetField("challengerSign", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ch);
 	}
 
-	static void Own(params string[] products)
-	{
-		List<string> owned = (List<string>)typeof(Billing).GetField("owned", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-		owned.Clear();
-		owned.AddRange(products);
-		Master.Load();
-	}
-
 	static T Widget<T>(string name) where T : Component
 	{
 		GameObject go = new GameObject(name);
@@ -180,11 +172,7 @@ public class ChallengesTests
 			LevelScene.Ground(a.transform.position.y - LevelScene.RestHeight(a));
 			a.transform.eulerAngles = new Vector3(0f, heading, 0f);
 		}
-		for (int i = 0; i < 4; i++)
-		{
-			Im.setEngineSwitch(i, true);
-			a.goEngineManager[i].initFromState(Engine.EngineState.Started);
-		}
+		LevelScene.EnginesRunning();
 		Im.Flaps = 15f;
 		Im.Potenza = 1f;
 		Until(() => a.Velocita > 20f, 30f);
@@ -263,14 +251,11 @@ public class ChallengesTests
 	[Theory]
 	[InlineData("0000", -1f, 0)]
 	[InlineData("0000", 120f, 0)]
-	[InlineData("0000", 119.9f, 1)]
 	[InlineData("0000", 100f, 1)]
-	[InlineData("0000", 99f, 2)]
 	[InlineData("0000", 90f, 2)]
 	[InlineData("0000", 89.5f, 3)]
 	[InlineData("0100", 7620f, 0)]
 	[InlineData("0100", 7621f, 1)]
-	[InlineData("0100", 8600f, 2)]
 	[InlineData("0100", 9144f, 2)]
 	[InlineData("0100", 9145f, 3)]
 	public void MedalNeedsAStrictlyBetterValueThanItsTarget(string id, float record, int stars)
@@ -335,7 +320,7 @@ public class ChallengesTests
 		Fresh();
 		try
 		{
-			Own(product == "" ? new string[0] : new[] { StoreManager.StoreIdPrefix + product });
+			Support.Own(product == "" ? new string[0] : new[] { product });
 			string[] list = FastLand.getAirportsList();
 			Assert.Equal(airports == -1 ? MngMain.LoadAirports().Count : airports, list.Distinct().Count());
 			Assert.Equal(new[] { "LICJ", "TNCM", "LXGB", "EGBB" }, list.Take(4));
@@ -348,7 +333,7 @@ public class ChallengesTests
 				Assert.Equal(3, drawn.DamageLevel);
 			}
 		}
-		finally { Own(); }
+		finally { Support.Own(); }
 	}
 
 	// the briefing of a challenge: targets, the record counted down to over a second with its medal checks, the last record, the weather

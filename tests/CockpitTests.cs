@@ -287,6 +287,7 @@ public class CockpitTests : IDisposable
 			LevelScene.Run(0.5f);
 			Assert.Equal(new[] { false, false, true }, new[] { name == "4_Nose" ? l.ActiveAircraft.OptionA : l.ActiveAircraft.OptionB, c.Checked, c.transform.Find("label").audio.isPlaying });
 		}
+		Assert.False(((Aircraft_RN123)l.ActiveAircraft).NoseIsOpened());
 	}
 
 	[Fact]
@@ -424,7 +425,7 @@ public class CockpitTests : IDisposable
 		Level l = Fly();
 		UnityEngine.Object.FindObjectOfType<NavigationManager>().enabled = false;
 		StateManager.ActiveStateManager.CurrentNavigationState = default(NavigationManager.NavigationState);
-		Aircraft a = Steady(new Vector3(0f, 0f, 80f), 500f);
+		Steady(new Vector3(0f, 0f, 80f), 500f);
 		l.CurrentPanelIndex = 5;
 		LevelScene.Run(0.3f);
 		GUI_PFD_ILS ils = C<GUI_PFD_ILS>("5_00_PFD_LCD_Panel");

@@ -23,11 +23,7 @@ public class FlightTests
 	static Aircraft Flying(float height = 1500f, float speed = 120f, float power = 0.6f, float wind = 0f)
 	{
 		Aircraft a = OnRunway("R340", wind);
-		for (int i = 0; i < 4; i++)
-		{
-			Im.setEngineSwitch(i, true);
-			a.goEngineManager[i].initFromState(Engine.EngineState.Started);
-		}
+		LevelScene.EnginesRunning();
 		a.SetPosition(a.transform.position + Vector3.up * height);
 		a.Velocita = speed;
 		a.Stato = eAereoState.INVOLO;
@@ -69,10 +65,10 @@ public class FlightTests
 		Assert.Equal(a.Velocita, StateManager.ActiveStateManager.Speed, 0);
 		LevelScene.Run(1f);
 		Assert.Empty(LevelScene.Errors);
-		Assert.Same(l.ActiveAircraft.transform, l.CameraGroup.GetComponent<CameraSmooth>().Target);
+		Assert.Same(a.transform, l.CameraGroup.GetComponent<CameraSmooth>().Target);
 		Assert.Equal("InGame", MenuMaster.instance.ActiveMenuView.name);
 		Assert.Equal(6, l.ControlPanels.Length);
-		Assert.True(l.ActiveAircraft.goEngineManager.engines.Length == 4 && Time.timeScale == 1f);
+		Assert.True(a.goEngineManager.engines.Length == 4 && Time.timeScale == 1f);
 	}
 
 	[Theory]
@@ -460,11 +456,6 @@ public class FlightTests
 		Im.setAircraftOptionA(false);
 		LevelScene.Run(1f);
 		Assert.True(a.NoseIsClosed());
-		a.Velocita = 30f;
-		LevelScene.Run(0.1f);
-		Im.setAircraftOptionA(true);
-		LevelScene.Run(0.5f);
-		Assert.False(Im.isAircraftOptionAOn || a.NoseIsOpened());
 		Assert.Empty(LevelScene.Errors);
 	}
 

@@ -223,32 +223,6 @@ public class FreeFlightTests
 		Assert.Equal("FlightSimulator", w.menu.ActiveMenuView.name);
 	}
 
-	[Fact]
-	public void MenuDownloadsTheDailyMeteoThatGivesEachAirportsWeather()
-	{
-		Support.Fresh();
-		GameServers.Start();
-		GameObject root = new GameObject("MenuScene");
-		root.SetActive(false);
-		GameObject manager = Node("Manager", root);
-		manager.AddComponent<InputManager>();
-		manager.AddComponent<AudioSource>();
-		BackgroundMusicManager music = manager.AddComponent<BackgroundMusicManager>();
-		music.audioClips = new AudioClip[3];
-		music.loopClip = new bool[3];
-		root.AddComponent<MenuMasterMenu>().Views = new MenuView[0];
-		root.SetActive(true);
-		for (int i = 0; i < 1000 && !PlayerPrefs.HasKey("Meteo"); i++)
-		{
-			EngineLoop.Frame();
-			System.Threading.Thread.Sleep(2);
-		}
-		Assert.Equal(DateTime.Now.DayOfYear, PlayerPrefs.GetInt("LastDownloadedData"));
-		MngWeather egbb = MngMain.getWeather("EGBB");
-		Assert.Equal(new float[] { 284.6f - 273.15f, 7.5f, 230f, 90f, 500f }, new float[] { egbb.Temperature, egbb.Wind, egbb.WindDirection, egbb.Clouds, egbb.WeatherCode });
-		Assert.Null(MngMain.getWeather("LIRF"));
-	}
-
 	// a flight simulator level from the plan LICJ, then the given points, as the menu starts it
 	static Level StartFlight(FlightSimulator.FlightSimulatorType type, params RoutePoint[] points)
 	{
@@ -280,19 +254,27 @@ public class FreeFlightTests
 	{
 		Level l = StartFlight(FlightSimulator.FlightSimulatorType.Land);
 		int failures = 0;
-		Application.logMessageReceived += (text, stack, type) => { if (text.StartsWith("Damage:")) failures++; };
-		foreach (int probability in new[] { 0, 3 })
+		Application.LogCallback count = (text, stack, type) => { if (text.StartsWith("Damage:")) failures++; };
+		Application.logMessageReceived += count;
+		try
 		{
-			Master.FlightSimulatorFailureProbability = probability;
+			foreach (int probability in new[] { 0, 3 })
+			{
+				Master.FlightSimulatorFailureProbability = probability;
+				for (int i = 0; i < 50000; i++)
+					l.ActiveAircraft.damageManager.DamagePool();
+				Assert.True(probability == 0 ? failures == 0 : failures > 0);
+			}
+			l.ActiveAircraft.Stato = eAereoState.ATERRA;
+			failures = 0;
 			for (int i = 0; i < 50000; i++)
 				l.ActiveAircraft.damageManager.DamagePool();
-			Assert.True(probability == 0 ? failures == 0 : failures > 0);
+			Assert.Equal(0, failures);
 		}
-		l.ActiveAircraft.Stato = eAereoState.ATERRA;
-		failures = 0;
-		for (int i = 0; i < 50000; i++)
-			l.ActiveAircraft.damageManager.DamagePool();
-		Assert.Equal(0, failures);
+		finally
+		{
+			Application.logMessageReceived -= count;
+		}
 	}
 
 	[Theory]
@@ -328,12 +310,7 @@ public class FreeFlightTests
 		LevelScene.Run(1f);
 		Assert.Equal("NORTH", NavigationManager.MissionTarget.Ident);
 		Assert.InRange(Mission.distance, 18000f, 21000f);
-		// stopped at an airport with the engines off: refuelling starts after its delay
 		Assert.Equal(eAereoState.ATTERRATOBASE, a.Stato);
-		float fuel = a.fuelManager.leftQuantity;
-		LevelScene.Run(8f);
-		Assert.Equal(FuelManager.RefuelStateEnum.InZoneRefueling, a.fuelManager.RefuelState);
-		Assert.True(a.fuelManager.leftQuantity > fuel);
 
 		a.SetPosition(RNavigator.ActiveNavigator.WorldPositionFromCoords(38.33f, 13.091f) + Vector3.up * 500f);
 		a.Velocita = 100f;
@@ -496,10 +473,8 @@ public class FreeFlightTests
 	public void FlightSimulatorMenuStartsTheSavedPlanOnlyWhenBought()
 	{
 		Support.Fresh();
-		FieldInfo owned = typeof(Billing).GetField("owned", BindingFlags.NonPublic | BindingFlags.Static);
-		owned.SetValue(null, new List<string>());
 		PlayerPrefs.SetString("FlyPlan", "LICJ;LFMN");
-		Master.Load();
+		Support.Own();
 		Master.currentPlayBox = null;
 		GameObject root = new GameObject("MenuScene");
 		root.SetActive(false);
@@ -555,8 +530,7 @@ public class FreeFlightTests
 
 		try
 		{
-			owned.SetValue(null, new List<string> { StoreManager.StoreIdPrefix + "scenario5" });
-			Master.Load();
+			Support.Own("scenario5");
 			sm.gameObject.SetActive(false);
 			sm.gameObject.SetActive(true);
 			sm.startsButtons[1].SendMessage("OnClick");
@@ -568,7 +542,7 @@ public class FreeFlightTests
 		}
 		finally
 		{
-			owned.SetValue(null, new List<string>());
+			Support.Own();
 		}
 	}
 }

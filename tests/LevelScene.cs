@@ -79,6 +79,17 @@ public static class LevelScene
 		EngineLoop.Step(seconds);
 	}
 
+	// every engine of the active aircraft switched on and running
+	public static void EnginesRunning()
+	{
+		Aircraft a = Level.ActiveLevel.ActiveAircraft;
+		for (int i = 0; i < a.goEngineManager.engines.Length; i++)
+		{
+			InputManager.ActiveInputManager.setEngineSwitch(i, true);
+			a.goEngineManager[i].initFromState(Engine.EngineState.Started);
+		}
+	}
+
 	// a flat ground (collider named "runway", or e.g. "terrain") whose top is at height y
 	public static BoxCollider Ground(float y, string name = "runway")
 	{

@@ -210,6 +210,10 @@ public class MenusTests : IDisposable
 		Assert.StartsWith("ident;", PlayerPrefs.GetString("Meteo"));
 		Assert.Equal("1", PlayerPrefs.GetString("CyvavanAdsId"));
 		Assert.Equal(DateTime.Now.DayOfYear, PlayerPrefs.GetInt("LastDownloadedData"));
+		// the daily meteo gives each airport in it its weather
+		MngWeather egbb = MngMain.getWeather("EGBB");
+		Assert.Equal(new float[] { 284.6f - 273.15f, 7.5f, 230f, 90f, 500f }, new float[] { egbb.Temperature, egbb.Wind, egbb.WindDirection, egbb.Clouds, egbb.WeatherCode });
+		Assert.Null(MngMain.getWeather("LIRF"));
 
 		// back to the menu level: what lasts across levels is not made twice
 		Application.LoadLevel(Master.MainMenuLevelName);
@@ -269,13 +273,6 @@ public class MenusTests : IDisposable
 		Assert.True(menu.Loading.activeSelf);
 		menu.Loading.SetActive(false);
 		menu.LoadViewImmediate("Home");
-		for (int i = 0; i < 3; i++)
-			MissionSummary.getMission(0, i).SaveSuccess();
-		Master.currentPlayBox = null;
-		home.FastLand();
-		Assert.True(Master.currentPlayBox.isFastLand);
-		Assert.True(menu.Loading.activeSelf);
-		Assert.Same(home, menu.ActiveMenuView);
 
 		// a level goes back to the menu it was started from
 		Master.ActiveMenu = "Settings";
@@ -401,10 +398,9 @@ public class MenusTests : IDisposable
 	public void BoughtScenarioOpensItsFirstMission()
 	{
 		MenuScene.Fresh();
-		typeof(Billing).GetField("owned", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new List<string> { StoreManager.StoreIdPrefix + "scenario1_2" });
+		Support.Own("scenario1_2");
 		try
 		{
-			Master.Load();
 			MenuViewCampaign view = Campaign(1, 3);
 			MenuScene.Open("Campaign", view);
 			Assert.Equal(new[] { false, true, true, true, true, true }, Locks(view.scenariosMenus[0]));
@@ -413,8 +409,7 @@ public class MenusTests : IDisposable
 		}
 		finally
 		{
-			typeof(Billing).GetField("owned", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new List<string>());
-			Master.Load();
+			Support.Own();
 		}
 	}
 
@@ -693,7 +688,6 @@ public class MenusTests : IDisposable
 		Master.RemoteControlled = true;	// LevelScene.Start clears it
 		LevelScene.Run(3f);
 		menu = MenuMaster.instance;
-		MenuScene.Fill(menu.GetView("Replay"));
 		new GameObject("EndRemote").AddComponent<MenuViewEndRemote>().Replay();
 		EngineLoop.Step(1f);
 		Assert.Equal("Replay", menu.ActiveMenuView.name);
@@ -814,7 +808,11 @@ public class MenusTests : IDisposable
 		campaign.Home();
 		EngineLoop.Step(1f);
 		loading = menu.Loading.GetComponent<Loading>();
+		Master.currentPlayBox = null;
 		home.FastLand();
+		Assert.True(Master.currentPlayBox.isFastLand);
+		Assert.True(menu.Loading.activeSelf);
+		Assert.Same(home, menu.ActiveMenuView);
 		loading.SendMessage("StartLoading");
 		EngineLoop.Step(1f);
 		Assert.True(loading.startPanelManager.fastLandSettingBox.activeSelf);

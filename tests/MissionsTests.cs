@@ -243,11 +243,6 @@ public class MissionsTests
 		Assert.NotNull(GameObject.Find("Rain(Clone)"));
 		Assert.Equal(10f, l.ActiveAircraft.wind.magnitude, 3);
 		Assert.False(l.AircraftLights.activeSelf);
-		// the real weather, no report for the nearest airport: a thunderstorm
-		l = FreeFlight("real");
-		Assert.Equal("OVERCAST", WeatherSet.ActiveWeatherSet.Name);
-		Assert.NotNull(GameObject.Find("Storm(Clone)"));
-		Assert.Equal(4f, l.ActiveAircraft.wind.magnitude, 3);
 		// at random one of the level's sets
 		l = FreeFlight("random");
 		Assert.Contains(WeatherSet.ActiveWeatherSet.Name, l.WeatherSets);

@@ -2,6 +2,8 @@
 // and a PlayerPrefs folder of this run.
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -23,6 +25,13 @@ public static class Support
 		EngineLoop.Reset();
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.Save();
+		Master.Load();
+	}
+
+	// what the billing stand-in has sold, set by the tests alone (nothing in the game can buy); none: unpaid again
+	public static void Own(params string[] products)
+	{
+		typeof(Billing).GetField("owned", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, products.Select(p => StoreManager.StoreIdPrefix + p).ToList());
 		Master.Load();
 	}
 }

@@ -35,8 +35,6 @@ public class WorldTests
 	static MenuViewReplay Replay(Level l)
 	{
 		MenuViewReplay view = (MenuViewReplay)MenuMaster.instance.GetView("Replay");
-		LevelScene.Fill(view, "CameraTitle", "ThumbReplay", "BtnRecStart", "BtnRecStop");
-		MenuMaster.instance.gameObject.AddComponent<UIRoot>();
 		LevelScene.Go("Bar", view.transform, typeof(ReplayBar));
 		LevelScene.Run(4f);
 		l.GameOver("");
