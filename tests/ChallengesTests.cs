@@ -24,14 +24,6 @@ public class ChallengesTests
 		return (string)typeof(ChallengerBase).GetField("challengerSign", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ch);
 	}
 
-	static T Widget<T>(string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		if (typeof(T) == typeof(UILabelWriter))
-			go.AddComponent<UILabel>();
-		return go.AddComponent<T>();
-	}
-
 	static string Text(UILabelWriter writer) { return writer.GetComponent<UILabel>().text; }
 
 	static InputManager Im { get { return InputManager.ActiveInputManager; } }
@@ -94,14 +86,6 @@ public class ChallengesTests
 		return ch;
 	}
 
-	static void Until(System.Func<bool> done, float seconds)
-	{
-		for (float t = 0; t < seconds && !done(); t += EngineLoop.FrameTime)
-			EngineLoop.Frame();
-	}
-
-	static float nearest;	// the nearest the aircraft came to the challenge's target in the last landing
-
 	// power and airbrake, through the levers of panel 0 when the level has its control panels (throttle: 0.2 = idle
 	// detent; the airbrake lever held away from its rest at 1)
 	static void Levers(float power, float airbrake)
@@ -119,13 +103,14 @@ public class ChallengesTests
 	}
 
 	// the runway of that airport nearest the ILS: the aircraft, gear down, 15 m over it 100 m past the threshold at 75 m/s;
-	// run to the touchdown (the aircraft's position and sink rate then given back), then airbrake to a stop
-	static (Vector3 at, float sink) Land(string ident)
+	// run to the touchdown (the aircraft's position and sink rate then given back, with the nearest it came to the
+	// challenge's target), then airbrake to a stop
+	static (Vector3 at, float sink, float nearest) Land(string ident)
 	{
 		Aircraft a = Plane;
 		a.wind = Vector3.zero;	// calm air: the test flies no correction
 		a.rafficaStrength = 0f;
-		nearest = 500f;
+		float nearest = 500f;
 		System.Func<bool> track = () =>
 		{
 			if (ChallengerObjectTarget.instance != null)
@@ -150,12 +135,12 @@ public class ChallengesTests
 			a.transform.eulerAngles = new Vector3(2f, Mathf.Atan2(along.x, along.z) * Mathf.Rad2Deg, 0f);
 			a.Velocita = 75f;
 			if (i == 0)
-				Until(() => { track(); return false; }, a.TempoCarrello + 0.5f);
+				LevelScene.Until(() => { track(); return false; }, a.TempoCarrello + 0.5f);
 		}
-		Until(track, 30f);
-		var touchdown = (a.transform.position, -StateManager.ActiveStateManager.VerticalSpeed);
+		LevelScene.Until(track, 30f);
+		var touchdown = (a.transform.position, -StateManager.ActiveStateManager.VerticalSpeed, nearest);
 		Levers(0f, 1f);
-		Until(() => a.Stato == eAereoState.ATTERRATOBASE, 60f);
+		LevelScene.Until(() => a.Stato == eAereoState.ATTERRATOBASE, 60f);
 		return touchdown;
 	}
 
@@ -175,9 +160,9 @@ public class ChallengesTests
 		LevelScene.EnginesRunning();
 		Im.Flaps = 15f;
 		Im.Potenza = 1f;
-		Until(() => a.Velocita > 20f, 30f);
+		LevelScene.Until(() => a.Velocita > 20f, 30f);
 		a.transform.Rotate(0f, turn, 0f);
-		Until(() => a.Stato == eAereoState.INVOLO || Master.GameState != eGameState.PLAYING, 60f);
+		LevelScene.Until(() => a.Stato == eAereoState.INVOLO || Master.GameState != eGameState.PLAYING, 60f);
 		return ground;
 	}
 
@@ -199,7 +184,7 @@ public class ChallengesTests
 	// the level won, the record saved as the last play (or kept, when the play was worse) and shown on the HUD
 	static void AssertWon(ChallengerBase ch, float expected, float tolerance, bool saved = true)
 	{
-		Until(() => Master.GameState != eGameState.PLAYING, 10f);
+		LevelScene.Until(() => Master.GameState != eGameState.PLAYING, 10f);
 		LevelScene.Run(3f);
 		Assert.True(LevelScene.Errors.Count == 0, string.Join("|", LevelScene.Errors) + Level.ActiveLevel.EndMessage);
 		Assert.Equal((eGameState.WIN, "Win"), (Master.GameState, MenuMaster.instance.ActiveMenuView.name));
@@ -344,30 +329,10 @@ public class ChallengesTests
 		ChallengerBase soft = ChallengerBase.getChallenger(0, 3);
 		soft.targets.userRecord = 4f;
 		soft.targets.lastRecord = 5f;
-		StartPanelManager panel = Widget<StartPanelManager>("StartPanel");
-		panel.buttons = Widget<UIWidget>("Buttons");
-		panel.menuMapManager = Widget<MenuMapManager>("Map");
-		panel.menuMapManager.pin = Widget<UIWidget>("Pin");
-		panel.menuMapManager.texture = Widget<UIWidget>("Texture");
-		panel.menuMapManager.airportTitle = Widget<UILabelWriter>("Airport");
-		panel.challengerInfoBox = new GameObject("Info");
-		panel.suggerimentoInfoBox = new GameObject("Hint");
-		panel.fastLandSettingBox = new GameObject("FastLandSetting");
-		panel.challengerTitle = Widget<UILabelWriter>("Title");
-		panel.challengerText = Widget<UILabelWriter>("Text");
-		ChallengerResultManager result = panel.challengerResultManager = Widget<ChallengerResultManager>("Result");
-		result.goldLabel = Widget<UILabelWriter>("Gold");
-		result.silverLabel = Widget<UILabelWriter>("Silver");
-		result.bronzeLabel = Widget<UILabelWriter>("Bronze");
-		result.currentRecordLabel = Widget<UILabelWriter>("Record");
-		result.lastRecordLabel = Widget<UILabelWriter>("LastRecord");
-		result.message = Widget<UILabelWriter>("Message");
-		result.goldCheck = Widget<UIWidget>("GoldCheck");
-		result.silverCheck = Widget<UIWidget>("SilverCheck");
-		result.BronzeCheck = Widget<UIWidget>("BronzeCheck");
-		panel.menuWeatherManager = Widget<MenuWeatherManager>("Weather");
-		panel.menuWeatherManager.SprMeteo = Widget<UISprite>("Meteo");
-		panel.menuWeatherManager.LblMeteo = Widget<UILabelWriter>("MeteoText");
+		StartPanelManager panel = MenuScene.Fill(new GameObject("StartPanel").AddComponent<StartPanelManager>());
+		foreach (Component c in new Component[] { panel.menuMapManager, panel.menuSuggerimentoManager, panel.menuWeatherManager, panel.challengerResultManager })
+			MenuScene.Fill(c);
+		ChallengerResultManager result = panel.challengerResultManager;
 
 		panel.initFromChallenger("Scenario", soft, true);
 		EngineLoop.Step(0.5f);
@@ -418,7 +383,7 @@ public class ChallengesTests
 				AssertWon(ch, Vector3.Distance(touchdown.at, Plane.transform.position), 5f);
 				break;
 			case ChallengerBase.ChallengerType.HedgeHopping:
-				AssertWon(ch, nearest, 3f);
+				AssertWon(ch, touchdown.nearest, 3f);
 				break;
 			default:
 				AssertWon(ch, stop - start + 2f, 0.2f);
@@ -445,7 +410,7 @@ public class ChallengesTests
 		switch (ch.challengerType)
 		{
 			case ChallengerBase.ChallengerType.FastTakeOff:
-				Until(() => StateManager.ActiveStateManager.Altitude - ground >= 914.4f, 150f);
+				LevelScene.Until(() => StateManager.ActiveStateManager.Altitude - ground >= 914.4f, 150f);
 				expected = StateManager.ActiveStateManager.distanceFlied;
 				tolerance = 50f;
 				break;
@@ -479,7 +444,7 @@ public class ChallengesTests
 		StateManager state = StateManager.ActiveStateManager;
 		float value = 0f;
 		Im.Potenza = 1f;
-		Until(() =>
+		LevelScene.Until(() =>
 		{
 			if (ch.challengerType == ChallengerBase.ChallengerType.Planing)
 				value = state.distanceFlied;
@@ -511,7 +476,7 @@ public class ChallengesTests
 			TakeOff(ch.airport.Ident, -1f, 100f);
 		else if (reason == "challenge_failfor_oversea")
 			a.SetPosition(new Vector3(a.transform.position.x, 60f, a.transform.position.z));
-		Until(() => Master.GameState != eGameState.PLAYING, 20f);
+		LevelScene.Until(() => Master.GameState != eGameState.PLAYING, 20f);
 		LevelScene.Run(3f);
 		Assert.Empty(LevelScene.Errors);
 		Assert.Equal((eGameState.GAMEOVER, "End", reason), (Master.GameState, MenuMaster.instance.ActiveMenuView.name, Level.ActiveLevel.EndMessage));
@@ -578,7 +543,7 @@ public class ChallengesTests
 		if (landed)
 		{
 			Land(fastLand.airport.Ident);
-			Until(() => Master.GameState != eGameState.PLAYING, 10f);
+			LevelScene.Until(() => Master.GameState != eGameState.PLAYING, 10f);
 			LevelScene.Run(3f);
 			Assert.Equal((eGameState.WIN, "Win"), (Master.GameState, MenuMaster.instance.ActiveMenuView.name));
 			Assert.Equal((10, (int)((300f - level.LevelTime) / 60f * 10f)), (fastLand.levelPoint, fastLand.timeBonus));
@@ -589,7 +554,7 @@ public class ChallengesTests
 		else
 		{
 			level.missionTimer.missionTime = 1f;
-			Until(() => Master.GameState != eGameState.PLAYING, 10f);
+			LevelScene.Until(() => Master.GameState != eGameState.PLAYING, 10f);
 			LevelScene.Run(3f);
 			Assert.Equal((eGameState.GAMEOVER, "End", "fastland_result_timeout"), (Master.GameState, MenuMaster.instance.ActiveMenuView.name, level.EndMessage));
 			result = ((MenuViewEnd)MenuMaster.instance.ActiveMenuView).fastLandResultManager;

@@ -161,15 +161,13 @@ public class FlightTests
 		Im.Flaps = 40f;
 		a.transform.eulerAngles = new Vector3(2f, a.transform.eulerAngles.y, 0f);
 		LevelStep_ELLandingStopTutorial stop = new LevelStep_ELLandingStopTutorial(null, "LICJ", null, null, null);
-		for (int i = 0; i < 30 && a.Stato == eAereoState.INVOLO; i++)
-			LevelScene.Run(1f);
+		LevelScene.Until(() => a.Stato != eAereoState.INVOLO, 30f);
 		Assert.Equal(eAereoState.ATERRA, a.Stato);
 		Im.Potenza = 0f;
 		LevelScene.Run(2f);
 		Assert.True(a.wheelLeft.touchCount > 0 && a.wheelRight.touchCount > 0);
 		Im.Airbrake = 1f;
-		for (int i = 0; i < 60 && a.Stato == eAereoState.ATERRA; i++)
-			LevelScene.Run(1f);
+		LevelScene.Until(() => a.Stato != eAereoState.ATERRA, 60f);
 		Assert.Equal((eAereoState.ATTERRATOBASE, "LICJ"), (a.Stato, a.AtterratoIn));
 		Assert.True(a.Velocita < 0.5f && a.GearBrake > 0f);
 		Assert.True(stop.isAccomplished());
@@ -200,8 +198,7 @@ public class FlightTests
 			LevelScene.Run(a.TempoCarrello + 1f);
 			Im.Potenza = 0f;
 			a.transform.eulerAngles = new Vector3(20f, a.transform.eulerAngles.y, 0f);
-			for (int i = 0; i < 30 && a.Stato != eAereoState.ESPLOSO; i++)
-				LevelScene.Run(1f);
+			LevelScene.Until(() => a.Stato == eAereoState.ESPLOSO, 30f);
 		}
 		Assert.Equal(eAereoState.ESPLOSO, a.Stato);
 		Assert.Equal(Localization.Get(with), a.CollisionDescription);
@@ -474,8 +471,7 @@ public class FlightTests
 		Assert.True(Master.Replay && a.rigidbody.isKinematic && MenuMaster.instance.ActiveMenuView.name == "Replay");
 		Assert.Equal(eAereoState.INVOLO, a.Stato);
 		Assert.True(a.goModel.activeSelf);
-		for (int i = 0; i < 400 && a.Stato != eAereoState.ESPLOSO; i++)
-			LevelScene.Run(0.05f);
+		LevelScene.Until(() => a.Stato == eAereoState.ESPLOSO, 20f);
 		Assert.True(Vector3.Distance(crash, a.transform.position) < 10f);
 		Assert.Equal((eGearState.UP, 15f, true), (a.LandingGearState, a.Flaps, a.goModelDestroyed.activeSelf));
 		Assert.Empty(LevelScene.Errors);

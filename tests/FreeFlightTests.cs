@@ -22,20 +22,16 @@ public class FreeFlightTests
 			Master.CurrentAirport = "LICJ";
 			GameObject root = new GameObject("MenuScene");
 			root.SetActive(false);
-			menu = Node("Menu", root).AddComponent<MenuMaster>();
-			GameObject fade = Node("CrossFade", menu.gameObject);
-			fade.AddComponent<UIPanel>();
-			menu.CrossFade = fade.AddComponent<MenuCrossFade>();
-			menu.CrossFade.Target = menu.gameObject;
-			fade.SetActive(false);
-			menu.NGUICamera = Node("NGUICamera", menu.gameObject).AddComponent<Camera>();
-			view = Node("World", root).AddComponent<MenuViewWorld>();
-			MenuView sim = Node("FlightSimulator", root).AddComponent<MenuView>();
+			menu = MenuScene.Child(root, "Menu").AddComponent<MenuMaster>();
+			menu.CrossFade = MenuScene.CrossFade(MenuScene.Child(menu.gameObject, "CrossFade"), menu.gameObject);
+			menu.NGUICamera = MenuScene.Child(menu.gameObject, "NGUICamera").AddComponent<Camera>();
+			view = MenuScene.Child(root, "World").AddComponent<MenuViewWorld>();
+			MenuView sim = MenuScene.Child(root, "FlightSimulator").AddComponent<MenuView>();
 			menu.Views = new MenuView[] { view, sim };
 			view.gameObject.SetActive(false);
 			sim.gameObject.SetActive(false);
 
-			GameObject cam = Node("MapCamera", view.gameObject);
+			GameObject cam = MenuScene.Child(view.gameObject, "MapCamera");
 			cam.transform.position = new Vector3(0f, 0f, -10f);
 			Camera camera = cam.AddComponent<Camera>();
 			camera.orthographic = true;
@@ -44,16 +40,16 @@ public class FreeFlightTests
 			MapMoveWorld move = cam.AddComponent<MapMoveWorld>();
 			cam.AddComponent<MapZoom>();
 			MapRoute route = cam.AddComponent<MapRoute>();
-			GameObject map1 = Node("Map1", view.gameObject), map2 = Node("Map2", view.gameObject);
+			GameObject map1 = MenuScene.Child(view.gameObject, "Map1"), map2 = MenuScene.Child(view.gameObject, "Map2");
 			map1.transform.localScale = map2.transform.localScale = new Vector3(4f, 2.625f, 1f);
-			map.PinsHolder = Node("PinsHolder", map1).transform;
+			map.PinsHolder = MenuScene.Child(map1, "PinsHolder").transform;
 			move.Map1 = map1;
 			move.Map2 = map2;
 			move.NGuiCamera = menu.NGUICamera;
 			move.Polar = false;
 			move.MapSizePixelsX = move.WorldWidthPixels;
 			move.MapSizePixelsY = move.WorldHeightPixels;
-			GameObject detail = Node("Detail", map1);
+			GameObject detail = MenuScene.Child(map1, "Detail");
 			detail.AddComponent<MeshRenderer>();
 			move.mapDetail = detail.AddComponent<MapDetail>();
 			move.mapDetail.cameraRef = camera;
@@ -65,28 +61,28 @@ public class FreeFlightTests
 			Resources.Register("Menu/mapline", line);
 			GameObject label = new GameObject("AirportLabel");
 			Resources.Register("Menu/AirportLabel", label);
-			label.AddComponent<PinBase>().Main = Node("Main", label);
-			MapLines lines = Node("Lines", map1).AddComponent<MapLines>();
+			label.AddComponent<PinBase>().Main = MenuScene.Child(label, "Main");
+			MapLines lines = MenuScene.Child(map1, "Lines").AddComponent<MapLines>();
 			lines.RefCamera = camera;
 			route.Map1 = view.Map1 = map1.transform;
 			route.mapManager = view.mapManager = map;
-			route.lineRendererMap1 = Node("Route", view.gameObject).AddComponent<RLineRender>();
+			route.lineRendererMap1 = MenuScene.Child(view.gameObject, "Route").AddComponent<RLineRender>();
 			route.lineRendererMap1.Normal = Vector3.back;
-			view.waypointMap = Node("Waypoints", view.gameObject).AddComponent<MngWaypointRender>();
-			view.confirmButton = Node("Confirm", view.gameObject);
+			view.waypointMap = MenuScene.Child(view.gameObject, "Waypoints").AddComponent<MngWaypointRender>();
+			view.confirmButton = MenuScene.Child(view.gameObject, "Confirm");
 
-			GameObject pop = Node("AirportPopUp", view.gameObject);
+			GameObject pop = MenuScene.Child(view.gameObject, "AirportPopUp");
 			SingleControlManager panel = pop.AddComponent<SingleControlManager>();
-			Node("Background", pop).AddComponent<UISprite>();
+			MenuScene.Child(pop, "Background").AddComponent<UISprite>();
 			pop.AddComponent<SingleControlManager_Hider>().target = panel;
 			view.airportPopup = popup = pop.AddComponent<AirportPopUp>();
 			popup.menuViewWorld = view;
-			popup.title = Node("Title", pop).AddComponent<UILabel>();
-			popup.description = Node("Description", pop).AddComponent<UILabel>();
-			popup.detail = Node("Detail", pop).AddComponent<UILabel>();
-			popup.pointType = Node("PointType", pop).AddComponent<UISprite>();
-			popup.ButtomAdd = Node("Add", pop);
-			popup.ButtomRemove = Node("Remove", pop);
+			popup.title = MenuScene.Child(pop, "Title").AddComponent<UILabel>();
+			popup.description = MenuScene.Child(pop, "Description").AddComponent<UILabel>();
+			popup.detail = MenuScene.Child(pop, "Detail").AddComponent<UILabel>();
+			popup.pointType = MenuScene.Child(pop, "PointType").AddComponent<UISprite>();
+			popup.ButtomAdd = MenuScene.Child(pop, "Add");
+			popup.ButtomRemove = MenuScene.Child(pop, "Remove");
 			root.SetActive(true);
 			EngineLoop.Frame();
 		}
@@ -113,13 +109,6 @@ public class FreeFlightTests
 		public MapPin Pin(string id) { return map.Pins.Single(p => p.Id == id); }
 		public string[] Plan { get { return Master.FlyPlan.Points.Select(p => p.Ident).ToArray(); } }
 		public int RouteVertices { get { return map.GetComponent<MapRoute>().lineRendererMap1.vertices.Length; } }
-	}
-
-	static GameObject Node(string name, GameObject parent)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go;
 	}
 
 	static WorldMap OpenMap()
@@ -331,26 +320,26 @@ public class FreeFlightTests
 		GameObject root = new GameObject("MapPanel");
 		root.SetActive(false);
 		MapInGame m = root.AddComponent<MapInGame>();
-		GameObject cam = Node("MapCamera", root);
+		GameObject cam = MenuScene.Child(root, "MapCamera");
 		cam.transform.position = new Vector3(0f, 0f, -10f);
 		cam.AddComponent<Camera>().orthographic = true;
 		m.mapManager = cam.AddComponent<MapManager>();
 		MapMove move = cam.AddComponent<MapMove>();
 		cam.AddComponent<MapZoom>();
-		move.Map1 = Node("Map1", root);
+		move.Map1 = MenuScene.Child(root, "Map1");
 		move.Map1.transform.localScale = new Vector3(4f, 2.625f, 1f);
-		m.mapManager.PinsHolder = Node("PinsHolder", move.Map1).transform;
+		m.mapManager.PinsHolder = MenuScene.Child(move.Map1, "PinsHolder").transform;
 		move.Polar = false;
 		move.MapSizePixelsX = move.WorldWidthPixels;
 		move.MapSizePixelsY = move.WorldHeightPixels;
-		PinAircraft pin = m.pinAircraft = Node("PinAircraft", root).AddComponent<PinAircraft>();
-		pin.Main = Node("Main", pin.gameObject);
-		pin.aircraft = new[] { Node("Aircraft", pin.gameObject).transform };
-		pin.compass = Node("Compass", pin.gameObject).transform;
-		pin.compassText = Node("CompassText", pin.gameObject).AddComponent<TextMesh>();
-		pin.targetHeading = Node("TargetHeading", pin.gameObject).transform;
-		pin.targetHeadingText = Node("TargetHeadingText", pin.gameObject).AddComponent<TextMesh>();
-		pin.targetLine = Node("TargetLine", pin.gameObject).AddComponent<MeshRenderer>();
+		PinAircraft pin = m.pinAircraft = MenuScene.Child(root, "PinAircraft").AddComponent<PinAircraft>();
+		pin.Main = MenuScene.Child(pin.gameObject, "Main");
+		pin.aircraft = new[] { MenuScene.Child(pin.gameObject, "Aircraft").transform };
+		pin.compass = MenuScene.Child(pin.gameObject, "Compass").transform;
+		pin.compassText = MenuScene.Child(pin.gameObject, "CompassText").AddComponent<TextMesh>();
+		pin.targetHeading = MenuScene.Child(pin.gameObject, "TargetHeading").transform;
+		pin.targetHeadingText = MenuScene.Child(pin.gameObject, "TargetHeadingText").AddComponent<TextMesh>();
+		pin.targetLine = MenuScene.Child(pin.gameObject, "TargetLine").AddComponent<MeshRenderer>();
 		pin.targetLine.material = new Material((Shader)null);
 		((MenuViewInGame)MenuMaster.instance.GetView("InGame")).mapInGame = m;
 		root.SetActive(true);
@@ -462,87 +451,6 @@ public class FreeFlightTests
 			a.SetPosition(reference.TransformPoint(new Vector3((band * 51 + 25 - 128) * 33336f / 256f, 0f, 0f)));
 			LevelScene.Run(0.3f);
 			Assert.Equal(risks[band], a.weatherManager.targetRisk);
-		}
-	}
-
-	static T Child<T>(GameObject parent, string name) where T : Component { return Node(name, parent).AddComponent<T>(); }
-
-	// the flight simulator menu shows the saved plan; its start buttons (take-off, land, fast land) work only with the
-	// product bought, and make the flight of the plan
-	[Fact]
-	public void FlightSimulatorMenuStartsTheSavedPlanOnlyWhenBought()
-	{
-		Support.Fresh();
-		PlayerPrefs.SetString("FlyPlan", "LICJ;LFMN");
-		Support.Own();
-		Master.currentPlayBox = null;
-		GameObject root = new GameObject("MenuScene");
-		root.SetActive(false);
-		MenuMaster menu = Child<MenuMaster>(root, "Menu");
-		menu.CrossFade = Child<MenuCrossFade>(menu.gameObject, "CrossFade");
-		menu.CrossFade.gameObject.AddComponent<UIPanel>();
-		menu.CrossFade.Target = menu.gameObject;
-		menu.CrossFade.gameObject.SetActive(false);
-		menu.Loading = Child<UIPanel>(root, "Loading").gameObject;
-		menu.Loading.AddComponent<Loading>();
-		menu.Loading.GetComponent<UIPanel>().alpha = 0f;
-		MenuViewFlightSimulator view = Child<MenuViewFlightSimulator>(root, "FlightSimulator");
-		menu.Views = new MenuView[] { view };
-		view.gameObject.SetActive(false);
-		view.btnHome = Child<UIButtonKeysE>(view.gameObject, "Home");
-		view.btnNext = Child<UIButtonKeysE>(view.gameObject, "Next");
-		view.btnPrev = Child<UIButtonKeysE>(view.gameObject, "Prev");
-		ScenarioMenuFlightSimulator sm = Child<ScenarioMenuFlightSimulator>(Node("Scenarios", view.gameObject), "Simulator");
-		view.scenariosMenus = new ScenarioMenu[] { sm };
-		sm.ProductID = ProductScenarioInformations.FLIGHT_SIMULATOR;
-		sm.infoLabel = Child<UILabel>(sm.gameObject, "Info");
-		sm.ButtonsPanel = Child<UIWidget>(sm.gameObject, "Buttons");
-		sm.ScenarioPanelReference = Node("Panel", sm.gameObject);
-		Node("Title", sm.ScenarioPanelReference);
-		Node("BoxInApp", sm.ScenarioPanelReference);
-		sm.buttonAirport = Child<UIButtonKeys>(sm.gameObject, "Airport").gameObject;
-		sm.buttonAircraft = Node("Aircraft", sm.gameObject);
-		sm.buttonMeteo = Child<UIButtonKeys>(sm.gameObject, "Meteo").gameObject;
-		foreach (string n in new[] { "StartDescription", "EndDescription" })
-			Child<UILabel>(sm.buttonAirport, n);
-		foreach (string n in new[] { "AircraftDescription", "FailureDescription", "Description" })
-			Child<UILabel>(n == "Description" ? sm.buttonMeteo : sm.buttonAircraft, n);
-		foreach (string n in new[] { "AircraftIcon", "FailureIcon", "icon" })
-			Child<UISprite>(n == "icon" ? sm.buttonMeteo : sm.buttonAircraft, n);
-		sm.damageLevelColors = new Color[4];
-		sm.startsButtons = new[] { "startTakeOff", "startLand", "startFastLand" }.Select(m =>
-		{
-			UIButton b = Child<UIButton>(sm.gameObject, m);
-			b.onClick.Add(new EventDelegate(sm, m));
-			Child<UISprite>(b.gameObject, "lock");
-			return b.gameObject;
-		}).ToArray();
-		root.SetActive(true);
-		menu.LoadView("FlightSimulator");
-		EngineLoop.Step(2f);
-
-		Assert.Contains("Palermo Punta Raisi", sm.buttonAirport.transform.Find("StartDescription").GetComponent<UILabel>().text);
-		Assert.Contains("Nice Cote d'Azur", sm.buttonAirport.transform.Find("EndDescription").GetComponent<UILabel>().text);
-		Assert.True(sm.ScenarioPanelReference.transform.Find("BoxInApp").gameObject.activeSelf);
-		Assert.Equal(1f, sm.startsButtons[1].transform.Find("lock").GetComponent<UISprite>().alpha);
-		sm.startsButtons[1].SendMessage("OnClick");
-		Assert.Null(Master.currentPlayBox);
-
-		try
-		{
-			Support.Own("scenario5");
-			sm.gameObject.SetActive(false);
-			sm.gameObject.SetActive(true);
-			sm.startsButtons[1].SendMessage("OnClick");
-			Assert.True(Master.currentPlayBox.isFlightSimulator);
-			Assert.Equal(FlightSimulator.FlightSimulatorType.Land, Master.currentPlayBox.flightSimulator.type);
-			Assert.Equal("LFMN", Master.currentPlayBox.flightSimulator.airport.Ident);
-			Assert.Equal("FlightSimulator", Master.ActiveMenu);
-			Assert.Equal(1f, menu.Loading.GetComponent<UIPanel>().alpha);
-		}
-		finally
-		{
-			Support.Own();
 		}
 	}
 }

@@ -79,6 +79,14 @@ public static class LevelScene
 		EngineLoop.Step(seconds);
 	}
 
+	// runs frames until the condition holds (at most max seconds)
+	public static bool Until(Func<bool> condition, float max = 60f)
+	{
+		for (float t = 0f; t < max && !condition(); t += EngineLoop.FrameTime)
+			EngineLoop.Frame();
+		return condition();
+	}
+
 	// every engine of the active aircraft switched on and running
 	public static void EnginesRunning()
 	{
@@ -238,9 +246,7 @@ public static class LevelScene
 		menu.SetActive(false);
 		menu.AddComponent<UIRoot>();
 		MenuMaster master = menu.AddComponent<MenuMaster>();
-		master.CrossFade = Add<MenuCrossFade>("CrossFade", menu.transform, typeof(UIPanel));
-		master.CrossFade.Target = menu;
-		master.CrossFade.gameObject.SetActive(false);
+		master.CrossFade = MenuScene.CrossFade(Go("CrossFade", menu.transform), menu);
 		master.Views = new MenuView[Views.Length];
 		for (int i = 0; i < Views.Length; i++)
 		{

@@ -102,7 +102,7 @@ public static class MenuScene
 		return go;
 	}
 
-	static MenuCrossFade CrossFade(GameObject go, GameObject target)
+	public static MenuCrossFade CrossFade(GameObject go, GameObject target)
 	{
 		go.SetActive(false);
 		go.AddComponent<UIPanel>();
@@ -855,6 +855,7 @@ public class MenusTests : IDisposable
 		page.buttonMeteo = Labels(go, "Meteo", "Description", "icon");
 		page.startsButtons = new[] { "TakeOff", "Land", "FastLand" }.Select(n => Labels(go, n, "lock")).ToArray();
 		page.startsButtons[0].GetComponent<UIButton>().onClick.Add(new EventDelegate(page, "startTakeOff"));
+		page.startsButtons[1].GetComponent<UIButton>().onClick.Add(new EventDelegate(page, "startLand"));
 		page.damageLevelColors = new[] { Color.green, Color.yellow, Color.red, Color.black };
 		MenuViewMeteo meteo = Meteo();
 		MenuMaster menu = MenuScene.Open("FlightSimulator", view, meteo);
@@ -886,6 +887,26 @@ public class MenusTests : IDisposable
 		EngineLoop.Step(1.5f);
 		Assert.Same(view, menu.ActiveMenuView);
 		Assert.Equal("REAL", page.buttonMeteo.transform.Find("Description").GetComponent<UILabel>().text);
+
+		// bought: a start button flies the saved plan, to its last airport
+		Master.FlyPlan.SaveData();
+		try
+		{
+			Support.Own("scenario5");
+			page.gameObject.SetActive(false);
+			page.gameObject.SetActive(true);
+			menu.Loading.GetComponent<UIPanel>().alpha = 0f;
+			page.startsButtons[1].SendMessage("OnClick");
+			Assert.Equal(FlightSimulator.FlightSimulatorType.Land, Master.currentPlayBox.flightSimulator.type);
+			Assert.Equal("KLAS", Master.currentPlayBox.flightSimulator.airport.Ident);
+			Assert.Equal("FlightSimulator", Master.ActiveMenu);
+			Assert.True(menu.Loading.activeSelf);
+			Assert.Equal(1f, menu.Loading.GetComponent<UIPanel>().alpha);
+		}
+		finally
+		{
+			Support.Own();
+		}
 		MenuScene.NoErrors();
 	}
 }

@@ -18,23 +18,15 @@ public class MissionsTests
 		return LevelScene.Start(box, box.mission.aircraft, p => { p.StartEngineState = Engine.EngineState.Started; inspector?.Invoke(p); }, true);
 	}
 
-	// runs frames until the condition holds (at most max seconds)
-	static bool Until(Func<bool> condition, float max = 60f)
-	{
-		for (float t = 0f; t < max && !condition(); t += 0.1f)
-			LevelScene.Run(0.1f);
-		return condition();
-	}
-
 	// runs until the mission is at the step of that type or message
 	static void To(Type step, float max = 60f)
 	{
-		Assert.True(Until(() => Level.ActiveLevel.CurrentStep != null && Level.ActiveLevel.CurrentStep.GetType() == step, max), "no " + step.Name + " at " + Level.ActiveLevel.CurrentStep);
+		Assert.True(LevelScene.Until(() => Level.ActiveLevel.CurrentStep != null && Level.ActiveLevel.CurrentStep.GetType() == step, max), "no " + step.Name + " at " + Level.ActiveLevel.CurrentStep);
 	}
 
 	static void To(string message, float max = 60f)
 	{
-		Assert.True(Until(() => Level.ActiveLevel.CurrentStep != null && Level.ActiveLevel.CurrentStep.message != null && Step == message, max), "no " + message + " at " + Level.ActiveLevel.CurrentStep);
+		Assert.True(LevelScene.Until(() => Level.ActiveLevel.CurrentStep != null && Level.ActiveLevel.CurrentStep.message != null && Step == message, max), "no " + message + " at " + Level.ActiveLevel.CurrentStep);
 	}
 
 	static string Step { get { return Level.ActiveLevel.CurrentStep.message.text; } }
@@ -68,7 +60,7 @@ public class MissionsTests
 	{
 		Level l = Mission(3, 1);
 		LevelScene.OnRunway("HKJK");
-		Assert.True(Until(() => l.timerEnabled));
+		Assert.True(LevelScene.Until(() => l.timerEnabled));
 		UILabel label = l.missionTimer.timeLabel;
 		LevelScene.Run(0.5f);
 		Assert.Equal("04:57", label.text);
@@ -84,11 +76,11 @@ public class MissionsTests
 		Assert.Equal("msg_mss_31_engine", Step);
 		// a minute before the end the mission reminds it, then time runs out: game over with the mission's message
 		l.missionTimer.missionTime += 62f - l.missionTimer.getResidualTime();
-		Assert.True(Until(() => Step == "msg_mss_31_timeout_sol_60", 5f));
+		Assert.True(LevelScene.Until(() => Step == "msg_mss_31_timeout_sol_60", 5f));
 		Assert.Equal(Color.white, label.color);
-		Assert.True(Until(() => label.color == Color.red, 60f));
+		Assert.True(LevelScene.Until(() => label.color == Color.red, 60f));
 		Assert.Equal("00:09", label.text);
-		Assert.True(Until(() => Master.GameState == eGameState.GAMEOVER, 15f));
+		Assert.True(LevelScene.Until(() => Master.GameState == eGameState.GAMEOVER, 15f));
 		Assert.Equal("00:00", label.text);
 		Assert.Equal("msg_mss_31_timeout", l.EndMessage);
 		Assert.Equal(1, PlayerPrefs.GetInt("el_mission_0301_keyTriedAlmostOne"));
@@ -100,7 +92,7 @@ public class MissionsTests
 	public void StallInsertsItsRecoveryBeforeTheCurrentStep()
 	{
 		Level l = Mission(1, 0, p => { p.StartY = 1500f; p.StartEngineState = Engine.EngineState.Off; });
-		Assert.True(Until(() => l.CurrentStepIndex == 1));
+		Assert.True(LevelScene.Until(() => l.CurrentStepIndex == 1));
 		LevelStep current = l.CurrentStep;
 		l.ActiveAircraft.Velocita = 30f;
 		To(typeof(LevelStep_Stall), 5f);
@@ -111,7 +103,7 @@ public class MissionsTests
 		LevelScene.Run(l.CurrentStep.soundAndTextFinishTime - Time.time + 6f);
 		Assert.Equal("msg_mss_stall_sol1", Msg.Label.text);
 		l.ActiveAircraft.Velocita = 150f;
-		Assert.True(Until(() => l.CurrentStep == current, 20f));
+		Assert.True(LevelScene.Until(() => l.CurrentStep == current, 20f));
 		Assert.Equal(i + 2, l.CurrentStepIndex);
 		Assert.Empty(LevelScene.Errors);
 	}
@@ -123,14 +115,14 @@ public class MissionsTests
 	public void CrashEndsTheMissionInGameOverWithTheCollisionsMessage(int index, bool fire)
 	{
 		Level l = Mission(3, index);
-		Assert.True(Until(() => l.timerEnabled));
+		Assert.True(LevelScene.Until(() => l.timerEnabled));
 		if (fire)
 			l.missionTimer.missionTime += 3f - l.missionTimer.getResidualTime();
 		else
 			l.ActiveAircraft.Collisione("terrain");
-		Assert.True(Until(() => l.ActiveAircraft.Stato == eAereoState.ESPLOSO, 6f));
+		Assert.True(LevelScene.Until(() => l.ActiveAircraft.Stato == eAereoState.ESPLOSO, 6f));
 		Assert.Equal(eGameState.PLAYING, Master.GameState);
-		Assert.True(Until(() => Master.GameState == eGameState.GAMEOVER, 4f));
+		Assert.True(LevelScene.Until(() => Master.GameState == eGameState.GAMEOVER, 4f));
 		// the countdown of a crashed mission ends nothing more
 		l.missionTimer.missionTime += 1f - l.missionTimer.getResidualTime();
 		LevelScene.Run(3f);
@@ -154,7 +146,7 @@ public class MissionsTests
 		To(typeof(LevelStep_Success), 15f);
 		Assert.Equal(0, l.CurrentStepIndex);
 		Assert.False(GUI_Alarm_Manager.instance.alarmMusicEnabled);
-		Assert.True(Until(() => l.CurrentStep == null, 20f));
+		Assert.True(LevelScene.Until(() => l.CurrentStep == null, 20f));
 		MenuViewInGame inGame = (MenuViewInGame)MenuMaster.instance.GetView("InGame");
 		Assert.True(inGame.SkipButton.activeSelf);
 		LevelScene.Run(1f);
@@ -271,7 +263,7 @@ public class MissionsTests
 		SingleControlManager move = Manager.instance.getControl("4_MoveFuel");
 		move.SendMessage("OnPress", true);
 		move.GetComponent<UISlider>().value = 0f;
-		Assert.True(Until(() => !fuel.isAsyState, 120f));
+		Assert.True(LevelScene.Until(() => !fuel.isAsyState, 120f));
 		LevelScene.Run(0.5f);
 		Assert.Equal("msg_mss_15_stop", Step);
 		Assert.Empty(LevelScene.Errors);
@@ -445,7 +437,7 @@ public class MissionsTests
 		To(typeof(LevelStep_FadeOutFadeIn), 30f);
 		Assert.True(a.NoseIsOpened() && a.PedanaIsOpened());
 		UITexture black = null;
-		Assert.True(Until(() => (black = l.Gui.GetComponentInChildren<UITexture>()) != null && black.alpha == 1f, 10f));
+		Assert.True(LevelScene.Until(() => (black = l.Gui.GetComponentInChildren<UITexture>()) != null && black.alpha == 1f, 10f));
 		To("msg_mss_60_loadfinish", 10f);
 		Assert.Null(GameObject.Find("FADER"));
 		Assert.Empty(LevelScene.Errors);
