@@ -12,7 +12,6 @@ public class ChallengesTests
 	static void Fresh()
 	{
 		Support.Fresh();
-		ChallengerBase.ResetAll();
 		StopZoneDetector.aircraftIsInside = false;
 		FlyPathCollider.recordActive = false;
 		ChallengerController_FlyPath.instance = null;

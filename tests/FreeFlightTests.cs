@@ -19,7 +19,6 @@ public class FreeFlightTests
 
 		public WorldMap()
 		{
-			Master.CurrentAirport = "LICJ";
 			GameObject root = new GameObject("MenuScene");
 			root.SetActive(false);
 			menu = MenuScene.Child(root, "Menu").AddComponent<MenuMaster>();
@@ -216,7 +215,6 @@ public class FreeFlightTests
 	static Level StartFlight(FlightSimulator.FlightSimulatorType type, params RoutePoint[] points)
 	{
 		Support.Fresh();
-		Master.CurrentAirport = "LICJ";
 		Master.FlyPlan.Points.AddRange(points);
 		return LevelScene.Start(PlayBox.GetFlightSimulator(type, false));
 	}
@@ -421,7 +419,6 @@ public class FreeFlightTests
 		Support.Fresh();
 		PlayerPrefs.SetString("weatherengine", "real");
 		PlayerPrefs.SetString("Meteo", "ident;temp;wind;dir;clouds;code\n" + line + "\n");
-		Master.CurrentAirport = "LICJ";
 		Master.FlyPlan.AddTarget(MngMain.getAirport("LFMN"));
 		Level l = LevelScene.Start(PlayBox.GetFlightSimulator(FlightSimulator.FlightSimulatorType.FastLand, false));
 		Assert.Equal("OVERCAST", WeatherSet.ActiveWeatherSet.Name);

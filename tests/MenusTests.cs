@@ -14,11 +14,10 @@ public static class MenuScene
 {
 	public static readonly List<string> Errors = new List<string>();
 
-	// a fresh engine, empty prefs and fresh game caches
+	// a fresh engine, empty prefs and fresh game caches, the default keys
 	public static void Fresh()
 	{
 		Support.Fresh();
-		Master.ResetPrefs();
 		InputKeys.Load(false);
 		Master.ActiveMenu = string.Empty;
 		Master.RemoteControlled = false;

@@ -13,7 +13,6 @@ public class MissionsTests
 	static Level Mission(int scenario, int index, Action<Level> inspector = null)
 	{
 		Support.Fresh();
-		MissionSummary.ResetAll();
 		PlayBox box = PlayBox.GetMission(scenario, index);
 		return LevelScene.Start(box, box.mission.aircraft, p => { p.StartEngineState = Engine.EngineState.Started; inspector?.Invoke(p); }, true);
 	}

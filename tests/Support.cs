@@ -19,13 +19,12 @@ public static class Support
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", data);
 	}
 
-	// a fresh engine and empty PlayerPrefs
+	// a fresh engine, empty PlayerPrefs and fresh game caches, the pilot at the default airport
 	public static void Fresh()
 	{
 		EngineLoop.Reset();
-		PlayerPrefs.DeleteAll();
-		PlayerPrefs.Save();
-		Master.Load();
+		Master.ResetPrefs();
+		Master.CurrentAirport = "LICJ";
 	}
 
 	// what the billing stand-in has sold, set by the tests alone (nothing in the game can buy); none: unpaid again
