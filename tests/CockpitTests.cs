@@ -3,11 +3,8 @@ using System;
 using UnityEngine;
 using Xunit;
 
-public class CockpitTests : IDisposable
+public class CockpitTests : LevelTests
 {
-	// the game logged no error or exception (thrown in its frames, they show nowhere else)
-	public void Dispose() { Assert.Equal(new string[0], LevelScene.Errors.ConvertAll(e => e.Substring(0, Math.Min(200, e.Length))).ToArray()); }
-
 	// a free flight (the landing start: in flight, engines on, gear up) with the aircraft, the screen and the keys of InputKeys at their defaults
 	static Level Fly(string aircraft = "R340", int width = 1136, int height = 640)
 	{

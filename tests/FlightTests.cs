@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-public class FlightTests
+public class FlightTests : LevelTests
 {
 	static InputManager Im { get { return InputManager.ActiveInputManager; } }
 
@@ -64,7 +64,6 @@ public class FlightTests
 		Assert.Equal(l.StartSpeed, Vector3.Dot(a.Velocity, a.transform.forward), 0);
 		Assert.Equal(a.Velocita, StateManager.ActiveStateManager.Speed, 0);
 		LevelScene.Run(1f);
-		Assert.Empty(LevelScene.Errors);
 		Assert.Same(a.transform, l.CameraGroup.GetComponent<CameraSmooth>().Target);
 		Assert.Equal("InGame", MenuMaster.instance.ActiveMenuView.name);
 		Assert.Equal(6, l.ControlPanels.Length);
@@ -84,7 +83,6 @@ public class FlightTests
 			Assert.Equal((state, failure), (e.CurrentEngineState, e.LastEngineStartFailure));
 		Assert.False(Im.getEngineSwitch(7));
 		Im.setEngineSwitch(7, true);
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	[Fact]
@@ -112,7 +110,6 @@ public class FlightTests
 		Assert.True(StateManager.ActiveStateManager.VerticalSpeed > 2f);
 		Assert.True(step.isAccomplished());
 		Assert.True(a.fuelManager.leftQuantity < 0.5f * a.fuelManager.FuelCapacity / 2f);
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	[Fact]
@@ -151,7 +148,6 @@ public class FlightTests
 		Assert.Equal(eGearState.UNLOCK, a.LandingGearState);
 		LevelScene.Run(a.TempoCarrello + 0.5f);
 		Assert.Equal((eGearState.DOWN, false, true), (a.LandingGearState, a.damageManager.gear.isCurrentyDamaged, a.wheelLeft.gameObject.activeSelf));
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	[Fact]
@@ -175,7 +171,6 @@ public class FlightTests
 		Im.Potenza = 0.5f;
 		LevelScene.Run(3f);
 		Assert.Equal(eAereoState.ATERRA, a.Stato);
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	[Theory]
@@ -207,7 +202,6 @@ public class FlightTests
 		Assert.Equal(eGameState.GAMEOVER, Master.GameState);
 		Assert.Equal("End", MenuMaster.instance.ActiveMenuView.name);
 		Assert.EndsWith(a.CollisionDescription, Level.ActiveLevel.EndMessage);
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	[Fact]
@@ -246,7 +240,6 @@ public class FlightTests
 		Im.setEngineSwitch(0, true);
 		LevelScene.Run(0.5f);
 		Assert.Equal(FuelManager.RefuelStateEnum.InZoneButEngineOn, f.RefuelState);
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	[Theory]
@@ -306,7 +299,6 @@ public class FlightTests
 				Assert.InRange(StateManager.ActiveStateManager.VerticalSpeed, p.vsTarget - 1f, p.vsTarget + 1f);
 				break;
 		}
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	[Fact]
@@ -334,7 +326,6 @@ public class FlightTests
 		}
 		Assert.True(speed[1] < speed[0] - 10f && speed[2] < speed[0] - 10f, string.Join(" ", speed));
 		Assert.True(speed[3] > speed[1] + 5f, "broken brakes leave the spoilers only");
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	[Fact]
@@ -358,7 +349,6 @@ public class FlightTests
 			tension = Mathf.Max(tension, StateManager.ActiveStateManager.StructureTension);
 		}
 		Assert.True(gust > 0.5f && tension > 0.05f);
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	[Fact]
@@ -385,7 +375,6 @@ public class FlightTests
 		LevelScene.Run(0.5f);
 		Assert.Equal((eAereoState.INVOLO, true), (a.Stato, alarms.isInAlarm(GUI_Alarm_Manager.ALR_AIRBRAKE)));
 		Assert.True(new LevelStep_WaitAirbrakeFail(null).isAccomplished());
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	static Vector3 Tilt(float pitch, float roll)
@@ -439,7 +428,6 @@ public class FlightTests
 		a.ControlsDisabled = true;
 		LevelScene.Run(0.1f);
 		Assert.Equal((0f, 0f), (a.AsseV, a.AsseH));
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	[Fact]
@@ -453,7 +441,6 @@ public class FlightTests
 		Im.setAircraftOptionA(false);
 		LevelScene.Run(1f);
 		Assert.True(a.NoseIsClosed());
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	[Fact]
@@ -474,6 +461,5 @@ public class FlightTests
 		LevelScene.Until(() => a.Stato == eAereoState.ESPLOSO, 20f);
 		Assert.True(Vector3.Distance(crash, a.transform.position) < 10f);
 		Assert.Equal((eGearState.UP, 15f, true), (a.LandingGearState, a.Flaps, a.goModelDestroyed.activeSelf));
-		Assert.Empty(LevelScene.Errors);
 	}
 }

@@ -23,6 +23,14 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using Xunit;
+
+// a class of tests of levels: after each test, the game logged no error or exception (thrown in its frames, they show
+// nowhere else)
+public abstract class LevelTests : IDisposable
+{
+	public void Dispose() { Assert.Equal(new string[0], LevelScene.Errors.ConvertAll(e => e.Substring(0, Math.Min(200, e.Length))).ToArray()); }
+}
 
 public static class LevelScene
 {

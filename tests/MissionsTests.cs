@@ -4,7 +4,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-public class MissionsTests
+public class MissionsTests : LevelTests
 {
 	static InputManager Im { get { return InputManager.ActiveInputManager; } }
 	static GUIMessage Msg { get { return Manager.instance.GUIMessage; } }
@@ -51,7 +51,6 @@ public class MissionsTests
 		To("msg_mss_01_selftakeoff", 10f);
 		Assert.Equal("msg_mss_01_selftakeoff_panel2", l.Steps[l.CurrentStepIndex + 1].message.text);
 		Assert.IsType<LevelStep_GearUp>(l.Steps[l.CurrentStepIndex + 2]);
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	[Fact]
@@ -84,7 +83,6 @@ public class MissionsTests
 		Assert.Equal("msg_mss_31_timeout", l.EndMessage);
 		Assert.Equal(1, PlayerPrefs.GetInt("el_mission_0301_keyTriedAlmostOne"));
 		Assert.Equal(0, PlayerPrefs.GetInt("el_mission_0301_Success"));
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	[Fact]
@@ -104,7 +102,6 @@ public class MissionsTests
 		l.ActiveAircraft.Velocita = 150f;
 		Assert.True(LevelScene.Until(() => l.CurrentStep == current, 20f));
 		Assert.Equal(i + 2, l.CurrentStepIndex);
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	// a crash ends the mission after 3 s with the collision's message, once: a cabin fire at the end of the countdown is one
@@ -130,7 +127,6 @@ public class MissionsTests
 		Assert.Equal(l.FlightTime, PlayerPrefs.GetFloat("flighttime"));
 		Assert.Equal(1, PlayerPrefs.GetInt("el_mission_030" + index + "_keyTriedAlmostOne"));
 		Assert.Equal(0, PlayerPrefs.GetInt("el_mission_030" + index + "_Success"));
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	// landed and stopped before the mission asks for it: the mission skips to its ending, then wins
@@ -157,7 +153,6 @@ public class MissionsTests
 		Assert.Equal(1, PlayerPrefs.GetInt("el_mission_0" + (scenario * 100 + index) + "_Success"));
 		Assert.Equal(1, PlayerPrefs.GetInt("el_mission_0" + (scenario * 100 + index) + "_keyTriedAlmostOne"));
 		Assert.Equal(l.FlightTime, PlayerPrefs.GetFloat("flighttime"));
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	// the time acceleration button of the instruments: its hider, its led and the controller the button calls
@@ -265,7 +260,6 @@ public class MissionsTests
 		Assert.True(LevelScene.Until(() => !fuel.isAsyState, 120f));
 		LevelScene.Run(0.5f);
 		Assert.Equal("msg_mss_15_stop", Step);
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	[Fact]
@@ -286,7 +280,6 @@ public class MissionsTests
 		LevelScene.Run(0.1f);
 		Assert.Equal("msg_mss_20_gear1", Step);
 		Assert.True(a.damageManager.gear.isCurrentyDamaged);
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	[Fact]
@@ -305,7 +298,6 @@ public class MissionsTests
 		l.CurrentPanelIndex = 1;
 		To(typeof(LevelStep_EngineStartAll));
 		Assert.Equal(eAereoState.ATTERRATOBASE, l.ActiveAircraft.Stato);
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	[Fact]
@@ -322,7 +314,6 @@ public class MissionsTests
 		LevelScene.Run(1f);
 		Assert.Equal("msg_mss_61_find", Step);
 		Assert.Equal(2, l.Steps.Count);
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	public static TheoryData<int, int> Missions()
@@ -345,7 +336,6 @@ public class MissionsTests
 		LevelScene.Run(11f);
 		Assert.NotSame(first, l.CurrentStep);
 		Assert.Equal(eGameState.PLAYING, Master.GameState);
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	[Fact]
@@ -375,7 +365,6 @@ public class MissionsTests
 		To("msg_mss_02_panel2", 2f);
 		Assert.Equal(Engine.EngineState.Broken, a.goEngineManager[2].CurrentEngineState);
 		Assert.Equal(eAereoState.INVOLO, a.Stato);
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	[Fact]
@@ -403,7 +392,6 @@ public class MissionsTests
 		Assert.Equal(10, l.Steps.Count);
 		a.SetPosition(a.transform.position - (a.transform.position - airport).normalized * 10000f);
 		To("msg_mss_00_align", 10f);
-		Assert.Empty(LevelScene.Errors);
 	}
 
 	[Fact]
@@ -439,6 +427,5 @@ public class MissionsTests
 		Assert.True(LevelScene.Until(() => (black = l.Gui.GetComponentInChildren<UITexture>()) != null && black.alpha == 1f, 10f));
 		To("msg_mss_60_loadfinish", 10f);
 		Assert.Null(GameObject.Find("FADER"));
-		Assert.Empty(LevelScene.Errors);
 	}
 }
