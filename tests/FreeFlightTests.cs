@@ -30,24 +30,15 @@ public class FreeFlightTests
 			view.gameObject.SetActive(false);
 			sim.gameObject.SetActive(false);
 
-			GameObject cam = MenuScene.Child(view.gameObject, "MapCamera");
-			cam.transform.position = new Vector3(0f, 0f, -10f);
-			Camera camera = cam.AddComponent<Camera>();
-			camera.orthographic = true;
+			MapMoveWorld move = MapCamera<MapMoveWorld>(view.gameObject);
+			map = move.GetComponent<MapManager>();
+			Camera camera = map.camera;
 			camera.orthographicSize = 0.6f;
-			map = cam.AddComponent<MapManager>();
-			MapMoveWorld move = cam.AddComponent<MapMoveWorld>();
-			cam.AddComponent<MapZoom>();
-			MapRoute route = cam.AddComponent<MapRoute>();
-			GameObject map1 = MenuScene.Child(view.gameObject, "Map1"), map2 = MenuScene.Child(view.gameObject, "Map2");
-			map1.transform.localScale = map2.transform.localScale = new Vector3(4f, 2.625f, 1f);
-			map.PinsHolder = MenuScene.Child(map1, "PinsHolder").transform;
-			move.Map1 = map1;
-			move.Map2 = map2;
+			MapRoute route = move.gameObject.AddComponent<MapRoute>();
+			GameObject map1 = move.Map1;
+			move.Map2 = MenuScene.Child(view.gameObject, "Map2");
+			move.Map2.transform.localScale = map1.transform.localScale;
 			move.NGuiCamera = menu.NGUICamera;
-			move.Polar = false;
-			move.MapSizePixelsX = move.WorldWidthPixels;
-			move.MapSizePixelsY = move.WorldHeightPixels;
 			GameObject detail = MenuScene.Child(map1, "Detail");
 			detail.AddComponent<MeshRenderer>();
 			move.mapDetail = detail.AddComponent<MapDetail>();
@@ -108,6 +99,24 @@ public class FreeFlightTests
 		public MapPin Pin(string id) { return map.Pins.Single(p => p.Id == id); }
 		public string[] Plan { get { return Master.FlyPlan.Points.Select(p => p.Ident).ToArray(); } }
 		public int RouteVertices { get { return map.GetComponent<MapRoute>().lineRendererMap1.vertices.Length; } }
+	}
+
+	// the map camera (MapManager, the map's MapMove, MapZoom) over the world map Map1 of parent, at the menu map's scale
+	static T MapCamera<T>(GameObject parent) where T : MapMove
+	{
+		GameObject cam = MenuScene.Child(parent, "MapCamera");
+		cam.transform.position = new Vector3(0f, 0f, -10f);
+		cam.AddComponent<Camera>().orthographic = true;
+		MapManager map = cam.AddComponent<MapManager>();
+		T move = cam.AddComponent<T>();
+		cam.AddComponent<MapZoom>();
+		move.Map1 = MenuScene.Child(parent, "Map1");
+		move.Map1.transform.localScale = new Vector3(4f, 2.625f, 1f);
+		map.PinsHolder = MenuScene.Child(move.Map1, "PinsHolder").transform;
+		move.Polar = false;
+		move.MapSizePixelsX = move.WorldWidthPixels;
+		move.MapSizePixelsY = move.WorldHeightPixels;
+		return move;
 	}
 
 	static WorldMap OpenMap()
@@ -318,18 +327,7 @@ public class FreeFlightTests
 		GameObject root = new GameObject("MapPanel");
 		root.SetActive(false);
 		MapInGame m = root.AddComponent<MapInGame>();
-		GameObject cam = MenuScene.Child(root, "MapCamera");
-		cam.transform.position = new Vector3(0f, 0f, -10f);
-		cam.AddComponent<Camera>().orthographic = true;
-		m.mapManager = cam.AddComponent<MapManager>();
-		MapMove move = cam.AddComponent<MapMove>();
-		cam.AddComponent<MapZoom>();
-		move.Map1 = MenuScene.Child(root, "Map1");
-		move.Map1.transform.localScale = new Vector3(4f, 2.625f, 1f);
-		m.mapManager.PinsHolder = MenuScene.Child(move.Map1, "PinsHolder").transform;
-		move.Polar = false;
-		move.MapSizePixelsX = move.WorldWidthPixels;
-		move.MapSizePixelsY = move.WorldHeightPixels;
+		m.mapManager = MapCamera<MapMove>(root).GetComponent<MapManager>();
 		PinAircraft pin = m.pinAircraft = MenuScene.Child(root, "PinAircraft").AddComponent<PinAircraft>();
 		pin.Main = MenuScene.Child(pin.gameObject, "Main");
 		pin.aircraft = new[] { MenuScene.Child(pin.gameObject, "Aircraft").transform };
