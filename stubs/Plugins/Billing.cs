@@ -5,7 +5,6 @@ using System.Collections.Generic;
 public class BillingProduct
 {
 	public string id;
-	public string title;
 	public string formattedPrice;
 }
 
@@ -25,7 +24,7 @@ public static class Billing
 	{
 		List<BillingProduct> products = new List<BillingProduct>();
 		foreach (string id in ids)
-			products.Add(new BillingProduct { id = id, title = id.Substring(id.LastIndexOf('.') + 1), formattedPrice = "-" });
+			products.Add(new BillingProduct { id = id, formattedPrice = "-" });
 		done(products);
 	}
 

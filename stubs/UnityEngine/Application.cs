@@ -6,12 +6,9 @@ using System.Runtime.InteropServices;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
 	public enum DeviceType { Unknown = 0, Handheld = 1, Console = 2, Desktop = 3 }
-	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
 	public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3 }
-	public enum iOSActivityIndicatorStyle { DontShow = -1, WhiteLarge = 0, White = 1, Gray = 2 }
 	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
 
 	public static class Application
@@ -25,18 +22,8 @@ namespace UnityEngine
 		public static event LogCallback logMessageReceived;
 		public static string loadedLevelName { get; private set; } = "";
 		public static int loadedLevel { get; private set; }
-		public static bool isLoadingLevel { get { return pendingLevel != null; } }
 		public static string LastOpenedURL { get; private set; }
-		public static bool QuitRequested { get; private set; }
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
-
-		public static RuntimePlatform platform
-		{
-			get { return OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer; }
-		}
 
 		public static NetworkReachability internetReachability
 		{
@@ -54,16 +41,11 @@ namespace UnityEngine
 			}
 		}
 
-		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
-		public static string temporaryCachePath { get { return Path.GetTempPath(); } }
-
 		public static void LoadLevel(string name)
 		{
 			pendingLevel = name;
 			LevelLoadRequested?.Invoke(name);
 		}
-
-		public static void LoadLevel(int index) { LoadLevel(index < levels.Count ? levels[index] : index.ToString()); }
 
 		internal static void ProcessLevelLoad()
 		{
@@ -87,7 +69,6 @@ namespace UnityEngine
 
 		public static void Quit()
 		{
-			QuitRequested = true;
 			Debug.Log("Application.Quit");
 		}
 
@@ -100,8 +81,6 @@ namespace UnityEngine
 			loadedLevelName = "";
 			loadedLevel = 0;
 			LastOpenedURL = null;
-			QuitRequested = false;
-			targetFrameRate = -1;
 		}
 	}
 
@@ -109,22 +88,14 @@ namespace UnityEngine
 	{
 		public static int width { get; set; } = 1024;
 		public static int height { get; set; } = 768;
-		public static float dpi { get; set; } = 160f;
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-		public static bool fullScreen { get; set; } = true;
-		public static bool autorotateToPortrait { get; set; }
-		public static bool autorotateToPortraitUpsideDown { get; set; }
-		public static bool autorotateToLandscapeLeft { get; set; } = true;
-		public static bool autorotateToLandscapeRight { get; set; } = true;
 
-		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; fullScreen = fullscreen; }
+		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
 
 		internal static void Reset()
 		{
-			width = 1024; height = 768; dpi = 160f;
+			width = 1024; height = 768;
 			sleepTimeout = SleepTimeout.SystemSetting;
-			orientation = ScreenOrientation.LandscapeLeft;
 		}
 	}
 
@@ -137,13 +108,9 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string deviceModel { get { return RuntimeInformation.OSDescription; } }
-		public static string deviceName { get { return Environment.MachineName; } }
 		public static DeviceType deviceType { get { return DeviceType.Desktop; } }
-		public static string operatingSystem { get { return RuntimeInformation.OSDescription; } }
 		public static int processorCount { get { return Environment.ProcessorCount; } }
-		public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20); } }
 		public static bool supportsShadows { get { return true; } }
-		public static int graphicsMemorySize { get { return 512; } }
 
 		public static string deviceUniqueIdentifier
 		{
@@ -157,15 +124,8 @@ namespace UnityEngine
 
 	public static class Handheld
 	{
-		static int style = -1;
-		public static bool activityIndicatorShown { get; private set; }
-
-		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { Handheld.style = (int)style; }
-		public static void SetActivityIndicatorStyle(iOSActivityIndicatorStyle style) { Handheld.style = (int)style; }
-		public static int GetActivityIndicatorStyle() { return style; }
-		public static void StartActivityIndicator() { activityIndicatorShown = style != -1; }
-		public static void StopActivityIndicator() { activityIndicatorShown = false; }
-		public static void Vibrate() { }
-		internal static void Reset() { style = -1; activityIndicatorShown = false; }
+		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { }
+		public static void StartActivityIndicator() { }
+		public static void StopActivityIndicator() { }
 	}
 }

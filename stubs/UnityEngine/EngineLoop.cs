@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -31,19 +32,19 @@ namespace UnityEngine
 			{
 				try
 				{
-					foreach (MonoBehaviour mb in Running()) mb.Run(mb.Script.FixedUpdate);
+					foreach (MonoBehaviour mb in Running(s => s.FixedUpdate)) mb.Run(mb.Script.FixedUpdate);
 					foreach (Rigidbody rb in components.OfType<Rigidbody>().ToArray()) if (rb.gameObject.activeInHierarchy && rb.gameObject.IsInScene) rb.Integrate(Time.fixedDeltaTime);
 					StepCoroutines(Coroutine.Wait.Fixed);
 				}
 				finally { Time.EndFixedStep(); }
 				CallStarts();
 			}
-			foreach (MonoBehaviour mb in Running()) mb.Run(mb.Script.Update);
+			foreach (MonoBehaviour mb in Running(s => s.Update)) mb.Run(mb.Script.Update);
 			StepCoroutines(Coroutine.Wait.Frame);
 			RunInvokes();
 			foreach (Component c in components.ToArray())
-				if (!c.destroyed && c.isEnabled && c.gameObject.activeInHierarchy && c.gameObject.IsInScene) c.EngineTick();
-			foreach (MonoBehaviour mb in Running()) mb.Run(mb.Script.LateUpdate);
+				if (Ticks(c) && !c.destroyed && c.isEnabled && c.gameObject.activeInHierarchy && c.gameObject.IsInScene) c.EngineTick();
+			foreach (MonoBehaviour mb in Running(s => s.LateUpdate)) mb.Run(mb.Script.LateUpdate);
 			StepCoroutines(Coroutine.Wait.EndOfFrame);
 			ProcessDestroys();
 			Application.ProcessLevelLoad();
@@ -71,16 +72,27 @@ namespace UnityEngine
 			AudioListener.pause = false;
 			AudioListener.volume = 1f;
 			RenderSettings.Reset();
-			Handheld.Reset();
 			RenderTexture.active = null;
 			QualitySettings.Reset();
 		}
 
-		static IEnumerable<MonoBehaviour> Running()
+		// the started scripts in the scene that have the callback picked
+		static IEnumerable<MonoBehaviour> Running(Func<MonoBehaviour.Callbacks, MethodInfo> pick)
 		{
 			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour mb && mb.started && !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy && mb.gameObject.IsInScene)
+				if (c is MonoBehaviour mb && mb.started && pick(mb.Script) != null && !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy && mb.gameObject.IsInScene)
 					yield return mb;
+		}
+
+		static readonly Dictionary<Type, bool> ticks = new Dictionary<Type, bool>();
+
+		// whether the component's type does engine work each frame (audio, animation, particles)
+		static bool Ticks(Component c)
+		{
+			Type t = c.GetType();
+			if (!ticks.TryGetValue(t, out bool v))
+				ticks[t] = v = t.GetMethod("EngineTick", BindingFlags.Instance | BindingFlags.NonPublic).DeclaringType != typeof(Component);
+			return v;
 		}
 
 		static void CallStarts()
@@ -220,16 +232,6 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in gameObjects.ToArray())
 				if (go.IsInScene) Messages.Send(go, methodName, value, value != null, SendMessageOptions.DontRequireReceiver);
-		}
-
-		internal static Type FindType(string name)
-		{
-			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type t = a.GetType(name, false) ?? a.GetType("UnityEngine." + name, false);
-				if (t != null && typeof(Component).IsAssignableFrom(t)) return t;
-			}
-			throw new ArgumentException("AddComponent: class '" + name + "' not found");
 		}
 	}
 }

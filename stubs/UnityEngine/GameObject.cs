@@ -7,8 +7,6 @@ namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
-	public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
-
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
@@ -53,7 +51,6 @@ namespace UnityEngine
 		}
 
 		[Obsolete("use activeSelf/SetActive")]
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		internal bool IsInScene { get { return !m_Transform.root.gameObject.asset; } }
 
@@ -67,13 +64,6 @@ namespace UnityEngine
 			else EngineLoop.DeactivateTree(this);
 		}
 
-		public void SetActiveRecursively(bool state)
-		{
-			foreach (Transform t in m_Transform.SelfAndDescendants().Reverse()) t.gameObject.SetActive(state);
-		}
-
-		public bool CompareTag(string tag) { return this.tag == tag; }
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public Component AddComponent(Type componentType)
@@ -86,8 +76,6 @@ namespace UnityEngine
 			if (activeInHierarchy && IsInScene) EngineLoop.Awaken(c);
 			return c;
 		}
-
-		public Component AddComponent(string className) { return AddComponent(EngineLoop.FindType(className)); }
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
@@ -122,7 +110,6 @@ namespace UnityEngine
 
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
@@ -145,50 +132,13 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-
-		public T[] GetComponentsInParent<T>(bool includeInactive)
-		{
-			List<T> found = new List<T>();
-			for (Transform t = m_Transform; t != null; t = t.parent)
-				if (includeInactive || t.gameObject.activeInHierarchy) found.AddRange(t.gameObject.GetComponents<T>());
-			return found.ToArray();
-		}
-
 		public void SendMessage(string methodName) { Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { Messages.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Messages.Send(this, methodName, value, true, options); }
 		public void SendMessage(string methodName, SendMessageOptions options) { Messages.Send(this, methodName, null, false, options); }
 
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, true, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { BroadcastMessage(methodName, parameter, true, options); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, false, options); }
-
-		void BroadcastMessage(string methodName, object value, bool hasValue, SendMessageOptions options)
-		{
-			bool received = false;
-			foreach (Transform t in m_Transform.SelfAndDescendants().ToArray())
-				received |= Messages.Send(t.gameObject, methodName, value, hasValue, SendMessageOptions.DontRequireReceiver);
-			if (!received && options == SendMessageOptions.RequireReceiver) Messages.NoReceiver(this, methodName);
-		}
-
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, true, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { SendMessageUpwards(methodName, value, true, options); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, false, options); }
-
-		void SendMessageUpwards(string methodName, object value, bool hasValue, SendMessageOptions options)
-		{
-			bool received = false;
-			for (Transform t = m_Transform; t != null; t = t.parent)
-				received |= Messages.Send(t.gameObject, methodName, value, hasValue, SendMessageOptions.DontRequireReceiver);
-			if (!received && options == SendMessageOptions.RequireReceiver) Messages.NoReceiver(this, methodName);
-		}
-
 		public void SampleAnimation(AnimationClip clip, float time)
 		{
-			if (clip != null) clip.SampleAnimation(this, time);
 		}
 
 		public static GameObject Find(string name)
@@ -210,21 +160,6 @@ namespace UnityEngine
 			return EngineLoop.gameObjects.Where(go => go.tag == tag && go.activeInHierarchy && go.IsInScene).ToArray();
 		}
 
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			GameObject go = new GameObject(type.ToString());
-			go.AddComponent<MeshFilter>().mesh = new Mesh { name = type.ToString() };
-			go.AddComponent<MeshRenderer>();
-			if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
-			else if (type == PrimitiveType.Capsule) go.AddComponent<CapsuleCollider>();
-			else if (type == PrimitiveType.Plane || type == PrimitiveType.Quad) go.AddComponent<MeshCollider>();
-			else go.AddComponent<BoxCollider>();
-			return go;
-		}
-
 		internal override void DestroyNow() { EngineLoop.DestroyGameObject(this); }
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
@@ -234,10 +169,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
-		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 		public NetworkView networkView { get { return GetComponent<NetworkView>(); } }
 	}
 }

@@ -6,15 +6,11 @@ namespace UnityEngine
 {
 	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
 
-	public enum DeviceOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, FaceUp = 5, FaceDown = 6 }
-
 	public struct Touch
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 rawPosition { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
 		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
@@ -27,9 +23,6 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get; set; }
 		public static Vector3 acceleration { get; set; }
-		public static string inputString { get; set; } = "";
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static DeviceOrientation deviceOrientation { get; set; }
 
 		public static void SetKey(KeyCode key, bool down)
 		{
@@ -38,30 +31,21 @@ namespace UnityEngine
 		}
 
 		public static void SetMouseButton(int button, bool down) { SetKey(KeyCode.Mouse0 + button, down); }
-		public static void SetTouches(params Touch[] touches) { m_Touches = touches ?? new Touch[0]; }
-		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-		public static bool anyKey { get { return held.Count > 0; } }
 		public static bool anyKeyDown { get { return down.Count > 0; } }
-
-		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
-		public static float GetAxisRaw(string axisName) { float v = GetAxis(axisName); return v > 0f ? 1f : (v < 0f ? -1f : 0f); }
 
 		public static int touchCount { get { return m_Touches.Length; } }
 		public static Touch[] touches { get { return (Touch[])m_Touches.Clone(); } }
-		public static Touch GetTouch(int index) { return m_Touches[index]; }
 
 		internal static void EndFrame()
 		{
 			down.Clear();
 			up.Clear();
-			inputString = "";
 			m_Touches = m_Touches.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
 				.Select(t => { t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; return t; }).ToArray();
 		}
@@ -71,7 +55,6 @@ namespace UnityEngine
 			held.Clear(); down.Clear(); up.Clear(); axes.Clear();
 			m_Touches = new Touch[0];
 			mousePosition = acceleration = Vector3.zero;
-			inputString = "";
 		}
 	}
 

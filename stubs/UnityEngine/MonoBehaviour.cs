@@ -106,7 +106,6 @@ namespace UnityEngine
 
 		[NonSerialized] internal bool started;
 		[NonSerialized] Callbacks callbacks;
-		public bool useGUILayout = true;
 
 		internal Callbacks Script { get { return callbacks ?? (callbacks = Callbacks.Of(GetType())); } }
 
@@ -148,11 +147,8 @@ namespace UnityEngine
 
 		public void CancelInvoke() { EngineLoop.invokes.RemoveAll(i => i.owner == (object)this); }
 		public void CancelInvoke(string methodName) { EngineLoop.invokes.RemoveAll(i => i.owner == (object)this && i.methodName == methodName); }
-		public bool IsInvoking() { return EngineLoop.invokes.Exists(i => i.owner == (object)this); }
-		public bool IsInvoking(string methodName) { return EngineLoop.invokes.Exists(i => i.owner == (object)this && i.methodName == methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
 		public Coroutine StartCoroutine(string methodName, object value)
@@ -183,8 +179,6 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(string methodName) { Stop(c => c.methodName == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Stop(c => c.routine == routine); }
-		public void StopCoroutine(Coroutine routine) { Stop(c => c == routine); }
 		public void StopAllCoroutines() { Stop(c => true); }
 
 		void Stop(Predicate<Coroutine> match)

@@ -8,8 +8,6 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSave = 52, HideAndDontSave = 61 }
-
 	public class Object
 	{
 		static int nextID;
@@ -17,8 +15,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool destroyed;
 		[NonSerialized] internal bool pendingDestroy;
 		string m_Name = "";
-
-		public HideFlags hideFlags { get; set; }
 
 		public virtual string name { get { return m_Name; } set { m_Name = value ?? ""; } }
 
@@ -54,16 +50,6 @@ namespace UnityEngine
 			if (t > 0f) EngineLoop.delayedDestroys.Add(new KeyValuePair<float, Object>(Time.time + t, obj));
 			else if (!obj.pendingDestroy) { obj.pendingDestroy = true; EngineLoop.destroys.Add(obj); }
 		}
-
-		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-		{
-			if (obj) obj.DestroyNow();
-		}
-
-		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 
 		internal virtual void DestroyNow() { destroyed = true; }
 
@@ -123,7 +109,6 @@ namespace UnityEngine
 			foreach (KeyValuePair<Object, Object> pair in map.ToArray())
 				if (pair.Key is Component c) CopyFields(c, (Component)pair.Value, map);
 			copy.name = go.name + "(Clone)";
-			copy.transform.localScale = go.transform.localScale;
 			copy.transform.position = position ?? go.transform.position;
 			copy.transform.rotation = rotation ?? go.transform.rotation;
 			EngineLoop.ActivateTree(copy);

@@ -15,13 +15,13 @@ namespace UnityEngine
 
 		public byte[] bytes { get { return m_Bytes; } }
 
-		public string text
+		public string text { get { return Utf8(m_Bytes); } }
+
+		// UTF-8 text, without its byte order mark
+		internal static string Utf8(byte[] b)
 		{
-			get
-			{
-				int bom = m_Bytes.Length >= 3 && m_Bytes[0] == 0xEF && m_Bytes[1] == 0xBB && m_Bytes[2] == 0xBF ? 3 : 0;
-				return Encoding.UTF8.GetString(m_Bytes, bom, m_Bytes.Length - bom);
-			}
+			int bom = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
+			return Encoding.UTF8.GetString(b, bom, b.Length - bom);
 		}
 
 		public override string ToString() { return text; }
@@ -30,9 +30,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
-		public int priority { get; set; }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 
 	public sealed class ResourceRequest : AsyncOperation
@@ -82,11 +79,8 @@ namespace UnityEngine
 			return cache[key] = asset ?? Placeholder(path, type);
 		}
 
-		public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
 		public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest { m_Asset = Load(path, type) }; }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-		public static void UnloadAsset(Object assetToUnload) { }
 
 		static Object Match(Object asset, Type type)
 		{

@@ -6,7 +6,6 @@ namespace UnityEngine
 	public sealed class SplatPrototype
 	{
 		public Texture2D texture;
-		public Texture2D normalMap;
 		public Vector2 tileSize = new Vector2(15f, 15f);
 		public Vector2 tileOffset = Vector2.zero;
 	}
@@ -22,21 +21,17 @@ namespace UnityEngine
 
 		static SplatPrototype[] Copy(SplatPrototype[] splats)
 		{
-			return Array.ConvertAll(splats, s => s == null ? null : new SplatPrototype { texture = s.texture, normalMap = s.normalMap, tileSize = s.tileSize, tileOffset = s.tileOffset });
+			return Array.ConvertAll(splats, s => s == null ? null : new SplatPrototype { texture = s.texture, tileSize = s.tileSize, tileOffset = s.tileOffset });
 		}
-		public int baseMapResolution = 1024;
 
 		public int heightmapResolution { get { return heights.GetLength(0); } set { heights = new float[value, value]; } }
 		public int heightmapWidth { get { return heights.GetLength(1); } }
 		public int heightmapHeight { get { return heights.GetLength(0); } }
 		public Vector3 size { get { return m_Size; } set { m_Size = value; } }
-		public Vector3 heightmapScale { get { return new Vector3(m_Size.x / (heightmapWidth - 1), m_Size.y, m_Size.z / (heightmapHeight - 1)); } }
 		public int alphamapResolution { get { return alphamaps.GetLength(0); } set { alphamaps = new float[value, value, alphamapLayers]; } }
 		public int alphamapWidth { get { return alphamaps.GetLength(1); } }
 		public int alphamapHeight { get { return alphamaps.GetLength(0); } }
 		public int alphamapLayers { get { return alphamaps.GetLength(2); } }
-
-		public float GetHeight(int x, int y) { return heights[Mathf.Clamp(y, 0, heightmapHeight - 1), Mathf.Clamp(x, 0, heightmapWidth - 1)] * m_Size.y; }
 
 		public float[,] GetHeights(int xBase, int yBase, int width, int height)
 		{
@@ -70,15 +65,6 @@ namespace UnityEngine
 			return Mathf.Lerp(a, b, ty) * m_Size.y;
 		}
 
-		public float[,,] GetAlphamaps(int x, int y, int width, int height)
-		{
-			float[,,] r = new float[height, width, alphamapLayers];
-			for (int j = 0; j < height; j++)
-				for (int i = 0; i < width; i++)
-					for (int l = 0; l < alphamapLayers; l++) r[j, i, l] = alphamaps[y + j, x + i, l];
-			return r;
-		}
-
 		public void SetAlphamaps(int x, int y, float[,,] map)
 		{
 			int h = map.GetLength(0), w = map.GetLength(1), layers = map.GetLength(2);
@@ -87,8 +73,6 @@ namespace UnityEngine
 				for (int i = 0; i < w && x + i < alphamapWidth; i++)
 					for (int l = 0; l < layers; l++) alphamaps[y + j, x + i, l] = map[j, i, l];
 		}
-
-		public void RefreshPrototypes() { }
 
 		internal override Object CloneAsset()
 		{
@@ -106,20 +90,11 @@ namespace UnityEngine
 		public float treeDistance = 5000f;
 		public float treeBillboardDistance = 50f;
 		public int treeMaximumFullLODCount = 50;
-		public float heightmapPixelError = 5f;
-		public float detailObjectDistance = 80f;
-		public bool castShadows = true;
-		public int lightmapIndex = -1;
-		internal Terrain left, top, right, bottom;
-
-		public static Terrain activeTerrain { get { return Object.FindObjectOfType<Terrain>(); } }
-		public static Terrain[] activeTerrains { get { return Object.FindObjectsOfType<Terrain>(); } }
 
 		public static GameObject CreateTerrainGameObject(TerrainData assignTerrain)
 		{
 			GameObject go = new GameObject("Terrain", typeof(Terrain), typeof(TerrainCollider));
 			go.GetComponent<Terrain>().terrainData = assignTerrain;
-			go.GetComponent<TerrainCollider>().terrainData = assignTerrain;
 			return go;
 		}
 
@@ -130,8 +105,6 @@ namespace UnityEngine
 			return terrainData.GetInterpolatedHeight(local.x / s.x, local.z / s.z);
 		}
 
-		public Vector3 GetPosition() { return transform.position; }
-		public void SetNeighbors(Terrain left, Terrain top, Terrain right, Terrain bottom) { this.left = left; this.top = top; this.right = right; this.bottom = bottom; }
-		public void Flush() { }
+		public void SetNeighbors(Terrain left, Terrain top, Terrain right, Terrain bottom) { }
 	}
 }

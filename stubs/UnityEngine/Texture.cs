@@ -8,26 +8,21 @@ namespace UnityEngine
 	public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
 	public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
 	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, RGB565 = 4, ARGB4444 = 5, ARGB1555 = 6, Default = 7 }
-	public enum RenderTextureReadWrite { Default = 0, Linear = 1, sRGB = 2 }
 
 	public class Texture : Object
 	{
 		public FilterMode filterMode = FilterMode.Bilinear;
 		public TextureWrapMode wrapMode = TextureWrapMode.Repeat;
-		public int anisoLevel = 1;
-		public float mipMapBias;
 		internal int m_Width, m_Height;
 
-		public virtual int width { get { return m_Width; } set { m_Width = value; } }
-		public virtual int height { get { return m_Height; } set { m_Height = value; } }
-		public Vector2 texelSize { get { return new Vector2(1f / m_Width, 1f / m_Height); } }
+		public int width { get { return m_Width; } }
+		public int height { get { return m_Height; } }
 	}
 
 	public class Texture2D : Texture
 	{
 		Color[] pixels;
 		TextureFormat m_Format;
-		bool m_Mipmap;
 
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
 
@@ -38,14 +33,10 @@ namespace UnityEngine
 			m_Width = width;
 			m_Height = height;
 			m_Format = format;
-			m_Mipmap = mipmap;
 			pixels = new Color[width * height];
 		}
 
 		public TextureFormat format { get { return m_Format; } }
-		public int mipmapCount { get { return m_Mipmap ? 1 + (int)Math.Log2(Math.Max(1, Math.Max(m_Width, m_Height))) : 1; } }
-		public override int width { get { return m_Width; } set { throw new Exception("not implemented"); } }
-		public override int height { get { return m_Height; } set { throw new Exception("not implemented"); } }
 
 		Color Stored(Color c)
 		{
@@ -114,17 +105,6 @@ namespace UnityEngine
 		}
 
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-
-		public bool Resize(int width, int height) { return Resize(width, height, m_Format, m_Mipmap); }
-
-		public bool Resize(int width, int height, TextureFormat format, bool hasMipMap)
-		{
-			m_Width = width; m_Height = height; m_Format = format; m_Mipmap = hasMipMap;
-			pixels = new Color[width * height];
-			return true;
-		}
 
 		// copies from the active render texture; the screen itself holds nothing
 		public void ReadPixels(Rect source, int destX, int destY)
@@ -135,7 +115,6 @@ namespace UnityEngine
 				for (int x = 0; x < (int)source.width; x++)
 					SetPixel(destX + x, destY + y, rt.GetPixel((int)source.x + x, (int)source.y + y));
 		}
-		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { ReadPixels(source, destX, destY); }
 
 		public bool LoadImage(byte[] data)
 		{
@@ -186,9 +165,6 @@ namespace UnityEngine
 		public static RenderTexture active { get; set; }
 		public int depth;
 		public RenderTextureFormat format;
-		public bool isPowerOfTwo, useMipMap, isCubemap;
-		public int antiAliasing = 1;
-		bool created;
 		Color[] pixels;
 
 		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
@@ -198,15 +174,10 @@ namespace UnityEngine
 			m_Width = width; m_Height = height; this.depth = depth; this.format = format;
 		}
 
-		public static RenderTexture GetTemporary(int width, int height) { return new RenderTexture(width, height, 0); }
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture(width, height, depthBuffer); }
-		public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) { return new RenderTexture(width, height, depthBuffer, format); }
 		public static void ReleaseTemporary(RenderTexture temp) { if (temp != null) temp.Release(); }
 
-		public bool Create() { return created = true; }
-		public void Release() { created = false; }
-		public bool IsCreated() { return created; }
-		public void DiscardContents() { }
+		public void Release() { }
 
 		internal Color GetPixel(int x, int y) { return pixels != null && x >= 0 && y >= 0 && x < m_Width && y < m_Height ? pixels[y * m_Width + x] : Color.clear; }
 

@@ -10,21 +10,15 @@ namespace UnityEngine
 
 		public static float fixedDeltaTime = 0.02f;
 		public static float maximumDeltaTime = 0.3333333f;
-		public static float captureFramerate;
 
 		internal static double timeD { get { return inFixed ? m_FixedTime : m_Time; } }
-		internal static double fixedTimeD { get { return m_FixedTime; } }
 
 		public static float time { get { return (float)timeD; } }
-		public static float fixedTime { get { return (float)m_FixedTime; } }
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : m_DeltaTime; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float unscaledDeltaTime { get { return m_UnscaledDelta; } }
-		public static float unscaledTime { get { return (float)m_Realtime; } }
 		public static float realtimeSinceStartup { get { return (float)m_Realtime; } }
 		public static float timeSinceLevelLoad { get { return (float)(timeD - m_LevelLoad); } }
 		public static int frameCount { get; private set; }
-		public static int renderedFrameCount { get { return frameCount; } }
 
 		public static float timeScale
 		{

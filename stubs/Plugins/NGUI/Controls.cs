@@ -19,8 +19,6 @@ public class EventDelegate
 	string mMethodName;
 	[NonSerialized] Action mCall;
 
-	public EventDelegate(Action call) { mCall = call; }
-
 	public EventDelegate(MonoBehaviour target, string methodName)
 	{
 		mTarget = target;

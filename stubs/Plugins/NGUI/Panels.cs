@@ -42,7 +42,6 @@ public class UICamera : MonoBehaviour
 
 	public class MouseOrTouch
 	{
-		public Vector2 pos;
 		public ClickNotification clickNotification = ClickNotification.Always;
 	}
 
@@ -215,11 +214,6 @@ public class UIScrollView : MonoBehaviour
 /// </summary>
 public class UICenterOnChild : MonoBehaviour
 {
-	public SpringPanel.OnFinished onFinished;
-	GameObject mCenteredObject;
-
-	public GameObject centeredObject { get { return mCenteredObject; } }
-
 	public void CenterOn(Transform target)
 	{
 		UIScrollView sv = NGUITools.FindInParents<UIScrollView>(gameObject);
@@ -229,7 +223,5 @@ public class UICenterOnChild : MonoBehaviour
 		Vector3 offset = pt.InverseTransformPoint(target.position) - new Vector3(clip.x, clip.y, 0f);
 		offset.z = 0f;
 		sv.MoveRelative(-offset);
-		mCenteredObject = target.gameObject;
-		if (onFinished != null) onFinished();
 	}
 }

@@ -73,16 +73,7 @@ public static class Localization
 	static string mLanguage = "English";
 	static Dictionary<string, string> mDictionary;
 
-	public static string language
-	{
-		get { return mLanguage; }
-		set
-		{
-			if (mLanguage == value) return;
-			mLanguage = value;
-			mDictionary = null;
-		}
-	}
+	public static string language { get { return mLanguage; } }
 
 	/// <summary>
 	/// The text of the key, or the key itself when the language has none.
@@ -103,12 +94,10 @@ public class ByteReader
 {
 	string[] mLines;
 
-	public ByteReader(byte[] bytes)
+	public ByteReader(TextAsset asset)
 	{
-		mLines = (bytes != null ? Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF') : "").Split('\n');
+		mLines = asset.text.Split('\n');
 	}
-
-	public ByteReader(TextAsset asset) : this(asset.bytes) { }
 
 	/// <summary>
 	/// Reads `key = value` lines; blank lines, lines without '=' and `//` comments are skipped, "\n" in a value is a new line.

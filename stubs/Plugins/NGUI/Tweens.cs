@@ -14,8 +14,6 @@ public abstract class UITweener : MonoBehaviour
 	float mFactor = 0f;
 	float mDirection = 1f;
 
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-
 	void Update()
 	{
 		float delta = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;
@@ -51,16 +49,6 @@ public abstract class UITweener : MonoBehaviour
 	{
 		OnUpdate(Mathf.Clamp01(factor), isFinished);
 	}
-
-	public void Play(bool forward)
-	{
-		mDirection = forward ? 1f : -1f;
-		enabled = true;
-	}
-
-	public void PlayForward() { Play(true); }
-
-	public void PlayReverse() { Play(false); }
 
 	/// <summary>
 	/// Back to the start of the current direction, the delay counted again.

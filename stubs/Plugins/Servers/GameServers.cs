@@ -15,7 +15,6 @@ public static class GameServers
 {
 	public class PostedForm
 	{
-		public string url;
 		public Dictionary<string, string> fields;
 	}
 
@@ -79,7 +78,7 @@ public static class GameServers
 				int eq = pair.IndexOf('=');
 				fields[Decode(eq < 0 ? pair : pair.Substring(0, eq))] = eq < 0 ? "" : Decode(pair.Substring(eq + 1));
 			}
-			lock (ReceivedForms) ReceivedForms.Add(new PostedForm { url = path, fields = fields });
+			lock (ReceivedForms) ReceivedForms.Add(new PostedForm { fields = fields });
 			body = Encoding.UTF8.GetBytes("OK!");
 		}
 		else
