@@ -305,7 +305,7 @@ public class CockpitTests : LevelTests
 		LevelScene.Run(0.3f);
 		string nm = Text(info5, "GUI_Target_Distance_Mission_Label");
 		Assert.EndsWith(" nm", nm);
-		Assert.Equal(StateManager.ActiveStateManager.MissionNavigationState.distance / 1852f, float.Parse(nm.Split(' ')[0], Master.SysCulture), 0);
+		Assert.Equal(StateManager.ActiveStateManager.MissionNavigationState.distance / 1852f, float.Parse(nm.Split(' ')[0], Master.SysCulture), 0.1f);
 		// a damaged sensor blinks ERR instead of its value
 		a.damageManager.speedSensor.isCurrentyDamaged = a.damageManager.altitudeSensor.isCurrentyDamaged = true;
 		l.CurrentPanelIndex = 0;
