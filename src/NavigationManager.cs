@@ -148,8 +148,9 @@ public class NavigationManager : UpdateEveryBase
 
     public static void SetMissionTarget(RoutePoint point)
     {
+        if (missionTarget == null || !missionTarget.uid.Equals(point.uid))
+            missionAirportRunwaySequentialSelection = 0;
         missionTarget = point;
-        missionAirportRunwaySequentialSelection = 0;
         Refresh();
     }
 

@@ -408,6 +408,21 @@ public class FreeFlightTests
 		Assert.Empty(LevelScene.Errors);
 	}
 
+	// a reversed start faces runway end 1: the flight step targets the same airport and keeps that runway's ILS
+	[Fact]
+	public void ReversedFastLandIsGuidedToTheRunwayItFaces()
+	{
+		Support.Fresh();
+		Master.FlyPlan.Points.Add(Point("LFMN"));
+		PlayBox box = PlayBox.GetFlightSimulator(FlightSimulator.FlightSimulatorType.FastLand, true);
+		box.flightSimulator.scenario.reverse = true;
+		Aircraft a = LevelScene.Start(box).ActiveAircraft;
+		Ils.camera.farClipPlane = 15000f;
+		LevelScene.Run(0.02f);
+		Assert.True(Mission.isILSAvailable && Mission.isInRange && Mission.isTo);
+		Assert.InRange(Vector3.Distance(a.transform.position, Ils.position), 4900f, 5100f);
+	}
+
 	// real weather: the level takes the Meteo line of the airport nearest to its start, or a stormy default without one
 	[Theory]
 	[InlineData("LFMN;290.1;12.7;200;60;501", 12f, 0.6f * 0.3f + 0.6f, "Rain")]
