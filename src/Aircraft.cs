@@ -286,7 +286,7 @@ public class Aircraft : ReplayObject
 		float fattoreMassa = (MassaVuoto + fuelManager.FuelMaxWeight * 0.5f) / massa;
 		float stallo = StallSpeed / Mathf.Sqrt(fattoreMassa) * (ghiacciato ? 1.3f : 1f);
 		float portanza = Mathf.Clamp01(u * u / (stallo * stallo) * (1f + CoefficientePortanzaFlap));
-		if ((Stato == eAereoState.ATERRA || Stato == eAereoState.ATTERRATOBASE || Stato == eAereoState.ATTERRATOHANGAR) && AsseV <= 0f && risultato.powerFactor <= 0.5f)
+		if ((Stato == eAereoState.ATERRA || Stato == eAereoState.ATTERRATOBASE || Stato == eAereoState.ATTERRATOHANGAR) && AsseV <= 0f && risultato.powerFactor * (1f - inversori) <= 0.5f)
 			portanza *= 0.5f;		// atterrato, senza potenza di decollo né cloche tirata, l'aereo non si rialza
 		Stallo = !aTerra && u < stallo && Time.time - inizio > 1f;
 
@@ -324,7 +324,7 @@ public class Aircraft : ReplayObject
 			if (AsseV > 0f && portanza > 0.6f)
 				beccheggio = -AsseV * VEL_BECCHEGGIO * portanza;
 			else
-				beccheggio = (assetto - (portanza >= 1f && risultato.powerFactor > 0.5f ? ASSETTO_DECOLLO : 0f)) * Mathf.Deg2Rad * 2f;
+				beccheggio = (assetto - (portanza >= 1f && risultato.powerFactor * (1f - inversori) > 0.5f ? ASSETTO_DECOLLO : 0f)) * Mathf.Deg2Rad * 2f;
 			rollio = -destra.y * 2f;
 			imbardata = 0f;
 			virata = (RudderValue - AsseH) * VEL_STERZO * Mathf.Clamp01(Mathf.Abs(uTerra) / 5f) * Mathf.Sign(uTerra);

@@ -288,6 +288,7 @@ public class InputManager : MonoBehaviour
 				if (imposta) p.altTarget = v;
 				break;
 			default:
+				if (on && !p.vsOn) p.altOn = false;	// inserita, la velocità verticale lascia la quota tenuta
 				p.vsOn = on;
 				if (imposta) p.vsTarget = v;
 				break;
@@ -398,6 +399,10 @@ public class InputManager : MonoBehaviour
 			Cloche(a);
 		LeggiControlli(a);
 		a.AirBrake = Airbrake;
+		// gli inversori aperti dai tasti a potenza zero spingono con la potenza degli inversori, come con la leva
+		if (potenza == 0f && (Inversori > 0f || a.inversori > 0f))
+			for (int i = 0; i < 4; i++)
+				SetEngineRequestPower(i, a.PotenzaInversori * Inversori);
 		a.inversori = Inversori;
 		a.RudderValue = RudderValue;
 		a.FuelMoveValue = moveFuelValue;
@@ -442,7 +447,7 @@ public class InputManager : MonoBehaviour
 			if (replay != null && replay.GetReplayFramesCount() > 0 && replay.ActiveReplayCamera != null)
 				replay.ActiveReplayCamera.SetZoom(Zoom);
 		}
-		else if (l.CameraView == 1)
+		else if (l.CameraView == 1 || l.CameraView == 2)
 		{
 			CameraCockpitTouch abitacolo = l.InnerCockpitCamera != null ? l.InnerCockpitCamera.GetComponent<CameraCockpitTouch>() : null;
 			if (abitacolo != null)

@@ -263,6 +263,8 @@ public class FlightTests : LevelTests
 		}
 		else
 		{
+			if (mode == LevelStep_Autopilot.AutoPilot.VS)
+				Im.setAutoPilot_ALT_On(true);	// engaging VS releases it
 			// the panel's knob (InputRotor -> GUI_AutoPilot_NGUI) sets the value, its switch turns the mode on
 			GameObject knob = new GameObject("knob");
 			knob.AddComponent<GUI_AutoPilot_NGUI>().autoPilot = mode;
@@ -309,7 +311,7 @@ public class FlightTests : LevelTests
 		{
 			Aircraft a = OnRunway();
 			StartEngines(3f);
-			a.Velocita = 60f;
+			a.Velocita = 80f;
 			LevelScene.Run(0.5f);
 			if (how == 1 || how == 3)
 				Im.Airbrake = 1f;
@@ -317,8 +319,7 @@ public class FlightTests : LevelTests
 			if (how == 2)
 			{
 				Assert.True(a.canUseInversor());
-				Im.Inversori = 1f;
-				Im.Potenza = a.PotenzaInversori;
+				Im.Inversori = 1f;	// as the keyboard opens them, at power 0
 			}
 			LevelScene.Run(10f);
 			Assert.Equal(eAereoState.ATERRA, a.Stato);
@@ -398,6 +399,15 @@ public class FlightTests : LevelTests
 		Assert.True(l.cockpit.activeSelf);
 		Im.SetViewChanged();
 		Assert.Equal((2, 0), (l.CameraView, Master.CameraView));
+		// a drag in view 2 turns the cockpit camera as in view 1
+		Master.InputKeyboard = true;
+		Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+		Input.SetMouseButton(0, true);
+		LevelScene.Run(0.05f);
+		Input.mousePosition += Vector3.right * Screen.width * 0.2f;
+		LevelScene.Run(1f);
+		Input.SetMouseButton(0, false);
+		Assert.InRange(Mathf.DeltaAngle(0f, l.CockpitCamera.transform.localEulerAngles.y), 10f, 30f);
 		Im.SetViewBase();
 		Assert.Equal((0, false, true, false), (l.CameraView, l.CockpitCamera.activeSelf, l.MainCamera.activeSelf, l.cockpit.activeSelf));
 
