@@ -87,6 +87,9 @@ public class Master
 		ChallengerBase.ResetAll();
 		MissionSummary.ResetAll();
 		Load();
+		// come all'avvio: i tasti e il livello di dettaglio di questo dispositivo
+		InputKeys.Load();
+		QualitySet.Init();
 	}
 
 	public static string Username

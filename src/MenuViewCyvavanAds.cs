@@ -23,7 +23,7 @@ public class MenuViewCyvavanAds : MenuView {
 
                 foreach (string line in lines) {
                     if (line.Contains("=")) {
-                        current.Add(line.Split('=')[0],line.Split('=')[1]);
+                        current.Add(line.Split('=')[0],line.Substring(line.IndexOf('=') + 1));
                     }
                 }
 

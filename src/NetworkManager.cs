@@ -1,8 +1,9 @@
 /*
  * Remote control over the legacy network. The server is the game being flown: once a client has
  * connected it is RemoteControlled, and inside a level each view it opens is opened on the client
- * too. The client looks for the server on this machine's address, shows those views and sends
- * back the player's choices: back to the menu, the replay and its commands, the end of the remote.
+ * too. The client looks for the server on its own address, then on the others of its local
+ * network, shows those views and sends back the player's choices: back to the menu, the replay and
+ * its commands, the end of the remote.
  */
 using UnityEngine;
 
@@ -18,6 +19,8 @@ public class NetworkManager : MonoBehaviour
 	public string ServerIP = string.Empty;
 	[HideInInspector]
 	public NetworkPlayer clientPlayer;
+
+	int searchIndex;
 
 	void Awake()
 	{
@@ -91,13 +94,19 @@ public class NetworkManager : MonoBehaviour
 	public void StartClient()
 	{
 		ServerIP = string.Empty;
+		searchIndex = 0;
 		InvokeRepeating("SearchServer", 0f, SearchTime);
 	}
 
+	// one address a search: this device's own, then x.y.z.1 to x.y.z.254 of its subnet, round again
 	void SearchServer()
 	{
-		if (!Network.isClient)
-			Network.Connect(Network.player.ipAddress, Port);
+		if (Network.isClient)
+			return;
+		string own = Network.player.ipAddress;
+		string ip = searchIndex == 0 ? own : own.Substring(0, own.LastIndexOf('.') + 1) + searchIndex;
+		searchIndex = searchIndex % 254 + 1;
+		Network.Connect(ip, Port);
 	}
 
 	void OnConnectedToServer()

@@ -571,7 +571,7 @@ public class MenusTests : IDisposable
 		Assert.Equal("Fly and land on airports around the world.", ads.LblDescription.text);
 		MenuScene.Until(() => ads.BtnTexture.mainTexture != null);
 		ads.LinkClick();
-		Assert.Equal("http://www.studio.example", Application.LastOpenedURL);
+		Assert.Equal("http://www.studio.example/details?id=example.flight.game", Application.LastOpenedURL);
 
 		// the banner of the remote configuration: its image is downloaded once and kept, a tap opens its page
 		for (int run = 0; run < 2; run++)
@@ -664,17 +664,19 @@ public class MenusTests : IDisposable
 		MenuViewRemote remote = MenuScene.View<MenuViewRemote>("Remote");
 		MenuViewHome home = MenuScene.View<MenuViewHome>("Home");
 		MenuMaster menu = MenuScene.Open("Settings", settings, server, remote, home);
+		Network.localAddress = "192.168.1.20";	// the tablet
 		settings.SldServer.value = 1f;
 		settings.Server();
 		EngineLoop.Step(1f);
 		Assert.True(Network.isServer);
 		Assert.Equal("serverhelp\n\nnetworkhelp", server.LblText.text);
 
-		// the remote device asks for the server on this machine and, once connected, goes to its home page
+		// the remote device (the phone) looks for the server on its network and, once connected, goes to its home page
+		Network.localAddress = "192.168.1.31";
 		menu.LoadView("Remote");
-		EngineLoop.Step(0.5f);
+		EngineLoop.Step(21f);
 		Assert.True(Master.RemoteControlled);
-		Assert.Equal(Network.player.ipAddress, NetworkManager.ActiveNetworkManager.ServerIP);
+		Assert.Equal("192.168.1.20", NetworkManager.ActiveNetworkManager.ServerIP);
 		Assert.Equal("connectedto", remote.LblText.text);
 		EngineLoop.Step(2f);
 		Assert.Same(home, menu.ActiveMenuView);
@@ -770,6 +772,8 @@ public class MenusTests : IDisposable
 		reset.Reset();
 		EngineLoop.Step(1f);
 		Assert.Same(settings, menu.ActiveMenuView);
+		// the default keys and the detail level of the device again, as at a first start
+		Assert.Equal((KeyCode.Q, QualitySet.GlobalLevel), (InputKeys.getKeyCodeOf("KeyThrottleUp"), Mathf.RoundToInt(settings.SldQuality.value * 2f) + 1));
 		Assert.StartsWith(string.Format("0/{0}\n0/{1}\n0/{1}\n0/{2}\n", missions, challenges, challenges * 3), settings.LabelResult.text);
 		Assert.Equal("Pilot", settings.InpPilot.value);
 		Assert.False(MissionSummary.getMission(0, 0).success);

@@ -1,4 +1,5 @@
 // Stand-in for Unity's legacy networking: a server and a client of the same process, messages and RPCs delivered next frame.
+// The server is at the address its device had when it started; a client connects only to that address.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,9 +20,10 @@ namespace UnityEngine
 	public struct NetworkPlayer
 	{
 		internal int index;
-		internal NetworkPlayer(int index) { this.index = index; }
+		internal string address;
+		internal NetworkPlayer(int index, string address) { this.index = index; this.address = address; }
 
-		public string ipAddress { get { return "127.0.0.1"; } }
+		public string ipAddress { get { return address ?? Network.localAddress; } }
 
 		public override bool Equals(object other) { return other is NetworkPlayer p && p.index == index; }
 		public override int GetHashCode() { return index; }
@@ -98,14 +100,17 @@ namespace UnityEngine
 		static readonly List<NetworkPlayer> clients = new List<NetworkPlayer>();
 		static int lastPlayer;
 		internal static int serverPort;
+		internal static string serverAddress;
+		// this device's address on its local network; a test changes it to play another device
+		public static string localAddress = "127.0.0.1";
 		public static bool isServer { get; private set; }
 		public static bool isClient { get; private set; }
 		public static int maxConnections { get; set; }
 
 		internal static bool Connected { get { return isServer || isClient; } }
 
-		public static NetworkPlayer player { get { return isClient && clients.Count > 0 ? clients[clients.Count - 1] : new NetworkPlayer(0); } }
-		public static NetworkPlayer[] connections { get { return isServer ? clients.ToArray() : (isClient ? new[] { new NetworkPlayer(0) } : new NetworkPlayer[0]); } }
+		public static NetworkPlayer player { get { return isClient && clients.Count > 0 ? clients[clients.Count - 1] : new NetworkPlayer(0, null); } }
+		public static NetworkPlayer[] connections { get { return isClient ? new[] { new NetworkPlayer(0, serverAddress) } : (isServer ? clients.ToArray() : new NetworkPlayer[0]); } }
 
 		internal static void Later(Action a) { pending.Add(a); }
 
@@ -121,6 +126,7 @@ namespace UnityEngine
 			if (isServer) return NetworkConnectionError.AlreadyConnectedToServer;
 			isServer = true;
 			serverPort = listenPort;
+			serverAddress = localAddress;
 			maxConnections = connections;
 			Later(() => EngineLoop.SendToAll("OnServerInitialized", null));
 			return NetworkConnectionError.NoError;
@@ -131,14 +137,14 @@ namespace UnityEngine
 		public static NetworkConnectionError Connect(string IP, int remotePort, string password)
 		{
 			if (isClient) return NetworkConnectionError.AlreadyConnectedToServer;
-			NetworkConnectionError error = !isServer || remotePort != serverPort ? NetworkConnectionError.ConnectionFailed
+			NetworkConnectionError error = !isServer || remotePort != serverPort || IP != serverAddress ? NetworkConnectionError.ConnectionFailed
 				: clients.Count >= maxConnections ? NetworkConnectionError.TooManyConnectedPlayers : NetworkConnectionError.NoError;
 			if (error != NetworkConnectionError.NoError)
 			{
 				Later(() => EngineLoop.SendToAll("OnFailedToConnect", error));
 				return error;
 			}
-			NetworkPlayer p = new NetworkPlayer(++lastPlayer);
+			NetworkPlayer p = new NetworkPlayer(++lastPlayer, localAddress);
 			clients.Add(p);
 			isClient = true;
 			Later(() =>
@@ -179,6 +185,8 @@ namespace UnityEngine
 			clients.Clear();
 			isServer = isClient = false;
 			serverPort = 0;
+			serverAddress = null;
+			localAddress = "127.0.0.1";
 			lastPlayer = 0;
 		}
 	}
