@@ -9,7 +9,6 @@ public class CockpitTests : LevelTests
 	static Level Fly(string aircraft = "R340", int width = 1136, int height = 640)
 	{
 		Support.Fresh();
-		InputKeys.Load(true);
 		Screen.SetResolution(width, height, true);
 		Level l = LevelScene.Start(PlayBox.GetFlightSimulator(FlightSimulator.FlightSimulatorType.Land, false), aircraft, null, true);
 		LevelScene.Run(0.5f);

@@ -18,7 +18,6 @@ public static class MenuScene
 	public static void Fresh()
 	{
 		Support.Fresh();
-		InputKeys.Load(false);
 		Master.ActiveMenu = string.Empty;
 		Master.RemoteControlled = false;
 		Master.currentPlayBox = null;
