@@ -61,8 +61,10 @@ public class InputManager : MonoBehaviour
 		set
 		{
 			potenza = value;
+			// a potenza zero con gli inversori aperti i motori spingono con la potenza degli inversori, chiunque scriva prima
+			Aircraft a = aereo;
 			for (int i = 0; i < 4; i++)
-				SetEngineRequestPower(i, value);
+				SetEngineRequestPower(i, value == 0f && Inversori > 0f && a != null ? a.PotenzaInversori * Inversori : value);
 		}
 	}
 

@@ -8,13 +8,13 @@ public class FlightTests : LevelTests
 	static InputManager Im { get { return InputManager.ActiveInputManager; } }
 
 	// the flight simulator's take-off at LICJ, the aircraft at rest at the runway's TakeoffTag, engines off
-	static Aircraft OnRunway(string model = "R340", float wind = 0f)
+	static Aircraft OnRunway(string model = "R340", float wind = 0f, bool controls = false)
 	{
 		Support.Fresh();
 		PlayerPrefs.SetString("weatherengine", wind > 0f ? "settings" : "random");
 		PlayerPrefs.SetFloat("weatherwind", wind / 20f);
 		PlayBox box = PlayBox.GetFlightSimulator(FlightSimulator.FlightSimulatorType.TakeOff, false);
-		LevelScene.Start(box, model);
+		LevelScene.Start(box, model, null, controls);
 		LevelScene.OnRunway("LICJ");
 		return Level.ActiveLevel.ActiveAircraft;
 	}
@@ -309,7 +309,7 @@ public class FlightTests : LevelTests
 		float[] speed = new float[4];
 		for (int how = 0; how < 4; how++)
 		{
-			Aircraft a = OnRunway();
+			Aircraft a = OnRunway("R340", 0f, how == 2);
 			StartEngines(3f);
 			a.Velocita = 80f;
 			LevelScene.Run(0.5f);
@@ -319,9 +319,13 @@ public class FlightTests : LevelTests
 			if (how == 2)
 			{
 				Assert.True(a.canUseInversor());
-				Im.Inversori = 1f;	// as the keyboard opens them, at power 0
+				// as a player opens them: the power-down key of panel 3, held at power 0
+				Master.InputKeyboard = true;
+				Level.ActiveLevel.CurrentPanelIndex = 3;
+				Input.SetKey(InputKeys.getKeyCodeOf("KeyThrottleDown"), true);
 			}
 			LevelScene.Run(10f);
+			Assert.True(how != 2 || Im.Inversori == 1f);
 			Assert.Equal(eAereoState.ATERRA, a.Stato);
 			speed[how] = a.Velocita;
 		}
