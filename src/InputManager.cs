@@ -61,7 +61,7 @@ public class InputManager : MonoBehaviour
 		set
 		{
 			potenza = value;
-			// a potenza zero con gli inversori aperti i motori spingono con la potenza degli inversori, chiunque scriva prima
+			// a potenza zero con gli inversori aperti i motori spingono con la potenza degli inversori, come con la leva
 			Aircraft a = aereo;
 			for (int i = 0; i < 4; i++)
 				SetEngineRequestPower(i, value == 0f && Inversori > 0f && a != null ? a.PotenzaInversori * Inversori : value);
@@ -401,10 +401,9 @@ public class InputManager : MonoBehaviour
 			Cloche(a);
 		LeggiControlli(a);
 		a.AirBrake = Airbrake;
-		// gli inversori aperti dai tasti a potenza zero spingono con la potenza degli inversori, come con la leva
+		// gli inversori aperti o chiusi dai tasti a potenza zero: il setter chiede ai motori la potenza degli inversori
 		if (potenza == 0f && (Inversori > 0f || a.inversori > 0f))
-			for (int i = 0; i < 4; i++)
-				SetEngineRequestPower(i, a.PotenzaInversori * Inversori);
+			Potenza = 0f;
 		a.inversori = Inversori;
 		a.RudderValue = RudderValue;
 		a.FuelMoveValue = moveFuelValue;
