@@ -118,7 +118,7 @@ public class AircraftAnimationMenu : MonoBehaviour
 			}
 			if (UnityEngine.Random.Range(0, 100) > 30)
 			{
-				if (this.freniTarget > 0f)
+				if (this.freniTarget < 0f)
 				{
 					this.freniTarget = 0f;
 				}
