@@ -175,7 +175,7 @@ public class Aircraft_RN123 : Aircraft
         {
             Debug.Log("Init Replay Normalized state:" + frame.OptionAState);
 
-            noseOpened = OptionAState == 0 ? true : false;
+            noseOpened = frame.OptionAState == 0 ? true : false;
             noseMoving = false;
             noseHalfAnimation = false;
 
@@ -205,7 +205,7 @@ public class Aircraft_RN123 : Aircraft
         if (frame.OptionBState == 0 || frame.OptionBState == 1)
         {
 
-            pedanaOpened = OptionBState == 0 ? true : false;
+            pedanaOpened = frame.OptionBState == 0 ? true : false;
             pedanaMoving = false;
             pedanaHalfAnimation = false;
 
@@ -625,7 +625,7 @@ public class Aircraft_RN123 : Aircraft
 			CoefficienteAerodinamica = 145;
 			CoefficientePortanzaFlap = 0.15f;
 		}
-		else if (Value > 32.5f)
+		else if (Value >= 32.5f)
 		{
 			targetFlapsPositionIndex = 4;
 
