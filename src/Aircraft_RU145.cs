@@ -227,7 +227,7 @@ public class Aircraft_RU145 : Aircraft
 
             if( Stato == eAereoState.ATTERRAGGIO ) {
                 if (i == 1 || i == 2) {
-                    targetInversor = inversori * 0.7f;
+                    targetInversor = targetInversor * 0.7f;
                 } else {
                     targetInversor = 0;
                 }
