@@ -243,6 +243,8 @@ public class BackgroundMusicManager : MonoBehaviour {
 					fadeStart = Time.realtimeSinceStartup;
 				} else {
 					fadeTo = maxMusicVolume;
+					audio.volume = maxMusicVolume;
+					state = BackgroundMusicManagerState.Playing;
 				}
 			}
 			return;

@@ -625,6 +625,12 @@ public class MenusTests : IDisposable
 		check(BackgroundMusicManagerState.Playing, 3, 0.3f);
 		BackgroundMusicManager.MusicVolume = 0.5f;
 		check(BackgroundMusicManagerState.Playing, 3, 0.5f);
+		// turned down to 0 and, during the fade, up again to less than it still plays at
+		BackgroundMusicManager.MusicVolume = 0f;
+		EngineLoop.Step(0.5f);
+		BackgroundMusicManager.MusicVolume = 0.1f;
+		check(BackgroundMusicManagerState.Playing, 3, 0.1f);
+		BackgroundMusicManager.MusicVolume = 0.5f;
 		BackgroundMusicManager.Stop();
 		EngineLoop.Step(1.1f);
 		check(BackgroundMusicManagerState.Stopped, 3, 0f);
