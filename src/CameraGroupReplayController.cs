@@ -70,6 +70,7 @@ public class CameraGroupReplayController : ReplayObject
             {
                 timeBack -= Time.deltaTime;
                 currentX = 0;
+                currentY = 0;
                 cameraObject.localPosition = Vector3.Lerp(cameraObject.localPosition, Vector3.zero, localDeltaTime * 3);
                 cameraObject.localRotation = Quaternion.Lerp(cameraObject.localRotation, Quaternion.identity, localDeltaTime * 3);
                 //resetto i valori
