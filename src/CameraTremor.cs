@@ -36,12 +36,12 @@ public class CameraTremor : MonoBehaviour {
 		{
 			currentGroundEffect = Mathf.Lerp(currentGroundEffect, StateManager.ActiveStateManager.GroundStructureTension, Time.deltaTime*2f);
 			
-			Vector3 offset = (transform.localPosition - startPosition)*0.5f + new Vector3(UnityEngine.Random.Range(-generalAmount*currentGroundEffect, generalAmount*currentGroundEffect),
+			Vector3 offset = (startPosition - transform.localPosition)*0.5f + new Vector3(UnityEngine.Random.Range(-generalAmount*currentGroundEffect, generalAmount*currentGroundEffect),
 			                                                                               UnityEngine.Random.Range(-generalAmount*currentGroundEffect, generalAmount*currentGroundEffect), 
 			                                                                               UnityEngine.Random.Range(-generalAmount*currentGroundEffect, generalAmount*currentGroundEffect));
 
-			// Unlike the block above, this adds to the current position: half the present
-			// displacement plus new jitter, scaled by deltaTime.
+			// Unlike the block above, this adds to the current position: a pull back by half the
+			// present displacement plus new jitter, scaled by deltaTime.
 			transform.localPosition = transform.localPosition + offset*Time.deltaTime;
 		}
 	}
