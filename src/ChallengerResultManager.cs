@@ -107,7 +107,7 @@ public class ChallengerResultManager : MonoBehaviour
 			float value = Mathf.Lerp(start, challenger.targets.userRecord, basePos);
 			currentRecordLabel.setText(challenger.formatValue(value), false);
 			colorizeCheck(value);
-			yield return new WaitForSeconds(0.033333333f);
+			yield return null;
 		}
 
 
