@@ -66,7 +66,7 @@ public class ChallengerWeatherCondition {
 			ws=WeatherState.CLOUDS;
 		}
 		if (ws == WeatherState.RAIN && UnityEngine.Random.Range(0,1000)>900) {
-			weatherTemplate = UnityEngine.Random.Range(0,2)+1;
+			_weatherTemplate = UnityEngine.Random.Range(0,2)+1;
 		}
 
 		init(_hours,_wind,_windDirection,ws,_weatherTemplate);
