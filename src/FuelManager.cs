@@ -112,7 +112,7 @@ public class FuelManager : UpdateEveryBase
 		if (num > 0f)
 		{
 			this.fuelMoveAudio.volume = Mathf.Lerp(this.fuelMoveAudio.volume, Mathf.Abs(move), Time.deltaTime);
-			this.fuelMoveAudio.pitch = Mathf.Lerp(this.fuelMoveAudio.volume, 0.6f + Mathf.Abs(move) * 0.4f, Time.deltaTime);
+			this.fuelMoveAudio.pitch = Mathf.Lerp(this.fuelMoveAudio.pitch, 0.6f + Mathf.Abs(move) * 0.4f, Time.deltaTime);
 			this.fuelMoveAudio.pan = move * 0.2f;
 			if (!this.fuelMoveAudio.isPlaying)
 			{
@@ -148,7 +148,7 @@ public class FuelManager : UpdateEveryBase
 		else if (this.fuelMoveAudio.isPlaying)
 		{
 			this.fuelMoveAudio.volume = Mathf.Lerp(this.fuelMoveAudio.volume, 0f, Time.deltaTime);
-			this.fuelMoveAudio.pitch = Mathf.Lerp(this.fuelMoveAudio.volume, 0.6f, Time.deltaTime);
+			this.fuelMoveAudio.pitch = Mathf.Lerp(this.fuelMoveAudio.pitch, 0.6f, Time.deltaTime);
 			this.fuelMoveAudio.pan = 0f;
 			if (this.fuelMoveAudio.volume < 0.01f)
 			{
