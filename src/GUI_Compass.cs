@@ -16,6 +16,6 @@ public class GUI_Compass : MonoBehaviour
 	// Update is called once per frame
 	void Update () {
 	
-		transform.localEulerAngles = new Vector3(1f, 1f, 360f - (RNavigator.ActiveNavigator.PoleHeading - StateManager.ActiveStateManager.AircraftEulerAngles.y + offset));
+		transform.localEulerAngles = new Vector3(0f, 0f, 360f - (RNavigator.ActiveNavigator.PoleHeading - StateManager.ActiveStateManager.AircraftEulerAngles.y + offset));
 	}
 }
