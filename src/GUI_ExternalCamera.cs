@@ -22,6 +22,8 @@ public class GUI_ExternalCamera : MonoBehaviour {
 	}
 	
 	void OnDisable() {
+		if(Level.ActiveLevel==null)
+			return;
 
 		Level.ActiveLevel.SetCamerasUnderNGUI();
 	}
