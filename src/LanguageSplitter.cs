@@ -19,12 +19,12 @@ public class LanguageSplitter : MonoBehaviour {
         {
             modified = modified.Replace(" " + kp.Key + "=", "\n" + kp.Key + "=");
             modified = modified.Replace(" " + kp.Key + " =", "\n" + kp.Key + " =");
-            modified = modified.Replace("." + kp.Key + "=", "\n" + kp.Key + "=");
-            modified = modified.Replace("." + kp.Key + " =", "\n" + kp.Key + " =");
-            modified = modified.Replace("!" + kp.Key + "=", "\n" + kp.Key + "=");
-            modified = modified.Replace("!" + kp.Key + " =", "\n" + kp.Key + " =");
-            modified = modified.Replace("?" + kp.Key + "=", "\n" + kp.Key + "=");
-            modified = modified.Replace("?" + kp.Key + " =", "\n" + kp.Key + " =");
+            modified = modified.Replace("." + kp.Key + "=", ".\n" + kp.Key + "=");
+            modified = modified.Replace("." + kp.Key + " =", ".\n" + kp.Key + " =");
+            modified = modified.Replace("!" + kp.Key + "=", "!\n" + kp.Key + "=");
+            modified = modified.Replace("!" + kp.Key + " =", "!\n" + kp.Key + " =");
+            modified = modified.Replace("?" + kp.Key + "=", "?\n" + kp.Key + "=");
+            modified = modified.Replace("?" + kp.Key + " =", "?\n" + kp.Key + " =");
             Debug.Log(kp.Key);
         }
 
