@@ -68,9 +68,6 @@ public class LevelCache : MonoBehaviour {
 		for(int x=0; x!=cachedObjects.Length; ++x){
 			if(cachedObjects[x].name.Equals(shortName) && usedObjects.IndexOf(cachedObjects[x])==-1)
 			{
-				cachedObjects[x].transform.position = position;
-				cachedObjects[x].transform.rotation = rotation;
-				
 				return (GameObject)Instantiate(cachedObjects[x], position, rotation);
 			}
 		}
