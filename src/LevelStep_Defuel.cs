@@ -20,8 +20,8 @@ public class LevelStep_Defuel : LevelStep
     {
         if (
             !tutorialStopped &&
-                tankPosition == FuelManager.TankPosition.Left && InputManager.ActiveInputManager.isDefuelingLeft ||
-                tankPosition == FuelManager.TankPosition.Right && InputManager.ActiveInputManager.isDefuelingRight
+                (tankPosition == FuelManager.TankPosition.Left && InputManager.ActiveInputManager.isDefuelingLeft ||
+                tankPosition == FuelManager.TankPosition.Right && InputManager.ActiveInputManager.isDefuelingRight)
              )
         {
             StopTutorial();
