@@ -34,6 +34,8 @@ public class LevelStep_FastBreak : LevelStep
             Debug.Log(string.Format("CHECK! {0:0} {1:0} {2:0}", Time.time - startBreak, StateManager.ActiveStateManager.Speed / 0.514444f, (StateManager.ActiveStateManager.AircraftPosition.y - startAlt) / 0.3048f));
             if (Time.time - startBreak < 13 && StateManager.ActiveStateManager.Speed < 154.33319f && StateManager.ActiveStateManager.AircraftPosition.y - startAlt > 914.4f)
                 return true;
+            if (Time.time - startBreak >= 13)
+                startBreak = 0;
         }
         return false;
     }

@@ -382,6 +382,22 @@ public class FlightTests : LevelTests
 		Assert.True(new LevelStep_WaitAirbrakeFail(null).isAccomplished());
 	}
 
+	[Fact]
+	public void FastBreakStepTimesItsClimbAgainAfterAMissedTry()
+	{
+		Aircraft a = Flying();
+		LevelStep_FastBreak step = new LevelStep_FastBreak(null);
+		step.Init();
+		Im.Inversori = Im.Airbrake = 1f;
+		Assert.False(step.isAccomplished());
+		LevelScene.Run(14f);
+		Assert.False(step.isAccomplished());
+		Assert.False(step.isAccomplished());
+		a.SetPosition(a.transform.position + Vector3.up * 1000f);
+		LevelScene.Run(0.1f);
+		Assert.True(step.isAccomplished());
+	}
+
 	static Vector3 Tilt(float pitch, float roll)
 	{
 		float p = pitch * Mathf.Deg2Rad;
