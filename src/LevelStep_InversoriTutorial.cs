@@ -21,6 +21,7 @@ public class LevelStep_InversoriTutorial : LevelStep
 
     public override void Init()
     {
+        base.Init();
         int id = Level.ActiveLevel.CurrentPanelIndex;
         if (id == 0)
         {

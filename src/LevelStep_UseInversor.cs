@@ -22,6 +22,7 @@ public class LevelStep_UseInversor : LevelStep
 
     public override void Init()
     {
+        base.Init();
         inversorUsedTime = 0f;
         int id = Level.ActiveLevel.CurrentPanelIndex;
         if (id == 0)
