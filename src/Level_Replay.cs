@@ -71,11 +71,14 @@ public class Level_Replay : Level{
 		replayIndex=Mathf.FloorToInt(ReplayFrameCount/5F*index);
 		
 		if(replayIndex==0) 
-			replayIndex=Mathf.Clamp(30, 0, ReplayFrameCount);
+			replayIndex=Mathf.Clamp(30, 0, Mathf.Max(0, ReplayFrameCount-1));
 		
-		ObjectFrameAircraft activeFrame = (ObjectFrameAircraft)replayFrames[replayIndex].ObjectFrames[ActiveAircraft.gameObject];
-		if(activeFrame.StatoAereo == eAereoState.ESPLOSO){
-			InitReplay( index-1);
+		if(replayFrames.Count>0){
+			ObjectFrameAircraft activeFrame = (ObjectFrameAircraft)replayFrames[replayIndex].ObjectFrames[ActiveAircraft.gameObject];
+			if(activeFrame.StatoAereo == eAereoState.ESPLOSO && index>0){
+				InitReplay( index-1);
+				return;
+			}
 		}
 		
 		Manager.instance.GUIMessage.Stop();	

@@ -492,4 +492,16 @@ public class FlightTests : LevelTests
 		Assert.True(Vector3.Distance(crash, a.transform.position) < 10f);
 		Assert.Equal((eGearState.UP, 15f, true), (a.LandingGearState, a.Flaps, a.goModelDestroyed.activeSelf));
 	}
+
+	[Fact]
+	public void ReplayOfACrashInTheFirstSecondPlaysOnFromItsThirtiethFrame()
+	{
+		Aircraft a = OnRunway();
+		a.transform.Find("FuseCollider").SendMessage("OnTriggerEnter", new GameObject("terminal").AddComponent<BoxCollider>());
+		LevelScene.Run(4f);
+		((MenuViewEnd)MenuMaster.instance.ActiveMenuView).Replay();
+		LevelScene.Run(1f);
+		Assert.True(Master.Replay && a.Stato == eAereoState.ESPLOSO);
+		Assert.InRange(((Level_Replay)Level.ActiveLevel).replayIndex, 31, 60);
+	}
 }
