@@ -115,6 +115,7 @@ public class MapDetail : MonoBehaviour {
 					if(!assetCache.ContainsKey(key)) assetCache.Add(key, asset);
 				}
 				
+				if(reference != loadRequestReference) break;
 				WritePixel(asset, x,y);
 				
 			}
@@ -150,6 +151,7 @@ public class MapDetail : MonoBehaviour {
 					if(!assetCache.ContainsKey(key)) assetCache.Add(key, asset);
 				}
 				
+				if(reference != loadRequestReference) break;
 				WritePixel(asset, x,y);
 								
 			}
@@ -182,6 +184,7 @@ public class MapDetail : MonoBehaviour {
 						if(!assetCache.ContainsKey(key)) assetCache.Add(key,asset);
 					}
 					
+					if(reference != loadRequestReference) break;
 					WritePixel(asset, x, y);
 					
 				}
