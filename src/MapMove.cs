@@ -141,7 +141,7 @@ public class MapMove : MonoBehaviour
 					if (!Frozen)
 					{
 						dragging = true;
-						deltaPos = new Vector2(Input.touches[0].position.x / (float)Screen.width, Input.touches[0].position.y / (float)Screen.height) - lastPos;
+						deltaPos = new Vector2(Input.touches[0].deltaPosition.x / (float)Screen.width, Input.touches[0].deltaPosition.y / (float)Screen.height);
 						lastPos = new Vector2(Input.touches[0].position.x / (float)Screen.width, Input.touches[0].position.y / (float)Screen.height);
 						totalDragDifference += deltaPos.magnitude;
 					}
