@@ -27,6 +27,7 @@ public class MenuMapManager : MonoBehaviour
 
         if (animated)
         {
+            StopCoroutine("animMap");
             texture.height = texture.width = (int)mapSizeStart;
             texture.transform.localPosition = Vector3.zero;
             pin.transform.localPosition = new Vector3(longitudeNormalized * texture.width, latitudeNormalized * texture.height + pinMargin, 0f) + texture.transform.localPosition;
