@@ -112,6 +112,8 @@ public class MenuMaster : MonoBehaviour
                 break;
             }
         }
+        if (MenuViewToLoad == null)
+            return;
 
         foreach (MenuView closeview in Views)
         {
