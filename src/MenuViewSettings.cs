@@ -89,7 +89,7 @@ public class MenuViewSettings : MenuView {
             break;       
         }
 
-        LblQuality.text = PlayerPrefs.GetString("DetailLevel","Details Medium");
+        LblQuality.text = originalQuality;
         Title.text = string.Format("{0} {1}", Master.ProductName,Master.Version);
 
         string labelResult = string.Empty;
