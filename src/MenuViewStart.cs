@@ -72,6 +72,7 @@ public class MenuViewStart : MenuView
     {
         if (!started)
         {
+            started = true;
             InputManager.ActiveInputManager.SetCalibration();
             Level.ActiveLevel.StartMission();
             InputManager.ActiveInputManager.SetResumed();
