@@ -4,7 +4,7 @@ using System.Globalization;
 
 public class MngWeather {
     public string Ident = string.Empty;
-    public float Temperature = 293;
+    public float Temperature = 293 - 273.15f;
     public float Wind = 0;
     public float WindDirection = 0;
     public float Clouds = 30;
@@ -158,7 +158,7 @@ public class MngWeather {
                 case 801: retorno = "few clouds"; break;
                 case 802: retorno = "scattered clouds"; break;
                 case 803: retorno = "broken clouds"; break;
-                case 804: retorno = "tornadoovercast clouds"; break;
+                case 804: retorno = "overcast clouds"; break;
 
                 case 900: retorno = "tornado"; break;
                 case 901: retorno = "tropical storm"; break;
