@@ -40,6 +40,7 @@ public class MoreBox : MonoBehaviour
         // On a failed download the icon texture is left unchanged.
         if (string.IsNullOrEmpty(www.error))
             TexIcon.mainTexture = www.texture;
+        www.Dispose();
     }
 
     public void ItemClick()
