@@ -4,6 +4,8 @@ public class OnlyStandAlone : MonoBehaviour
 {
 	void Awake()
 	{
+#if !UNITY_STANDALONE
 		Destroy(gameObject);
+#endif
 	}
 }
