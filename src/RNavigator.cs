@@ -964,10 +964,10 @@ public class RNavigator : ReplayObject
 				
 				// An empty identifier is derived from the heading. Heading 90 gives (90.5 + 180) /
 				// 10 = 27.05, so "27" for HEIdent, and 90.5 / 10 = 9.05, so "9" for LEIdent; % 37
-				// keeps the number below 37.
+				// keeps the LEIdent number below 37, and the HEIdent number wraps into 1 to 36.
 				if(string.IsNullOrEmpty(rw.HEIdent))
 				{
-					int ide = (int)((rw.Heading + 0.5f + 180f) / 10f % 37);
+					int ide = ((int)((rw.Heading + 0.5f + 180f) / 10f) - 1) % 36 + 1;
 					rw.HEIdent = ide.ToString();
 				}
 				
@@ -1195,7 +1195,7 @@ public class RNavigator : ReplayObject
 				
 				if(string.IsNullOrEmpty(rw.HEIdent))
 				{
-					int ide = (int)((rw.Heading + 0.5f + 180f) / 10f % 37);
+					int ide = ((int)((rw.Heading + 0.5f + 180f) / 10f) - 1) % 36 + 1;
 					rw.HEIdent = ide.ToString();
 				}
 				
