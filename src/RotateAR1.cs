@@ -171,6 +171,7 @@ public class RotateAR1 : MonoBehaviour
                             }
 
                             break;
+                        case TouchPhase.Canceled:
                         case TouchPhase.Ended:
                             if (touch.fingerId == fingerId1)
                             {
