@@ -29,12 +29,9 @@ public class ScreenBlurInGame : ScreenBlurBase
 	protected override void UnsetCamera()
 	{
 		
-		if(Level.ActiveLevel.CameraView==0 || Level.ActiveLevel.CameraView > 2)
-		{
-			Behaviour fl = sourceCamera.GetComponent("FlareLayer") as Behaviour;
-			if(fl!=null)
-				fl.enabled = true;
-		}
+		Behaviour fl = sourceCamera.GetComponent("FlareLayer") as Behaviour;
+		if(fl!=null)
+			fl.enabled = true;
 		
 		sourceCamera.nearClipPlane = originalNearClipPlane;
 	}
