@@ -153,11 +153,14 @@ public class SingleControlManager : UIWidgetContainer
             }
 			evidenceWidgetTarget.gameObject.SetActive(true);
 		}catch{
+			evidenceWidgetTarget = null;
 			Debug.LogError(gameObject.name+ " ha un problema con l'evidenza '"+verb+"', non è stato trovato l'oggetto corrispondente al verbo");
 		}
 	}
 	
 	public virtual void setEvidence(float evidence,string verb){
+        if (evidenceWidgetTarget == null)
+            return;
         if (isClickEvidence)
         {
             evidenceWidgetTarget.gameObject.SetActive(evidence > 0.3f);
@@ -181,6 +184,8 @@ public class SingleControlManager : UIWidgetContainer
     }
 	
 	protected virtual void hideEvidenceVerb(string verb){
+		if (evidenceWidgetTarget == null)
+			return;
 		evidenceWidgetTarget.gameObject.SetActive(false);
 	}
 	
