@@ -283,6 +283,14 @@ public class SlideAircraft : MonoBehaviour
 
                         break;
 
+                    case TouchPhase.Canceled:
+                        if (dragging && (touch.fingerId == fingerId))
+                        {
+                            deltaX = 0;
+                            SetDraggingOff();
+                        };
+                        break;
+
                     default:
                         break;
                 }

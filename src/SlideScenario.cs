@@ -274,6 +274,15 @@ public class SlideScenario : MonoBehaviour
 								dragging = false;
 							}
 							break;
+
+						case TouchPhase.Canceled:
+
+							if(dragging && touch.fingerId == fingerId)
+							{
+								deltaX = 0.0f;
+								SetDraggingOff();
+							}
+							break;
 				}
 				
 				
