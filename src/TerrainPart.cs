@@ -71,8 +71,8 @@ public class TerrainPart : MonoBehaviour
 	protected RNavigator navigator;
 
 	/// <summary>
-	/// Terrain object created from the HD asset; a new one is created on each HD load and older
-	/// ones are only deactivated.
+	/// Terrain object created from the HD asset; a new one is created on each HD load and the
+	/// previous one is destroyed.
 	/// </summary>
 	protected GameObject PartGOHD;
 
@@ -91,6 +91,11 @@ public class TerrainPart : MonoBehaviour
 	/// or forest and peak in the polar set, and Step2 depends on that order.
 	/// </summary>
 	private static SplatPrototype[] splats;
+
+	/// <summary>
+	/// The shared splats array as this tile last built it in the standard-detail branch of Step1.
+	/// </summary>
+	private SplatPrototype[] builtSplats;
 
 	/// <summary>
 	/// Mercator projection from latitude to a pixel row. Worked example: at latitude 0 the log term
@@ -465,9 +470,9 @@ public class TerrainPart : MonoBehaviour
 		else
 		{
 			var terrainTextureOver = navigator.GetTerrainTextureOver(navigator.pxstartx + offsetx * 16, navigator.pxstarty + offsety * 16);
-			// Layers are rebuilt only when the region name changes. tileOffset values are still
-			// recomputed every load.
-			if (currentTerrainTexture != terrainTextureOver)
+			// Layers are rebuilt when the region name changes or the shared array is no longer the
+			// one this tile built. tileOffset values are still recomputed every load.
+			if (currentTerrainTexture != terrainTextureOver || splats != builtSplats)
 			{
 				currentTerrainTexture = terrainTextureOver;
 				if (currentTerrainTexture == "polar")
@@ -478,6 +483,7 @@ public class TerrainPart : MonoBehaviour
 				{
 					InitTextures(currentTerrainTexture);
 				}
+				builtSplats = splats;
 			}
 			if (currentTerrainTexture == "polar")
 			{
@@ -492,7 +498,7 @@ public class TerrainPart : MonoBehaviour
 				splats[0].tileOffset = new Vector2(Mathf.Repeat(navigator.longitudeWidth * (float)(offsetx + navigator.pxoffsetx), 5000f), Mathf.Repeat(navigator.latitudeHeight * (float)(offsety + navigator.pxoffsety), 5000f));
 				splats[1].tileOffset = new Vector2(Mathf.Repeat(navigator.longitudeWidth * (float)(offsetx + navigator.pxoffsetx), 5000f), Mathf.Repeat(navigator.latitudeHeight * (float)(offsety + navigator.pxoffsety), 5000f));
 				splats[2].tileOffset = new Vector2(Mathf.Repeat(navigator.longitudeWidth * (float)(offsetx + navigator.pxoffsetx), 3000f), Mathf.Repeat(navigator.latitudeHeight * (float)(offsety + navigator.pxoffsety), 3000f));
-				splats[3].tileOffset = new Vector2(Mathf.Repeat(navigator.longitudeWidth * (float)(offsetx + navigator.pxoffsetx), 5000f), Mathf.Repeat(navigator.latitudeHeight * (float)(offsety + navigator.pxoffsety), 5000f));
+				splats[3].tileOffset = new Vector2(Mathf.Repeat(navigator.longitudeWidth * (float)(offsetx + navigator.pxoffsetx), cityTiling), Mathf.Repeat(navigator.latitudeHeight * (float)(offsety + navigator.pxoffsety), cityTiling));
 			}
 		}
 		// Clears the previous load's airports: each one is unregistered under its object name,
@@ -730,6 +736,10 @@ public class TerrainPart : MonoBehaviour
 			// also shares edges with its neighbours.
 			terraindata.SetHeights(0, 0, Data);
 			terraindata.splatPrototypes = splats;
+			if (PartGOHD != null)
+			{
+				UnityEngine.Object.Destroy(PartGOHD);
+			}
 			PartGOHD = Terrain.CreateTerrainGameObject(terraindata);
 			PartGOHD.transform.parent = base.transform;
 			PartGOHD.transform.localPosition = Vector3.zero;
@@ -994,7 +1004,7 @@ public class TerrainPart : MonoBehaviour
 									levelElement.transform.localEulerAngles = world_LevelElement2.localEuler;
 									if (world_LevelElement2.noAntiZFighting)
 									{
-										levelElement.transform.parent = leIdent.transform.parent.parent;
+										levelElement.transform.parent = heIdent.transform.parent.parent;
 									}
 									if (world_LevelElement2.isPermanentElement)
 									{
