@@ -29,7 +29,7 @@ public class TestVelocity : MonoBehaviour
 		// GetComponentsInChildren also returns this object's own rigidbody, so that body is
 		// assigned the velocity a second time.
 		foreach (Rigidbody r in transform.GetComponentsInChildren<Rigidbody> ()) {
-			rigidbody.Sleep ();
+			r.Sleep ();
 
 			r.velocity = velocity;
 		}
@@ -208,7 +208,7 @@ public class WaypointExtract : MonoBehaviour
 						yield return new WaitForSeconds (2);
 			
 						for (int i = 0; i < strips.Count; i++) {
-							Rect rect = new Rect (pivot.Latitude - 40.0f, pivot.Longitude - 40.0f, 80, 80);
+							Rect rect = new Rect (strips [i].Latitude - 40.0f, strips [i].Longitude - 40.0f, 80, 80);
 							lightIcon.Add (WaypointMeshGeneratorWaypointScript.generateWaypoint (index, all.Where (ap => rect.Contains (ap.Coordinate)).ToList ()));
 						}
 						strips.Add (pivot);					
@@ -322,11 +322,12 @@ public class WaypointExtract : MonoBehaviour
 				lightIcon.Add (WaypointMeshGeneratorWaypointScript.generateWaypoint (index, all.Where (mp => mp.Latitude >= waypoint.Latitude - 40f && mp.Latitude <= waypoint.Latitude + 40f && mp.Longitude >= waypoint.Longitude - 40f && mp.Longitude <= waypoint.Longitude + 40f).ToList ()));
 				
 				while (true) {
-					all = all.Where (mp => mp.Latitude >= waypoint.Latitude - 40f && mp.Latitude <= waypoint.Latitude + 40f && mp.Longitude >= waypoint.Longitude - 40f && mp.Longitude <= waypoint.Longitude + 40f);
+					all = all.Where (mp => !(mp.Latitude >= waypoint.Latitude - 40f && mp.Latitude <= waypoint.Latitude + 40f && mp.Longitude >= waypoint.Longitude - 40f && mp.Longitude <= waypoint.Longitude + 40f));
 					MngWaypoint newWaypoint = all.FirstOrDefault ();
 					if (newWaypoint == null)
 						break;
 					lightIcon.Add (WaypointMeshGeneratorWaypointScript.generateWaypoint (index, all.Where (mp => mp.Latitude >= newWaypoint.Latitude - 40f && mp.Latitude <= newWaypoint.Latitude + 40f && mp.Longitude >= newWaypoint.Longitude - 40f && mp.Longitude <= newWaypoint.Longitude + 40f).ToList ()));
+					all = all.Where (mp => !(mp.Latitude >= newWaypoint.Latitude - 40f && mp.Latitude <= newWaypoint.Latitude + 40f && mp.Longitude >= newWaypoint.Longitude - 40f && mp.Longitude <= newWaypoint.Longitude + 40f));
 
 
 				}
