@@ -176,6 +176,7 @@ public class Wheel : ReplayObject
 		wheelObjectFrame.skidVelocity = this.lastSkidVelocity;
 		wheelObjectFrame.deflateVelocity = this.lastDeflateVelocity;
 		this.lastSkidVelocity = 0f;
+		this.lastDeflateVelocity = 0f;
 		wheelObjectFrame.terrainVolume = this.terrianParticle.audio.volume;
 		wheelObjectFrame.lastTerrainVelocity = this.lastTerrainVelocity;
 		return wheelObjectFrame;
