@@ -1,4 +1,4 @@
-// Cockpit (issue 4): control panels, controls that write the aircraft's inputs, instruments, flying from the keyboard.
+// Cockpit: control panels, controls that write the aircraft's inputs, instruments, flying from the keyboard.
 using System;
 using UnityEngine;
 using Xunit;

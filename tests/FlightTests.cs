@@ -1,4 +1,4 @@
-// Issue 3: a level starts and flies; Aircraft, engines, fuel, gear, flaps, autopilot, InputManager, StateManager, alarms.
+// Flight: a level starts and flies; Aircraft, engines, fuel, gear, flaps, autopilot, InputManager, StateManager, alarms.
 using System;
 using UnityEngine;
 using Xunit;

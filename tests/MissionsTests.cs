@@ -1,4 +1,4 @@
-// Issue 5: the campaign missions and the level's step engine: steps, prompts, stall recovery, win and game over,
+// Missions: the campaign missions and the level's step engine: steps, prompts, stall recovery, win and game over,
 // mission countdown, time acceleration, weather of the level, text messages.
 using System;
 using UnityEngine;

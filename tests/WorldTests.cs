@@ -1,4 +1,4 @@
-// World streaming around the aircraft, coordinates, airports data, replay, cameras, blur and anti z-fighting (issue 8).
+// World streaming around the aircraft, coordinates, airports data, replay, cameras, blur and anti z-fighting.
 using System.Globalization;
 using System.Reflection;
 using System.Threading;
