@@ -41,10 +41,6 @@ public class AircraftAnimationMenu : MonoBehaviour
 
 	private float nextTimeGuide;
 
-	public AircraftAnimationMenu()
-	{
-	}
-
 	private void Start()
 	{
 		this.nexttime = Time.time + 8f;
@@ -53,53 +49,49 @@ public class AircraftAnimationMenu : MonoBehaviour
 
 	private void Update()
 	{
-		Transform[] array = this.engines;
-		for (int i = 0; i < array.Length; i++)
+		foreach (Transform engine in this.engines)
 		{
-			Transform transform = array[i];
-			transform.Rotate(Vector3.forward * Time.deltaTime * 360f);
+			engine.Rotate(Vector3.forward * Time.deltaTime * 360f);
 		}
 		if (this.rudder.localEulerAngles.y != this.rudderTarget)
 		{
-			float num = Mathf.LerpAngle(this.rudder.localEulerAngles.y, this.rudderTarget, Time.deltaTime * 4f);
-			if (Mathf.Abs(num - this.rudderTarget) < 0.1f)
+			float rudderAngle = Mathf.LerpAngle(this.rudder.localEulerAngles.y, this.rudderTarget, Time.deltaTime * 4f);
+			if (Mathf.Abs(rudderAngle - this.rudderTarget) < 0.1f)
 			{
-				num = this.rudderTarget;
+				rudderAngle = this.rudderTarget;
 			}
-			this.rudder.localEulerAngles = Vector3.up * num;
+			this.rudder.localEulerAngles = Vector3.up * rudderAngle;
 		}
 		if (this.elevatorA.localEulerAngles.x != this.elevatorTarget)
 		{
-			float num2 = Mathf.LerpAngle(this.elevatorA.localEulerAngles.x, this.elevatorTarget, Time.deltaTime * 4f);
-			if (Mathf.Abs(num2 - this.elevatorTarget) < 0.1f)
+			float elevatorAngle = Mathf.LerpAngle(this.elevatorA.localEulerAngles.x, this.elevatorTarget, Time.deltaTime * 4f);
+			if (Mathf.Abs(elevatorAngle - this.elevatorTarget) < 0.1f)
 			{
-				num2 = this.elevatorTarget;
+				elevatorAngle = this.elevatorTarget;
 			}
-			this.elevatorA.localEulerAngles = Vector3.right * num2;
-			this.elevatorB.localEulerAngles = Vector3.right * num2;
+			this.elevatorA.localEulerAngles = Vector3.right * elevatorAngle;
+			this.elevatorB.localEulerAngles = Vector3.right * elevatorAngle;
 		}
 		if (this.ailA.localEulerAngles.x != this.ailTarget)
 		{
-			float num3 = Mathf.LerpAngle(this.ailA.localEulerAngles.x, this.ailTarget, Time.deltaTime * 4f);
-			if (Mathf.Abs(num3 - this.ailTarget) < 0.1f)
+			float aileronAngle = Mathf.LerpAngle(this.ailA.localEulerAngles.x, this.ailTarget, Time.deltaTime * 4f);
+			if (Mathf.Abs(aileronAngle - this.ailTarget) < 0.1f)
 			{
-				num3 = this.ailTarget;
+				aileronAngle = this.ailTarget;
 			}
-			this.ailA.localEulerAngles = Vector3.right * num3;
-			this.ailB.localEulerAngles = -Vector3.right * num3;
+			this.ailA.localEulerAngles = Vector3.right * aileronAngle;
+			this.ailB.localEulerAngles = -Vector3.right * aileronAngle;
 		}
 		if (this.freni[0].localEulerAngles.x != this.freniTarget)
 		{
-			float num4 = Mathf.LerpAngle(this.freni[0].localEulerAngles.x, this.freniTarget, Time.deltaTime * 4f);
-			if (Mathf.Abs(num4 - this.freniTarget) < 0.1f)
+			float airbrakeAngle = Mathf.LerpAngle(this.freni[0].localEulerAngles.x, this.freniTarget, Time.deltaTime * 4f);
+			if (Mathf.Abs(airbrakeAngle - this.freniTarget) < 0.1f)
 			{
-				num4 = this.freniTarget;
+				airbrakeAngle = this.freniTarget;
 			}
-			Transform[] array2 = this.freni;
-			for (int j = 0; j < array2.Length; j++)
+			foreach (Transform airbrake in this.freni)
 			{
-				Transform transform2 = array2[j];
-				transform2.localEulerAngles = Vector3.right * num4;
+				airbrake.localEulerAngles = Vector3.right * airbrakeAngle;
 			}
 		}
 		if (Time.time > this.nextTimeGuide)
@@ -133,10 +125,8 @@ public class AircraftAnimationMenu : MonoBehaviour
 		{
 			if (UnityEngine.Random.Range(0, 100) > 50)
 			{
-				string[] array3 = this.gears;
-				for (int k = 0; k < array3.Length; k++)
+				foreach (string anim in this.gears)
 				{
-					string anim = array3[k];
 					this.goAnimation(anim, this.gearsOn);
 				}
 				this.gearsOn = !this.gearsOn;
@@ -152,7 +142,6 @@ public class AircraftAnimationMenu : MonoBehaviour
 
 	private void goAnimation(string anim, bool verso)
 	{
-		GameObject gameObject = base.gameObject;
 		if (verso)
 		{
 			gameObject.SampleAnimation(gameObject.animation[anim].clip, 0f);
