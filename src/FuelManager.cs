@@ -108,8 +108,8 @@ public class FuelManager : UpdateEveryBase
 
 	public void FuelMove(float move)
 	{
-		float num = this.fuelMoveVelocity * Mathf.Abs(move) * Time.deltaTime;
-		if (num > 0f)
+		float moved = this.fuelMoveVelocity * Mathf.Abs(move) * Time.deltaTime;
+		if (moved > 0f)
 		{
 			this.fuelMoveAudio.volume = Mathf.Lerp(this.fuelMoveAudio.volume, Mathf.Abs(move), Time.deltaTime);
 			this.fuelMoveAudio.pitch = Mathf.Lerp(this.fuelMoveAudio.pitch, 0.6f + Mathf.Abs(move) * 0.4f, Time.deltaTime);
@@ -120,29 +120,29 @@ public class FuelManager : UpdateEveryBase
 			}
 			if (move > 0f)
 			{
-				if (num > this.leftQuantity)
+				if (moved > this.leftQuantity)
 				{
-					num = this.leftQuantity;
+					moved = this.leftQuantity;
 				}
-				if (num + this.rightQuantity > this.FuelCapacity / 2f)
+				if (moved + this.rightQuantity > this.FuelCapacity / 2f)
 				{
-					num = this.FuelCapacity / 2f - this.rightQuantity;
+					moved = this.FuelCapacity / 2f - this.rightQuantity;
 				}
-				this.leftQuantity -= num;
-				this.rightQuantity += num;
+				this.leftQuantity -= moved;
+				this.rightQuantity += moved;
 			}
 			else if (move < 0f)
 			{
-				if (num > this.rightQuantity)
+				if (moved > this.rightQuantity)
 				{
-					num = this.rightQuantity;
+					moved = this.rightQuantity;
 				}
-				if (num + this.leftQuantity > this.FuelCapacity / 2f)
+				if (moved + this.leftQuantity > this.FuelCapacity / 2f)
 				{
-					num = this.FuelCapacity / 2f - this.leftQuantity;
+					moved = this.FuelCapacity / 2f - this.leftQuantity;
 				}
-				this.rightQuantity -= num;
-				this.leftQuantity += num;
+				this.rightQuantity -= moved;
+				this.leftQuantity += moved;
 			}
 		}
 		else if (this.fuelMoveAudio.isPlaying)
@@ -163,13 +163,13 @@ public class FuelManager : UpdateEveryBase
 		this.rightDefuelValue = right;
 		if (left && this.leftQuantity > 0f)
 		{
-			float num = this.leftDefuel.Defuel();
-			this.leftQuantity = Mathf.Clamp(this.leftQuantity - this.defuelVelocity * Time.deltaTime * num, 0f, this.FuelCapacity);
+			float leftRate = this.leftDefuel.Defuel();
+			this.leftQuantity = Mathf.Clamp(this.leftQuantity - this.defuelVelocity * Time.deltaTime * leftRate, 0f, this.FuelCapacity);
 		}
 		if (right && this.rightQuantity > 0f)
 		{
-			float num2 = this.rightDefuel.Defuel();
-			this.rightQuantity = Mathf.Clamp(this.rightQuantity - this.defuelVelocity * Time.deltaTime * num2, 0f, this.FuelCapacity);
+			float rightRate = this.rightDefuel.Defuel();
+			this.rightQuantity = Mathf.Clamp(this.rightQuantity - this.defuelVelocity * Time.deltaTime * rightRate, 0f, this.FuelCapacity);
 		}
 	}
 
@@ -189,16 +189,16 @@ public class FuelManager : UpdateEveryBase
 		}
 		else
 		{
-			bool flag = true;
+			bool enginesOff = true;
 			foreach (Engine engine in Level.ActiveLevel.ActiveAircraft.goEngineManager.engines)
 			{
 				if (engine.state == Engine.EngineState.Started || engine.state == Engine.EngineState.Fired || engine.EngineSwitch)
 				{
-					flag = false;
+					enginesOff = false;
 					break;
 				}
 			}
-			if (!flag)
+			if (!enginesOff)
 			{
 				this.isRefueling = false;
 				this.refuelTimeLeftForStart = 6f;
@@ -239,45 +239,45 @@ public class FuelManager : UpdateEveryBase
 	{
 		this.leftQuantity = Mathf.Clamp(this.leftQuantity - this.consumeFactor * Time.deltaTime / 2f * powerResult.powerLeft, 0f, this.FuelCapacity);
 		this.rightQuantity = Mathf.Clamp(this.rightQuantity - this.consumeFactor * Time.deltaTime / 2f * powerResult.powerRight, 0f, this.FuelCapacity);
-		float num = 0.765f;
-		float num2 = 0.765f;
+		float rightTarget = 0.765f;
+		float leftTarget = 0.765f;
 		if (this.aircraft.FuelMoveValue != 0f)
 		{
-			num += 0.124f * Mathf.Sign(this.aircraft.FuelMoveValue);
-			num2 -= 0.124f * Mathf.Sign(this.aircraft.FuelMoveValue);
+			rightTarget += 0.124f * Mathf.Sign(this.aircraft.FuelMoveValue);
+			leftTarget -= 0.124f * Mathf.Sign(this.aircraft.FuelMoveValue);
 		}
 		if (this.aircraft.damageManager.leftTank.isCurrentyDamaged)
 		{
 			this.leftQuantity = Mathf.Clamp(this.leftQuantity - this.defuelVelocity * Time.deltaTime * 0.5f, 0f, this.FuelCapacity);
-			num2 -= 0.397f;
+			leftTarget -= 0.397f;
 		}
 		if (this.aircraft.damageManager.rightTank.isCurrentyDamaged)
 		{
 			this.rightQuantity = Mathf.Clamp(this.rightQuantity - this.defuelVelocity * Time.deltaTime * 0.5f, 0f, this.FuelCapacity);
-			num -= 0.397f;
+			rightTarget -= 0.397f;
 		}
 		if (this.leftDefuelValue)
 		{
-			num2 -= 0.213f;
+			leftTarget -= 0.213f;
 		}
 		if (this.rightDefuelValue)
 		{
-			num -= 0.213f;
+			rightTarget -= 0.213f;
 		}
 		if (this.isRefueling)
 		{
-			num2 += 0.113f;
-			num += 0.113f;
+			leftTarget += 0.113f;
+			rightTarget += 0.113f;
 		}
-		this.rightPSI = Mathf.Lerp(this.rightPSI, num, Time.deltaTime);
-		this.leftPSI = Mathf.Lerp(this.leftPSI, num2, Time.deltaTime);
+		this.rightPSI = Mathf.Lerp(this.rightPSI, rightTarget, Time.deltaTime);
+		this.leftPSI = Mathf.Lerp(this.leftPSI, leftTarget, Time.deltaTime);
 	}
 
 	protected override void UpdateEvery()
 	{
 		this.aircraftRigidBody.mass = this.originalMass + this.FuelMaxWeight * ((this.leftQuantity + this.rightQuantity) / this.FuelCapacity) + this.extraMass;
-		float num = (0f - this.leftQuantity + this.rightQuantity) / (this.FuelCapacity / 2f);
-		this.aircraftRigidBody.centerOfMass = this.centerOfMass.localPosition + Vector3.right * (num * this.maxXAxisSbalance);
+		float imbalance = (0f - this.leftQuantity + this.rightQuantity) / (this.FuelCapacity / 2f);
+		this.aircraftRigidBody.centerOfMass = this.centerOfMass.localPosition + Vector3.right * (imbalance * this.maxXAxisSbalance);
 	}
 
 	public float getTankRatio(TankPosition pos)
