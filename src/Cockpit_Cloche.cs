@@ -8,8 +8,8 @@ public class Cockpit_Cloche : MonoBehaviour
 
     private void Update()
     {
-        var activeIF = Level.ActiveLevel.ActiveAircraft;
-        Vector3 vector = activeIF.inputVertical * this.verticalMultipler + this.horizontalMultiplier * activeIF.inputHorizontal;
-        base.transform.localEulerAngles = new Vector3(Mathf.LerpAngle(base.transform.localEulerAngles.x, vector.x, Time.deltaTime * 2f), Mathf.LerpAngle(base.transform.localEulerAngles.y, vector.y, Time.deltaTime * 2f), Mathf.LerpAngle(base.transform.localEulerAngles.z, vector.z, Time.deltaTime * 2f));
+        var aircraft = Level.ActiveLevel.ActiveAircraft;
+        Vector3 targetAngles = aircraft.inputVertical * this.verticalMultipler + this.horizontalMultiplier * aircraft.inputHorizontal;
+        base.transform.localEulerAngles = new Vector3(Mathf.LerpAngle(base.transform.localEulerAngles.x, targetAngles.x, Time.deltaTime * 2f), Mathf.LerpAngle(base.transform.localEulerAngles.y, targetAngles.y, Time.deltaTime * 2f), Mathf.LerpAngle(base.transform.localEulerAngles.z, targetAngles.z, Time.deltaTime * 2f));
     }
 }

@@ -11,12 +11,12 @@ public class MapMoveWorld : MapMove
 		Transform pinsHolder = MapManager.ActiveMapManager.PinsHolder;
 		foreach (Transform item in pinsHolder)
 		{
-			Vector2 vector = base.camera.WorldToScreenPoint(item.position);
-			if (vector.x > (float)Screen.width * 1.2f)
+			Vector2 screenPoint = base.camera.WorldToScreenPoint(item.position);
+			if (screenPoint.x > (float)Screen.width * 1.2f)
 			{
 				item.position -= new Vector3(Map1.transform.lossyScale.x, 0f, 0f);
 			}
-			else if (vector.x < (float)Screen.width * -0.2f)
+			else if (screenPoint.x < (float)Screen.width * -0.2f)
 			{
 				item.position += new Vector3(Map1.transform.lossyScale.x, 0f, 0f);
 			}

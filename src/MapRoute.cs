@@ -27,29 +27,29 @@ public class MapRoute : MonoBehaviour
 		{
 			for (int i = fromMapIndex; i <= toMapIndex; i++)
 			{
-				bool flag = true;
+				bool first = true;
 				Vector2 coordinate = Master.FlyPlan.Points.First().Coordinate;
 				Vector3 transformedPoint = getTransformedPoint(coordinate, i);
 				for (int j = 1; j < Master.FlyPlan.Points.Count; j++)
 				{
 					Vector2 coordinate2 = Master.FlyPlan.Points.ElementAt(j).Coordinate;
-					Vector2 vector = coordinate2;
+					Vector2 wrapped = coordinate2;
 					if (coordinate.x < -100f && coordinate2.x > 100f)
 					{
 						if (Mathf.Abs(coordinate.x - (coordinate2.x - 360f)) < Mathf.Abs(coordinate.x - coordinate2.x))
 						{
-							vector = coordinate2 - new Vector2(360f, 0f);
+							wrapped = coordinate2 - new Vector2(360f, 0f);
 						}
 					}
 					else if (coordinate.x > 100f && coordinate2.x < -100f && Mathf.Abs(coordinate.x - (coordinate2.x + 360f)) < Mathf.Abs(coordinate.x - coordinate2.x))
 					{
-						vector = coordinate2 + new Vector2(360f, 0f);
+						wrapped = coordinate2 + new Vector2(360f, 0f);
 					}
-					Vector3 transformedPoint2 = getTransformedPoint(vector, i);
-					lineRendererMap1.AddLine(transformedPoint, transformedPoint2, 0.005f + mapManager.camera.orthographicSize * 0.1f, !flag);
-					if (flag)
+					Vector3 transformedPoint2 = getTransformedPoint(wrapped, i);
+					lineRendererMap1.AddLine(transformedPoint, transformedPoint2, 0.005f + mapManager.camera.orthographicSize * 0.1f, !first);
+					if (first)
 					{
-						flag = false;
+						first = false;
 					}
 					transformedPoint = getTransformedPoint(coordinate2, i);
 					coordinate = coordinate2;

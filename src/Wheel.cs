@@ -70,32 +70,32 @@ public class Wheel : ReplayObject
         }
         if (this.brokenFactor > 0f)
         {
-            float num = Mathf.Lerp(0f, this.brokenFactor, Time.deltaTime * 0.5f);
-            this.healt -= num;
-            this.brokenFactor -= num;
+            float wear = Mathf.Lerp(0f, this.brokenFactor, Time.deltaTime * 0.5f);
+            this.healt -= wear;
+            this.brokenFactor -= wear;
         }
         if (this.terrianParticle.audio.isPlaying)
         {
-            float num2 = 1f - (Time.time - this.onTerrainStartTime) / 2f;
-            this.terrianParticle.audio.volume = Mathf.Lerp(this.terrianParticle.audio.volume, num2 * this.onTerrainBaseVolume, Time.time);
+            float terrainFade = 1f - (Time.time - this.onTerrainStartTime) / 2f;
+            this.terrianParticle.audio.volume = Mathf.Lerp(this.terrianParticle.audio.volume, terrainFade * this.onTerrainBaseVolume, Time.time);
             if (this.terrianParticle.audio.volume < 0.01f)
             {
                 this.terrianParticle.audio.Stop();
             }
         }
-        float num3 = this.WheelRadius;
+        float radius = this.WheelRadius;
         if (Level.ActiveLevel.ActiveAircraft.damageManager.wheelDeflated.isCurrentyDamaged)
         {
-            num3 *= 0.5f;
+            radius *= 0.5f;
         }
         this.terrianBrake = Mathf.Lerp(this.terrianBrake, 0f, Time.deltaTime);
         if (this.terrianBrake > 0f)
         {
-            this.wheelCollider.radius = num3 + Mathf.Cos(this.terrianBrake * Time.time * 20f * (Level.ActiveLevel.ActiveAircraft.Velocita / 20f)) * 0.1f * (Level.ActiveLevel.ActiveAircraft.Velocita / 20f);
+            this.wheelCollider.radius = radius + Mathf.Cos(this.terrianBrake * Time.time * 20f * (Level.ActiveLevel.ActiveAircraft.Velocita / 20f)) * 0.1f * (Level.ActiveLevel.ActiveAircraft.Velocita / 20f);
         }
         else
         {
-            this.wheelCollider.radius = num3 + Mathf.Cos(Time.time * 20f * Mathf.Clamp01(Level.ActiveLevel.ActiveAircraft.Velocita / 70f)) * 0.03f * Mathf.Clamp01(Level.ActiveLevel.ActiveAircraft.Velocita / 40f);
+            this.wheelCollider.radius = radius + Mathf.Cos(Time.time * 20f * Mathf.Clamp01(Level.ActiveLevel.ActiveAircraft.Velocita / 70f)) * 0.03f * Mathf.Clamp01(Level.ActiveLevel.ActiveAircraft.Velocita / 40f);
         }
         WheelHit wheelHit;
         if (this.wheelCollider.GetGroundHit(out wheelHit))
