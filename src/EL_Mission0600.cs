@@ -44,10 +44,10 @@ public class EL_Mission0600 : Level_BaseSummaryMission
 		intro.Add(new LevelStep(TextMessageEntity.CreateLocalized("msg_mss_60_intro3")));
 		zone.Add(new LevelStep_Do(delegate
 		{
-			CameraTouch component = CameraGroup.GetComponent<CameraTouch>();
-			component.ForcePanAndZoom = true;
-			component.ForcedPanAngle = new Vector2(0f, 1f);
-			component.ForcedZoom = -0.2f;
+			CameraTouch cameraTouch = CameraGroup.GetComponent<CameraTouch>();
+			cameraTouch.ForcePanAndZoom = true;
+			cameraTouch.ForcedPanAngle = new Vector2(0f, 1f);
+			cameraTouch.ForcedZoom = -0.2f;
 			InputManager.ActiveInputManager.SetViewBase();
 		}));
 		zoneStep = zone.Add(new LevelStep_ReachZone(TextMessageEntity.CreateLocalized("msg_mss_60_move"), "ZonaA", null, null, new TextMessagePool(14f, new TextMessageEntity[] { TextMessageEntity.CreateLocalized("msg_mss_60_move_sol_a"), TextMessageEntity.CreateLocalized("msg_mss_60_move_sol_b") })));
@@ -58,37 +58,37 @@ public class EL_Mission0600 : Level_BaseSummaryMission
 		zone.Add(new LevelStep(TextMessageEntity.CreateLocalized("msg_mss_60_load")));
 		zone.Add(new LevelStep_Do(delegate
 		{
-			CameraTouch component = CameraGroup.GetComponent<CameraTouch>();
-			component.ForcePanAndZoom = true;
-			component.ForcedPanAngle = new Vector2(-0.95f, 1.65f);
-			component.ForcedZoom = -0.5f;
+			CameraTouch cameraTouch = CameraGroup.GetComponent<CameraTouch>();
+			cameraTouch.ForcePanAndZoom = true;
+			cameraTouch.ForcedPanAngle = new Vector2(-0.95f, 1.65f);
+			cameraTouch.ForcedZoom = -0.5f;
 			InputManager.ActiveInputManager.SetViewBase();
 		}));
 		off.Add(new LevelStep_EnginesNoStart(TextMessageEntity.CreateLocalized("msg_mss_60_engoff")));
 		load.Add(new LevelStep_ELChangePanel(TextMessageEntity.CreateLocalized("msg_mss_60_panel4"), 4, false));
 		load.Add(new LevelStep_Do(delegate
 		{
-			CameraTouch component = CameraGroup.GetComponent<CameraTouch>();
-			component.ForcePanAndZoom = true;
-			component.ForcedPanAngle = new Vector2(-0.1f, -0.3f);
-			component.ForcedZoom = -0.7f;
+			CameraTouch cameraTouch = CameraGroup.GetComponent<CameraTouch>();
+			cameraTouch.ForcePanAndZoom = true;
+			cameraTouch.ForcedPanAngle = new Vector2(-0.1f, -0.3f);
+			cameraTouch.ForcedZoom = -0.7f;
 			InputManager.ActiveInputManager.SetViewBase();
 		}));
 		load.Add(new LevelStep_RN123_Options(TextMessageEntity.CreateLocalized("msg_mss_60_open1"), LevelStep_RN123_Options.ControlType.PEDANA_APERTA, "4_Pedana", "click0"));
 		load.Add(new LevelStep_Do(delegate
 		{
-			CameraTouch component = CameraGroup.GetComponent<CameraTouch>();
-			component.ForcePanAndZoom = true;
-			component.ForcedPanAngle = new Vector2(-0.8f, -0.3f);
-			component.ForcedZoom = -0.7f;
+			CameraTouch cameraTouch = CameraGroup.GetComponent<CameraTouch>();
+			cameraTouch.ForcePanAndZoom = true;
+			cameraTouch.ForcedPanAngle = new Vector2(-0.8f, -0.3f);
+			cameraTouch.ForcedZoom = -0.7f;
 			InputManager.ActiveInputManager.SetViewBase();
 		}));
 		load.Add(new LevelStep_RN123_Options(TextMessageEntity.CreateLocalized("msg_mss_60_open2"), LevelStep_RN123_Options.ControlType.MUSO_APERTO, "4_Nose", "click0"));
 		load.Add(new LevelStep_Do(delegate
 		{
-			CameraTouch component = CameraGroup.GetComponent<CameraTouch>();
-			component.ForcePanAndZoom = false;
-			component.Reset();
+			CameraTouch cameraTouch = CameraGroup.GetComponent<CameraTouch>();
+			cameraTouch.ForcePanAndZoom = false;
+			cameraTouch.Reset();
 			InputManager.ActiveInputManager.SetViewBase();
 		}));
 		load.Add(new LevelStep_FadeOutFadeIn(TextMessageEntity.CreateLocalized("msg_mss_60_wait"), 2f));

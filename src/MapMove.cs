@@ -167,18 +167,18 @@ public class MapMove : MonoBehaviour
 				{
 					dragging = true;
 					deltaPos = (new Vector2(Input.touches[0].deltaPosition.x / (float)Screen.width, Input.touches[0].deltaPosition.y / (float)Screen.height) + new Vector2(Input.touches[1].deltaPosition.x / (float)Screen.width, Input.touches[1].deltaPosition.y / (float)Screen.height)) / 2f;
-					float num = Vector2.Distance(new Vector2(Input.touches[0].position.x / (float)Screen.width, Input.touches[0].position.y / (float)Screen.height), new Vector2(Input.touches[1].position.x / (float)Screen.width, Input.touches[1].position.y / (float)Screen.height));
+					float distance = Vector2.Distance(new Vector2(Input.touches[0].position.x / (float)Screen.width, Input.touches[0].position.y / (float)Screen.height), new Vector2(Input.touches[1].position.x / (float)Screen.width, Input.touches[1].position.y / (float)Screen.height));
 					touchCenter = new Vector2((Input.touches[0].position.x + Input.touches[1].position.x) / 2f / (float)Screen.width - 0.5f, (Input.touches[0].position.y + Input.touches[1].position.y) / 2f / (float)Screen.height - 0.5f);
-					float num2 = Mathf.Clamp(base.camera.orthographicSize / (num / lastDistance), MinCameraSize, maxCameraSize);
-					float num3 = (num2 - base.camera.orthographicSize) / num2;
-					deltaPos += new Vector2(touchCenter.x * num3, touchCenter.y * num3);
-					base.camera.orthographicSize = num2;
+					float newSize = Mathf.Clamp(base.camera.orthographicSize / (distance / lastDistance), MinCameraSize, maxCameraSize);
+					float sizeChange = (newSize - base.camera.orthographicSize) / newSize;
+					deltaPos += new Vector2(touchCenter.x * sizeChange, touchCenter.y * sizeChange);
+					base.camera.orthographicSize = newSize;
 					if (Camera2 != null)
 					{
 						Camera2.orthographicSize = base.camera.orthographicSize;
 					}
 					UpdateBounds();
-					lastDistance = num;
+					lastDistance = distance;
 				}
 				if ((Input.touches[0].phase == TouchPhase.Ended || Input.touches[1].phase == TouchPhase.Ended) && beganTwoOccur)
 				{
@@ -186,23 +186,23 @@ public class MapMove : MonoBehaviour
 					deltaPos = Vector2.zero;
 				}
 			}
-			Vector2 vector = Vector2.zero;
+			Vector2 offset = Vector2.zero;
 			if (dragging)
 			{
 				SendMessage("Map_StartMove", SendMessageOptions.DontRequireReceiver);
-				vector += new Vector2(deltaPos.x * (float)Screen.width / (float)Screen.height / Map1.transform.localScale.x * 2f, deltaPos.y * 0.75f) * base.camera.orthographicSize;
+				offset += new Vector2(deltaPos.x * (float)Screen.width / (float)Screen.height / Map1.transform.localScale.x * 2f, deltaPos.y * 0.75f) * base.camera.orthographicSize;
 			}
 			else if (deltaPos.magnitude > 0.01f)
 			{
 				deltaPos = Vector2.Lerp(deltaPos, Vector2.zero, Time.realtimeSinceStartup - lastTime);
-				vector += new Vector2(deltaPos.x * (float)Screen.width / (float)Screen.height / Map1.transform.localScale.x * 2f, deltaPos.y) * base.camera.orthographicSize;
+				offset += new Vector2(deltaPos.x * (float)Screen.width / (float)Screen.height / Map1.transform.localScale.x * 2f, deltaPos.y) * base.camera.orthographicSize;
 			}
 			else if (deltaPos != Vector2.zero)
 			{
 				SendMessage("Map_EndMove", SendMessageOptions.DontRequireReceiver);
 				deltaPos = Vector2.zero;
 			}
-			SetOffset(vector);
+			SetOffset(offset);
 		}
 		else
 		{
@@ -265,10 +265,10 @@ public class MapMove : MonoBehaviour
 				}
 				else if (mousedown == 1)
 				{
-					float num4 = Mathf.Clamp(base.camera.orthographicSize + (lastPos.x - Input.mousePosition.x / (float)Screen.width), MinCameraSize, maxCameraSize);
-					float num5 = (num4 - base.camera.orthographicSize) / num4;
-					deltaPos = new Vector2(touchCenter.x * num5, touchCenter.y * num5);
-					base.camera.orthographicSize = num4;
+					float newSize = Mathf.Clamp(base.camera.orthographicSize + (lastPos.x - Input.mousePosition.x / (float)Screen.width), MinCameraSize, maxCameraSize);
+					float sizeChange = (newSize - base.camera.orthographicSize) / newSize;
+					deltaPos = new Vector2(touchCenter.x * sizeChange, touchCenter.y * sizeChange);
+					base.camera.orthographicSize = newSize;
 					if (Camera2 != null)
 					{
 						Camera2.orthographicSize = base.camera.orthographicSize;
@@ -277,23 +277,23 @@ public class MapMove : MonoBehaviour
 				}
 				lastPos = new Vector2(Input.mousePosition.x / (float)Screen.width, Input.mousePosition.y / (float)Screen.height);
 			}
-			Vector2 vector2 = Vector2.zero;
+			Vector2 offset = Vector2.zero;
 			if (dragging)
 			{
 				SendMessage("Map_StartMove", SendMessageOptions.DontRequireReceiver);
-				vector2 += new Vector2(deltaPos.x * (float)Screen.width / (float)Screen.height / Map1.transform.localScale.x * 2f, deltaPos.y * 0.75f) * base.camera.orthographicSize;
+				offset += new Vector2(deltaPos.x * (float)Screen.width / (float)Screen.height / Map1.transform.localScale.x * 2f, deltaPos.y * 0.75f) * base.camera.orthographicSize;
 			}
 			else if (deltaPos.magnitude > 0.01f)
 			{
 				deltaPos = Vector2.Lerp(deltaPos, Vector2.zero, Time.realtimeSinceStartup - lastTime);
-				vector2 += new Vector2(deltaPos.x * (float)Screen.width / (float)Screen.height / Map1.transform.localScale.x * 2f, deltaPos.y) * base.camera.orthographicSize;
+				offset += new Vector2(deltaPos.x * (float)Screen.width / (float)Screen.height / Map1.transform.localScale.x * 2f, deltaPos.y) * base.camera.orthographicSize;
 			}
 			else if (deltaPos != Vector2.zero)
 			{
 				SendMessage("Map_EndMove", SendMessageOptions.DontRequireReceiver);
 				deltaPos = Vector2.zero;
 			}
-			SetOffset(vector2);
+			SetOffset(offset);
 		}
 		lastTime = Time.realtimeSinceStartup;
 	}
@@ -324,9 +324,9 @@ public class MapMove : MonoBehaviour
 		{
 			return false;
 		}
-		Vector3 vector = NGuiCamera.ScreenToWorldPoint(new Vector3(x, y, 0f));
+		Vector3 point = NGuiCamera.ScreenToWorldPoint(new Vector3(x, y, 0f));
 		Vector3 direction = Vector3.back;
-		Ray ray = new Ray(new Vector3(vector.x, vector.y, 20f), direction);
+		Ray ray = new Ray(new Vector3(point.x, point.y, 20f), direction);
 		if (Physics.Raycast(ray, 200f))
 		{
 			return true;
@@ -360,9 +360,9 @@ public class MapMove : MonoBehaviour
 			Rect rect = new Rect(CurrentBoundP1.x, CurrentBoundP1.y, CurrentBoundP2.x - CurrentBoundP1.x, CurrentBoundP2.y - CurrentBoundP1.y);
 			return rect.Contains(point);
 		}
-		Rect rect2 = new Rect(CurrentBoundP1.x, CurrentBoundP1.y, 180f - CurrentBoundP1.x, CurrentBoundP2.y - CurrentBoundP1.y);
-		Rect rect3 = new Rect(-180f, CurrentBoundP1.y, CurrentBoundP2.x + 180f, CurrentBoundP2.y - CurrentBoundP1.y);
-		return rect2.Contains(point) || rect3.Contains(point);
+		Rect beforeDateLine = new Rect(CurrentBoundP1.x, CurrentBoundP1.y, 180f - CurrentBoundP1.x, CurrentBoundP2.y - CurrentBoundP1.y);
+		Rect afterDateLine = new Rect(-180f, CurrentBoundP1.y, CurrentBoundP2.x + 180f, CurrentBoundP2.y - CurrentBoundP1.y);
+		return beforeDateLine.Contains(point) || afterDateLine.Contains(point);
 	}
 
 	public bool IsInMap2(float Latitude, float Longitude)
