@@ -181,7 +181,7 @@ public class TerrainPart : MonoBehaviour
 			splats[2].tileSize = new Vector2(3000f, 3000f);
 			splats[3] = new SplatPrototype();
 			splats[3].texture = (Texture2D)Resources.Load("Textures/desert_city");
-			splats[3].tileSize = new Vector2(3800f, 3800f);
+			splats[3].tileSize = new Vector2(cityTiling, cityTiling);
 		}
 		else if (textureOver == "oriental")
 		{
@@ -196,7 +196,7 @@ public class TerrainPart : MonoBehaviour
 			splats[2].tileSize = new Vector2(3000f, 3000f);
 			splats[3] = new SplatPrototype();
 			splats[3].texture = (Texture2D)Resources.Load("Textures/oriental_city");
-			splats[3].tileSize = new Vector2(3800f, 3800f);
+			splats[3].tileSize = new Vector2(cityTiling, cityTiling);
 		}
 		else if (textureOver == "artic")
 		{
@@ -211,7 +211,7 @@ public class TerrainPart : MonoBehaviour
 			splats[2].tileSize = new Vector2(3000f, 3000f);
 			splats[3] = new SplatPrototype();
 			splats[3].texture = (Texture2D)Resources.Load("Textures/artic_city");
-			splats[3].tileSize = new Vector2(3800f, 3800f);
+			splats[3].tileSize = new Vector2(cityTiling, cityTiling);
 		}
 		else if (textureOver == "forest")
 		{
@@ -226,7 +226,7 @@ public class TerrainPart : MonoBehaviour
 			splats[2].tileSize = new Vector2(3000f, 3000f);
 			splats[3] = new SplatPrototype();
 			splats[3].texture = (Texture2D)Resources.Load("Textures/forest_city");
-			splats[3].tileSize = new Vector2(3800f, 3800f);
+			splats[3].tileSize = new Vector2(cityTiling, cityTiling);
 		}
 		else
 		{
@@ -241,7 +241,7 @@ public class TerrainPart : MonoBehaviour
 			splats[2].tileSize = new Vector2(3000f, 3000f);
 			splats[3] = new SplatPrototype();
 			splats[3].texture = (Texture2D)Resources.Load("Textures/europe_city");
-			splats[3].tileSize = new Vector2(3800f, 3800f);
+			splats[3].tileSize = new Vector2(cityTiling, cityTiling);
 		}
 	}
 
@@ -264,7 +264,7 @@ public class TerrainPart : MonoBehaviour
 			splats[2].tileSize = new Vector2(3000f, 3000f);
 			splats[3] = new SplatPrototype();
 			splats[3].texture = (Texture2D)Resources.Load("Textures/desert_city");
-			splats[3].tileSize = new Vector2(3800f, 3800f);
+			splats[3].tileSize = new Vector2(cityTiling, cityTiling);
 		}
 		else if (textureOver == "oriental")
 		{
@@ -277,7 +277,7 @@ public class TerrainPart : MonoBehaviour
 			splats[2].tileSize = new Vector2(3000f, 3000f);
 			splats[3] = new SplatPrototype();
 			splats[3].texture = (Texture2D)Resources.Load("Textures/oriental_city");
-			splats[3].tileSize = new Vector2(3800f, 3800f);
+			splats[3].tileSize = new Vector2(cityTiling, cityTiling);
 		}
 		else if (textureOver == "artic")
 		{
@@ -290,7 +290,7 @@ public class TerrainPart : MonoBehaviour
 			splats[2].tileSize = new Vector2(3000f, 3000f);
 			splats[3] = new SplatPrototype();
 			splats[3].texture = (Texture2D)Resources.Load("Textures/artic_city");
-			splats[3].tileSize = new Vector2(3800f, 3800f);
+			splats[3].tileSize = new Vector2(cityTiling, cityTiling);
 		}
 		else if (textureOver == "forest")
 		{
@@ -303,7 +303,7 @@ public class TerrainPart : MonoBehaviour
 			splats[2].tileSize = new Vector2(3000f, 3000f);
 			splats[3] = new SplatPrototype();
 			splats[3].texture = (Texture2D)Resources.Load("Textures/forest_city");
-			splats[3].tileSize = new Vector2(3800f, 3800f);
+			splats[3].tileSize = new Vector2(cityTiling, cityTiling);
 		}
 		else
 		{
@@ -316,7 +316,7 @@ public class TerrainPart : MonoBehaviour
 			splats[2].tileSize = new Vector2(3000f, 3000f);
 			splats[3] = new SplatPrototype();
 			splats[3].texture = (Texture2D)Resources.Load("Textures/europe_city");
-			splats[3].tileSize = new Vector2(3800f, 3800f);
+			splats[3].tileSize = new Vector2(cityTiling, cityTiling);
 		}
 	}
 
