@@ -15,7 +15,7 @@ public class ScreenBlurBase : MonoBehaviour
 	
 	void Awake()
 	{
-		uiTexture = (UITexture)GetComponent<UITexture>();
+		uiTexture = GetComponent<UITexture>();
 		
 		if(!disableDinamicBlur)
 		{
