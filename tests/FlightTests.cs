@@ -391,8 +391,8 @@ public class FlightTests : LevelTests
 		Im.Inversori = Im.Airbrake = 1f;
 		Assert.False(step.isAccomplished());
 		LevelScene.Run(14f);
-		Assert.False(step.isAccomplished());
-		Assert.False(step.isAccomplished());
+		Assert.False(step.isAccomplished());	// 13 s gone without the climb: the try is over
+		Assert.False(step.isAccomplished());	// reversers and airbrake still out: a new try starts
 		a.SetPosition(a.transform.position + Vector3.up * 1000f);
 		LevelScene.Run(0.1f);
 		Assert.True(step.isAccomplished());
