@@ -25,7 +25,7 @@ public class ChallengerController_Airport2Airport : ChallengerController {
     {
         if (!takeoff && Time.time > startTime + 2)
         {
-            float value = Time.time - startTime + 2;
+            float value = Time.time - startTime - 2;
             formatValue(value, guiChallenger.currentValue);
 
             if (aircraft.Stato == eAereoState.INVOLO)
@@ -41,7 +41,7 @@ public class ChallengerController_Airport2Airport : ChallengerController {
         }
         else if (takeoff && !landed)
         {
-            float value = Time.time - startTime + 2;
+            float value = Time.time - startTime - 2;
             formatValue(value, guiChallenger.currentValue);
 
             if (aircraft.Stato == eAereoState.ATTERRATOBASE || aircraft.Stato == eAereoState.ATTERRATOHANGAR)

@@ -19,7 +19,7 @@ public class ChallengerController_TakeOffAndLanding : ChallengerController {
 
     public override void Update() {
         if (!takeoff && Time.time > startTime + 2) {
-            float value = Time.time - startTime + 2;
+            float value = Time.time - startTime - 2;
             formatValue(value, guiChallenger.currentValue);
 
             if ((aircraft.Stato == eAereoState.INVOLO)) {
@@ -34,7 +34,7 @@ public class ChallengerController_TakeOffAndLanding : ChallengerController {
                 base.Update();
             }
         } else if (takeoff && !landed) {
-            float value = Time.time - startTime + 2;
+            float value = Time.time - startTime - 2;
             formatValue(value, guiChallenger.currentValue);
             if ((aircraft.Stato == eAereoState.ATTERRATOBASE || (aircraft.Stato == eAereoState.ATTERRATOHANGAR)))
                 if (aircraft.AtterratoIn.Equals(challenger.scenario.airportIdent)) {

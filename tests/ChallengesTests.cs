@@ -427,7 +427,7 @@ public class ChallengesTests
 			LevelScene.Run(0.1f);
 			Assert.InRange(Seconds(Hud.currentValue) - Seconds(Hud.addValue), 0f, 0.5f);
 			Land(ch.challengerType == ChallengerBase.ChallengerType.Airport2Airport ? "EPMO" : ch.airport.Ident);
-			expected = Time.time + 2f;
+			expected = Time.time - 2f;
 		}
 		AssertWon(ch, expected, tolerance);
 	}
